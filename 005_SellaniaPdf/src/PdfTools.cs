@@ -20,8 +20,10 @@ namespace Sellania.Pdf
             PdfReader reader = new PdfReader(sourcePdfFileName);
             if (reader != null)
             {
+                // The port's PdfStamper.Close() leaves the output stream open; the using disposes it.
+                using FileStream output = File.Create(destPdfFileName);
                 PdfStamper stamper = new PdfStamper(reader,
-                                                            File.Create(destPdfFileName));
+                                                            output);
                 if (stamper != null)
                 {
                     // A null array still produces a copy of the source with nothing attached.
@@ -64,17 +66,18 @@ namespace Sellania.Pdf
                 PdfDictionary catalog = reader.Catalog;
                 if (catalog != null)
                 {
-                    PdfDictionary names = catalog.GetAsDict(PdfName.NAMES);
+                    PdfDictionary names = catalog.GetAsDict(PdfName.Names);
                     if (names != null)
                     {
                         // The entry is removed from the reader's own catalog before the stamper is
                         // created, so the stamper writes the changed catalog.
-                        names.Remove(PdfName.EMBEDDEDFILES);
+                        names.Remove(PdfName.Embeddedfiles);
 
                         // The destination file is only written when the catalog has a Names
                         // dictionary. Otherwise no output file is created.
+                        using FileStream output = File.Create(destPdfFileName);
                         PdfStamper stamper = new PdfStamper(reader,
-                                                            File.Create(destPdfFileName));
+                                                            output);
                         if (stamper != null)
                         {
                             stamper.Close();
@@ -96,13 +99,13 @@ namespace Sellania.Pdf
                 PdfDictionary catalog = reader.Catalog;
                 if (catalog != null)
                 {
-                    PdfDictionary names = catalog.GetAsDict(PdfName.NAMES);
+                    PdfDictionary names = catalog.GetAsDict(PdfName.Names);
                     if (names != null)
                     {
-                        PdfDictionary ef = names.GetAsDict(PdfName.EMBEDDEDFILES);
+                        PdfDictionary ef = names.GetAsDict(PdfName.Embeddedfiles);
                         if (ef != null)
                         {
-                            PdfArray kids = ef.GetAsArray(PdfName.NAMES);
+                            PdfArray kids = ef.GetAsArray(PdfName.Names);
                             if (kids != null)
                             {
                                 // The Names array alternates name and value, so an array of 5
@@ -150,13 +153,13 @@ namespace Sellania.Pdf
                 PdfDictionary catalog = reader.Catalog;
                 if (catalog != null)
                 {
-                    PdfDictionary names = catalog.GetAsDict(PdfName.NAMES);
+                    PdfDictionary names = catalog.GetAsDict(PdfName.Names);
                     if (names != null)
                     {
-                        PdfDictionary ef = names.GetAsDict(PdfName.EMBEDDEDFILES);
+                        PdfDictionary ef = names.GetAsDict(PdfName.Embeddedfiles);
                         if (ef != null)
                         {
-                            PdfArray kids = ef.GetAsArray(PdfName.NAMES);
+                            PdfArray kids = ef.GetAsArray(PdfName.Names);
                             if (kids != null)
                             {
                                 int size = kids.Size;
@@ -177,7 +180,7 @@ namespace Sellania.Pdf
                                         // form ListEmbeddedFileNames returns.
                                         if (ReplacePathSeparator(filespec.GetAsString(key).ToString()) == embeddedFileName)
                                         {
-                                            bytes = PdfReader.GetStreamBytes((PRStream)PdfReader.GetPdfObject(refs.GetAsIndirectObject(key)));
+                                            bytes = PdfReader.GetStreamBytes((PrStream)PdfReader.GetPdfObject(refs.GetAsIndirectObject(key)));
                                             break;
                                         }
                                     }
@@ -206,10 +209,10 @@ namespace Sellania.Pdf
             PdfReader reader = new PdfReader(pdfFileName);
             if (reader != null)
             {
-                System.Collections.Hashtable info = reader.Info;
+                IDictionary<string, string> info = reader.Info;
                 if (info != null)
                 {
-                    foreach (System.Collections.DictionaryEntry entry in info)
+                    foreach (KeyValuePair<string, string> entry in info)
                     {
                         // Keys and values are cast to string, so each metadata entry is expected
                         // to be a string.
