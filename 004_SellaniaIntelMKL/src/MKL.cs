@@ -944,7 +944,7 @@ namespace Sellania.IntelMKL
             vr = new double[n, n];
             // Real matrices can have complex eigenvalue pairs. This call receives only the real
             // parts in w.
-            _mkl.LAPACKE_dgeev(order, jobz, jobz, n, AResult, lda, w, vl, ldvl, vr, ldvr);
+            _mkl.LAPACKE_dgeev(order, jobz, jobz, n, AResult, lda, w, new double[n], vl, ldvl, vr, ldvr);
         }
 
         /// <summary>

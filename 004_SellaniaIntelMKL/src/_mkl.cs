@@ -525,6 +525,7 @@ namespace Sellania.IntelMKL
             [In, Out] double[,] a,
             MKL_INT32 lda,
             [In, Out] double[] w, 
+            [In, Out] double[] wi,
             [In, Out] double[,] vl,
             MKL_INT32 ldvl,
             [In, Out] double[,] vr,
