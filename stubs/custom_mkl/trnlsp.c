@@ -7,8 +7,8 @@
  * reduction below eps[4]). It moves the caller's x in place and, on stopping, leaves x, and
  * fvec, at the best point found.
  * Own code: a dogleg trust-region method; the Gauss-Newton step is handed on to LAPACKE_dgelss.
- * The bound-constrained form holds variables that sit on a bound the gradient pushes against
- * and keeps every trial point inside [lw, up]. iter2 (inner iterations) and eps[5] are unused.
+ * The bound-constrained form holds variables that sit on a bound the step pushes against and
+ * keeps every trial point inside [lw, up]. iter2 (inner iterations) and eps[5] are unused.
  */
 #include <lapacke.h>
 #include <math.h>
@@ -32,7 +32,8 @@ typedef struct
     int iter, st_cr;
     double r1, r2;      /* initial and current ||F|| */
     double pred;        /* reduction of 0.5*||F||^2 the model predicts for the trial step */
-    double *f, *J, *Jw, *xold, *s, *g, *gn, *Jv, *sv;
+    double *f, *J, *Jw, *xold, *xt, *s, *g, *gn, *Jv, *sv;
+    double *held;       /* 1 for a variable held on its bound */
 } trnlsp;
 
 static double norm2(const double *v, int n)
@@ -55,7 +56,7 @@ static int init(long long *handle, const int *n, const int *m, double *x, const 
         return TR_INVALID_OPTION;
     int N = *n, M = *m, K = M > N ? M : N;
     trnlsp *t = calloc(1, sizeof(trnlsp));
-    double *mem = malloc(sizeof(double) * ((size_t)2 * M * N + 5 * (size_t)N + 3 * (size_t)K));
+    double *mem = malloc(sizeof(double) * ((size_t)2 * M * N + 7 * (size_t)N + 3 * (size_t)K));
     if (t == NULL || mem == NULL)
     {
         free(t);
@@ -73,7 +74,9 @@ static int init(long long *handle, const int *n, const int *m, double *x, const 
     t->J = mem;
     t->Jw = t->J + (size_t)M * N;
     t->xold = t->Jw + (size_t)M * N;
-    t->s = t->xold + N;
+    t->xt = t->xold + N;
+    t->held = t->xt + N;
+    t->s = t->held + N;
     t->g = t->s + N;
     t->sv = t->g + N;
     t->f = t->sv + N;
@@ -133,8 +136,8 @@ static void jacobian_times(trnlsp *t, const double *v)
             t->Jv[r] += t->Jw[r + (size_t)c * t->m] * v[c];
 }
 
-/* Computes the dogleg step at x within the trust region, then asks for F(x + s). */
-static int trial(trnlsp *t, double *fvec, int *request)
+/* The dogleg step within the trust region into t->s; held variables keep still. */
+static int dogleg(trnlsp *t)
 {
     int n = t->n, m = t->m, K = m > n ? m : n;
     memcpy(t->Jw, t->J, sizeof(double) * (size_t)m * n);
@@ -143,8 +146,7 @@ static int trial(trnlsp *t, double *fvec, int *request)
         t->g[c] = 0.0;
         for (int r = 0; r < m; r++)
             t->g[c] += t->J[r + (size_t)c * m] * t->f[r];
-        /* A variable on a bound that the descent direction -g points past is held there. */
-        if (t->lw != NULL && ((t->x[c] <= t->lw[c] && t->g[c] > 0.0) || (t->x[c] >= t->up[c] && t->g[c] < 0.0)))
+        if (t->held[c] != 0.0)
         {
             t->g[c] = 0.0;
             for (int r = 0; r < m; r++)
@@ -198,9 +200,56 @@ static int trial(trnlsp *t, double *fvec, int *request)
                 t->s[c] = -alpha * t->g[c] + tau * (t->gn[c] + alpha * t->g[c]);
         }
     }
-    if (t->lw != NULL)
+    return TR_SUCCESS;
+}
+
+/*
+ * Computes the step at x and asks for F(x + s). With bounds, a variable on a bound that the
+ * step (or the descent direction -g) points past is held, and the step is shortened along its
+ * direction to the first bound it meets, which the trial point then sits on exactly.
+ */
+static int trial(trnlsp *t, double *fvec, int *request)
+{
+    int n = t->n, m = t->m;
+    const double *lw = t->lw, *up = t->up;
+    for (int c = 0; c < n; c++)
+    {
+        double g = 0.0;
+        for (int r = 0; r < m; r++)
+            g += t->J[r + (size_t)c * m] * t->f[r];
+        t->held[c] = lw != NULL && ((t->x[c] <= lw[c] && g > 0.0) || (t->x[c] >= up[c] && g < 0.0));
+    }
+    for (int more = 1; more;)
+    {
+        if (dogleg(t) != TR_SUCCESS)
+            return TR_OUT_OF_MEMORY;
+        more = 0;
+        for (int c = 0; lw != NULL && c < n; c++)
+            if (t->held[c] == 0.0 && ((t->x[c] <= lw[c] && t->s[c] < 0.0) || (t->x[c] >= up[c] && t->s[c] > 0.0)))
+                t->held[c] = more = 1;
+    }
+    for (int c = 0; c < n; c++)
+        t->xt[c] = t->x[c] + t->s[c];
+    if (lw != NULL)
+    {
+        double scale = 1.0;
+        int k = -1;
         for (int c = 0; c < n; c++)
-            t->s[c] = fmin(fmax(t->x[c] + t->s[c], t->lw[c]), t->up[c]) - t->x[c];
+        {
+            double bound = t->s[c] < 0.0 ? lw[c] : up[c];
+            if (t->s[c] != 0.0 && (bound - t->x[c]) / t->s[c] < scale)
+            {
+                scale = (bound - t->x[c]) / t->s[c];
+                k = c;
+            }
+        }
+        for (int c = 0; c < n; c++)
+            t->xt[c] = fmin(fmax(t->x[c] + scale * t->s[c], lw[c]), up[c]);
+        if (k >= 0)
+            t->xt[k] = t->s[k] < 0.0 ? lw[k] : up[k];
+        for (int c = 0; c < n; c++)
+            t->s[c] = t->xt[c] - t->x[c];
+    }
 
     jacobian_times(t, t->s);
     for (int r = 0; r < m; r++)
@@ -213,8 +262,7 @@ static int trial(trnlsp *t, double *fvec, int *request)
         return stop(t, 6, request);
 
     memcpy(t->xold, t->x, sizeof(double) * n);
-    for (int c = 0; c < n; c++)
-        t->x[c] += t->s[c];
+    memcpy(t->x, t->xt, sizeof(double) * n);
     t->state = 3;
     *request = 1;
     return TR_SUCCESS;
