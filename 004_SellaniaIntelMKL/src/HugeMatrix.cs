@@ -24,16 +24,16 @@ namespace Sellania.IntelMKL
             NRows = nRows;
             NColumns = nColumns;
             Transposed = transposed;
-            long size = (long)nRows * nColumns * sizeof(T);
-            pointer = _mkl.mkl_malloc(Math.Max(size, 1), Alignment);
+            long count = (long)nRows * nColumns;
+            pointer = _mkl.mkl_malloc(Math.Max(count * sizeof(T), 1), Alignment);
             if (pointer == IntPtr.Zero)
                 throw new OutOfMemoryException("Cannot allocate a " + nRows + "x" + nColumns + " matrix");
             if (zeroInit)
             {
-                byte* p = (byte*)pointer;
-                for (long i = 0; i < size; i++)
+                T* p = (T*)pointer;
+                for (long i = 0; i < count; i++)
                 {
-                    p[i] = 0;
+                    p[i] = default(T);
                 }
             }
         }

@@ -208,7 +208,7 @@ static int dogleg(trnlsp *t)
  * step (or the descent direction -g) points past is held, and the step is shortened along its
  * direction to the first bound it meets, which the trial point then sits on exactly.
  */
-static int trial(trnlsp *t, double *fvec, int *request)
+static int trial(trnlsp *t, int *request)
 {
     int n = t->n, m = t->m;
     const double *lw = t->lw, *up = t->up;
@@ -293,7 +293,7 @@ static int solve(const long long *handle, double *fvec, const double *fjac, int 
         for (int c = 0; c < n; c++)
             if (norm2(t->J + (size_t)c * m, m) < t->eps[2])
                 return stop(t, 4, request);
-        return trial(t, fvec, request);
+        return trial(t, request);
     case 3:
     {
         double fnorm = norm2(fvec, m), snorm = norm2(t->s, n);
@@ -322,7 +322,7 @@ static int solve(const long long *handle, double *fvec, const double *fjac, int 
         t->delta = 0.25 * snorm;
         if (t->delta < t->eps[0])
             return stop(t, 2, request);
-        return trial(t, fvec, request);
+        return trial(t, request);
     }
     default:
         *request = -t->st_cr;

@@ -76,6 +76,16 @@ namespace Sellania.Tests.IntelMKL
         }
 
         [Fact]
+        public void MemoryStatusCountsTheHugeMatrices()
+        {
+            using (HugeMatrix<double> h = new HugeMatrix<double>(100, 100, false, true))
+            {
+                Assert.Equal(0, h[99, 99]);
+                Assert.True(MKL.MemoryStatus() >= 100 * 100 * sizeof(double));
+            }
+        }
+
+        [Fact]
         public void DebugSavesAndLoadsAHugeMatrixRowByRow()
         {
             string path = Path.Combine(TestTools.NewTempDir(), "a.bin");
