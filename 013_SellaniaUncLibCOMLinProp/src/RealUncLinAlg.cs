@@ -69,15 +69,15 @@ namespace Sellania.UncLibCOM.LinProp
         /// </summary>
         public RealUncArray LstSqrSolve(RealUncArray a, RealUncArray y)
         {
-            return RealLinAlg<UncNumber>.LstSqrSolve(a, y, LstSqrAlgorithm.qr);
+            return RealLinAlg<UncNumber>.LstSqrSolve(a, y, LstSqrAlgorithm.Qr1);
         }
         public RealUncArray WeightedLstSqrSolve(RealUncArray a, RealUncArray y, RealUncArray w)
         {
-            return RealLinAlg<UncNumber>.WeightedLstSqrSolve(a, y, w, LstSqrAlgorithm.qr);
+            return RealLinAlg<UncNumber>.WeightedLstSqrSolve(a, y, w, LstSqrAlgorithm.Qr1);
         }
         public RealUncArray GeneralLstSqrSolve(RealUncArray a, RealUncArray y, RealUncArray v)
         {
-            return RealLinAlg<UncNumber>.GeneralLstSqrSolve(a, y, v, LstSqrAlgorithm.qr);
+            return RealLinAlg<UncNumber>.GeneralLstSqrSolve(a, y, v, LstSqrAlgorithm.Qr1);
         }
         public RealUncArray Cholesky(RealUncArray a)
         {

@@ -10,6 +10,20 @@ namespace Sellania.UncLib.Core.Ndims.Interface
     public interface INArray<TA, T> where TA : INArray<TA, T> where T : INumber<T>
     {
         /// <summary>
+        /// The flat element array itself (not a copy), in column-major order.
+        /// </summary>
+        T[] data { get; set; }
+
+        /// <summary>
+        /// One entry per dimension; numel is the product of the entries.
+        /// </summary>
+        int[] size { get; }
+
+        int ndims { get; }
+
+        int numel { get; }
+
+        /// <summary>
         /// True for an array of 2 dimensions.
         /// </summary>
         bool IsMatrix { get; }
@@ -18,6 +32,11 @@ namespace Sellania.UncLib.Core.Ndims.Interface
         /// The matrix as jagged rows: Matrix[i][j] is row i, column j.
         /// </summary>
         T[][] Matrix { get; }
+
+        /// <summary>
+        /// Sets the shape (a copy of size) and allocates default elements.
+        /// </summary>
+        void InitNd(int[] size);
 
         /// <summary>
         /// Makes this a 1-dimensional array holding data.
