@@ -24,7 +24,7 @@ namespace Sellania.UncLib.Core
             return a.Length > 0 ? a[0].Length : 0;
         }
 
-        internal static T[][] Zeros<T>(int n1, int n2) where T : INumber<T>, new()
+        private static T[][] Zeros<T>(int n1, int n2) where T : INumber<T>, new()
         {
             T[][] a = new T[n1][];
             for (int i = 0; i < n1; i++)
@@ -38,7 +38,7 @@ namespace Sellania.UncLib.Core
             return a;
         }
 
-        internal static T[][] Identity<T>(int n) where T : INumber<T>, new()
+        private static T[][] Identity<T>(int n) where T : INumber<T>, new()
         {
             T[][] a = Zeros<T>(n, n);
             for (int i = 0; i < n; i++)
