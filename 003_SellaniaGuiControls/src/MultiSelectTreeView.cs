@@ -18,11 +18,15 @@ namespace Sellania.GuiControls
 
         /// <summary>
         /// The selected nodes, in tree order while SortSelectedNodes is set and in the order they
-        /// were selected otherwise.
+        /// were selected otherwise. Nodes removed from the tree drop out.
         /// </summary>
         public List<TreeNode> SelectedNodes
         {
-            get { return selectedNodes; }
+            get
+            {
+                selectedNodes.RemoveAll(n => n.TreeView != this);
+                return selectedNodes;
+            }
             set
             {
                 selectedNodes = value;
@@ -39,7 +43,7 @@ namespace Sellania.GuiControls
                 sortSelectedNodes = value;
                 if (value)
                 {
-                    selectedNodes.Sort(CompareTreeOrder);
+                    SelectedNodes.Sort(CompareTreeOrder);
                 }
             }
         }
@@ -48,7 +52,12 @@ namespace Sellania.GuiControls
         {
             TreeNode node = e.Node;
             Keys modifiers = Control.ModifierKeys;
-            if ((modifiers & Keys.Control) == Keys.Control)
+            selectedNodes.RemoveAll(n => n.TreeView != this);
+            if (node == null)
+            {
+                selectedNodes = new List<TreeNode>();
+            }
+            else if ((modifiers & Keys.Control) == Keys.Control)
             {
                 // Ctrl toggles the node and leaves the rest of the selection as it is.
                 if (!selectedNodes.Remove(node))

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -30,7 +29,6 @@ namespace Sellania.GuiControls
             UpdateText();
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public double Value
         {
             get { return value; }
