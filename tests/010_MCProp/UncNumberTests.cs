@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using Sellania.UncLib.Core;
+using Sellania.UncLib.Core.Unc;
+using Sellania.UncLib.MCProp;
+using Sellania.UncLib.MCProp.Misc;
+using Xunit;
+
+namespace Sellania.Tests.MCProp
+{
+    /// <summary>
+    /// Monte Carlo numbers and lists. One collection, as the tests switch Global.UseIntelMKL.
+    /// </summary>
+    [Collection("MCProp")]
+    public class UncNumberTests
+    {
+        private static UncNumber Normal(double mean, double std)
+        {
+            return new UncNumber(new NormalDistribution(mean, std), InputId.NewInputId(), "");
+        }
+
+        [Fact]
+        public void ProductOfNormalInputsMatchesAnalyticMoments()
+        {
+            var a = Normal(2, 0.1);
+            var b = Normal(3, 0.2);
+            var c = a * b;
+            Assert.Equal(Global.n, c.values.Length);
+            // E[ab] = 6, Var[ab] = (3*0.1)^2 + (2*0.2)^2 + (0.1*0.2)^2.
+            double std = Math.Sqrt(0.09 + 0.16 + 0.0004);
+            double n = c.values.Length;
+            Assert.InRange(c.ExpValue, 6 - 5 * std / Math.Sqrt(n), 6 + 5 * std / Math.Sqrt(n));
+            Assert.InRange(c.StdUnc, std * (1 - 5 / Math.Sqrt(2 * n)), std * (1 + 5 / Math.Sqrt(2 * n)));
+            Assert.Equal(6, c.FcnValue, 12);
+            Assert.Equal(2, c.Dependencies.Length);
+        }
+
+        [Fact]
+        public void SameIdGivesSameSamples()
+        {
+            var id = InputId.NewInputId();
+            var d = new NormalDistribution(1, 2);
+            var a = new UncNumber(d, id, "");
+            var b = new UncNumber();
+            b.InitFromDistribution(d, id, "");
+            Assert.Equal(a.values, b.values);
+            Assert.NotEqual(a.values, new UncNumber(d, InputId.NewInputId(), "").values);
+        }
+
+        [Fact]
+        public void ListCovarianceOfResultsSharingAnInput()
+        {
+            var a = Normal(1, 0.5);
+            UncList l = new[] { 2 * a + Normal(0, 1), 3 * a - Normal(4, 1), (UncNumber)7 };
+            Number[][] cov = l.GetCovariance();
+            double n = Global.n;
+            // cov(2a + b, 3a - c) = 6 var(a) = 1.5; var(2a + b) = 2.
+            Assert.InRange(cov[0][1].Value, 1.5 - 5 * 1.8 / Math.Sqrt(n), 1.5 + 5 * 1.8 / Math.Sqrt(n));
+            Assert.Equal(cov[0][1].Value, cov[1][0].Value);
+            Assert.Equal(Math.Pow(l.data[0].StdUnc, 2), cov[0][0].Value, 10);
+            // A constant has no covariance with anything.
+            Assert.Equal(0, cov[2][2].Value);
+            Assert.Equal(0, cov[0][2].Value);
+        }
+
+        [Fact]
+        public void JacobiOfLinearMap()
+        {
+            var x = Normal(1, 0.1);
+            var y = Normal(-2, 0.3);
+            UncList l = new[] { 2 * x + 3 * y + 1, x - y };
+            Number[][] j = Unc.GetJacobi(l);
+            Assert.Equal(2, j[0].Length);
+            // Columns follow the inputs in the order they were registered: x, then y.
+            Assert.Equal(2, j[0][0].Value, 8);
+            Assert.Equal(3, j[0][1].Value, 8);
+            Assert.Equal(1, j[1][0].Value, 8);
+            Assert.Equal(-1, j[1][1].Value, 8);
+        }
+
+        [Fact]
+        public void MklAndManagedPathsAgree()
+        {
+            var a = Normal(0.5, 0.1);
+            var b = Normal(2, 0.2);
+            Func<UncNumber, UncNumber, UncNumber>[] fs =
+            {
+                (p, q) => p + q, (p, q) => p - q, (p, q) => -p * q, (p, q) => p / q, (p, q) => p.Pow(q),
+                (p, q) => p.Pow(3), (p, q) => p.Exp().Log() + q.Log10(), (p, q) => p.Sqrt().Abs(),
+                (p, q) => p.Sin() + p.Cos() + p.Tan(), (p, q) => p.Asin() + p.Acos() + p.Atan(),
+                (p, q) => p.Sinh() + p.Cosh() + p.Tanh(), (p, q) => p.Asinh() + q.Acosh() + p.Atanh(),
+                (p, q) => p.Atan2(q), (p, q) => (p - 0.5).Sign(),
+            };
+            bool mkl = Global.UseIntelMKL;
+            try
+            {
+                foreach (var f in fs)
+                {
+                    Global.UseIntelMKL = true;
+                    double[] v1 = f(a, b).values;
+                    Global.UseIntelMKL = false;
+                    double[] v2 = f(a, b).values;
+                    Assert.Equal(v2.Length, v1.Length);
+                    for (int i = 0; i < v1.Length; i++)
+                    {
+                        Assert.Equal(v2[i], v1[i], 1e-12 * (1 + Math.Abs(v2[i])));
+                    }
+                }
+            }
+            finally
+            {
+                Global.UseIntelMKL = mkl;
+            }
+        }
+
+        [Fact]
+        public void TextHistogramHasNbinsColumnsAndNlinesLines()
+        {
+            string h = Normal(0, 1).TextHistogram(30, 8, '#');
+            string[] lines = h.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            Assert.Equal(9, lines.Length);
+            Assert.Equal("", lines[8]);
+            Assert.All(lines.Take(8), line => Assert.Equal(30, line.Length));
+            // The fullest bin reaches the top line; the bins of the least and greatest sample show
+            // on the bottom one.
+            Assert.Contains('#', lines[0]);
+            Assert.Equal('#', lines[7][0]);
+            Assert.Equal('#', lines[7][29]);
+            // A constant's one value falls in the middle bin.
+            Assert.Equal("  # ", ((UncNumber)5).TextHistogram(4, 1, '#').TrimEnd('\r', '\n'));
+        }
+    }
+}
