@@ -54,6 +54,30 @@ namespace Sellania.UncLib.Core
             get { return true; }
         }
 
+        public double FcnValue
+        {
+            get { return value; }
+        }
+
+        public double IDof
+        {
+            get { return 0; }
+        }
+
+        public double GetMoment(int n)
+        {
+            return n == 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// A number without uncertainty takes the distribution's mean; id and description are
+        /// not kept.
+        /// </summary>
+        public void InitFromDistribution(Unc.Distribution distribution, Unc.InputId id, string description)
+        {
+            value = distribution.Mean;
+        }
+
         public int memsize
         {
             get { return sizeof(double); }

@@ -22,6 +22,33 @@ namespace Sellania.UncLib.Core.Interface
         /// </summary>
         bool IsConst { get; }
 
+        #region Uncertainty (read by GenericUnc, UncList and ConstHelper)
+        /// <summary>
+        /// The value of the function at the values of the inputs, where Value is the value the
+        /// number carries (e.g. the expectation). The two differ for nonlinear results of higher
+        /// order propagation; they are the same for Number and for linear propagation.
+        /// </summary>
+        double FcnValue { get; }
+
+        /// <summary>
+        /// Inverse of the degrees of freedom; 0 for infinitely many (and for a constant).
+        /// </summary>
+        double IDof { get; }
+
+        /// <summary>
+        /// The n-th central moment, E[(x - E x)^n]; 1 for n = 0, and 0 for n &gt; 0 when IsConst.
+        /// </summary>
+        double GetMoment(int n);
+
+        /// <summary>
+        /// Sets this number in place to a new input that follows distribution, known by id (the
+        /// empty id is not given here) and described by description. Random values it draws are
+        /// seeded by the id, so the same id always gives the same values. A number without
+        /// uncertainty takes the distribution's mean.
+        /// </summary>
+        void InitFromDistribution(Unc.Distribution distribution, Unc.InputId id, string description);
+        #endregion
+
         T Abs();
 
         /// <summary>

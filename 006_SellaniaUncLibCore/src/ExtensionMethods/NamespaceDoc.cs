@@ -1,0 +1,9 @@
+namespace Sellania.UncLib.Core.ExtensionMethods
+{
+    /// <summary>
+    /// Extension methods of the core. The namespace is imported by the VNA data library; it holds no public type yet.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
