@@ -15,7 +15,7 @@ namespace Sellania.UncLib.Core.Misc
         {
             // Generic type names carry the full names of their arguments' assemblies as well.
             string name = Regex.Replace(typeName, @",\s*(Version|Culture|PublicKeyToken)=[^,\]]*", "");
-            return Type.GetType(name + ", " + new AssemblyName(assemblyName).Name, true);
+            return Type.GetType(name + ", " + new AssemblyName(assemblyName).Name);
         }
     }
 }
