@@ -25,6 +25,10 @@ namespace Sellania.UncLib.MCProp {
 		/// The samples; null for a constant.
 		/// </summary>
 		public double[] values;
+		/// <summary>
+		/// Mean of the samples, kept beside them as UncList reads it once per sample.
+		/// </summary>
+		private double mean;
 		private DependsOn[] dependencies;
 
 		#region Constructors
@@ -37,7 +41,8 @@ namespace Sellania.UncLib.MCProp {
 			// Draws from samples take their seed from the distribution, which all elements of a
 			// list share, so the rows stay paired.
 			InputId seed = d is RandomChoicesFromSamples r ? r.Seed : input.Id;
-			values = d.GenerateRandomNumbers(Global.n, Seed(seed));
+			values = d.GenerateRandomNumbers(Global.n, seed.ToUInt32Array());
+			mean = Mean(values);
 			dependencies = new[] { new DependsOn { Input = input } };
 		}
 
@@ -53,17 +58,6 @@ namespace Sellania.UncLib.MCProp {
 			this.value = value;
 			values = null;
 			dependencies = null;
-		}
-
-		/// <summary>
-		/// The id's bytes as big-endian 32-bit words, the last one padded with zeros.
-		/// </summary>
-		private static uint[] Seed(InputId id) {
-			byte[] b = id.ToByteArray();
-			var res = new uint[(b.Length + 3) / 4];
-			for (int i = 0; i < b.Length; i++)
-				res[i / 4] |= (uint)b[i] << (8 * (3 - i % 4));
-			return res;
 		}
 		#endregion
 
@@ -118,28 +112,35 @@ namespace Sellania.UncLib.MCProp {
 		/// The mean of the samples (of a constant its value).
 		/// </summary>
 		public double ExpValue {
-			get {
-				if (IsConst)
-					return value;
-				double sum = 0;
-				foreach (double x in values)
-					sum += x;
-				return sum / values.Length;
-			}
+			get { return IsConst ? value : mean; }
 		}
 
 		/// <summary>
 		/// Population standard deviation of the samples (divided by N, as UncList's covariance).
 		/// </summary>
 		public double StdUnc {
-			get {
-				if (IsConst)
-					return 0;
-				double mean = ExpValue, sum = 0;
-				foreach (double x in values)
-					sum += (x - mean) * (x - mean);
-				return System.Math.Sqrt(sum / values.Length);
-			}
+			get { return System.Math.Sqrt(GetMoment(2)); }
+		}
+
+		/// <summary>
+		/// 0: the samples themselves follow any t distribution of the inputs.
+		/// </summary>
+		public double IDof {
+			get { return 0; }
+		}
+
+		/// <summary>
+		/// The n-th central moment of the samples, the sum divided by N.
+		/// </summary>
+		public double GetMoment(int n) {
+			if (n == 0)
+				return 1;
+			if (IsConst)
+				return 0;
+			double mean = ExpValue, sum = 0;
+			foreach (double x in values)
+				sum += System.Math.Pow(x - mean, n);
+			return sum / values.Length;
 		}
 
 		/// <summary>
@@ -198,11 +199,19 @@ namespace Sellania.UncLib.MCProp {
 			values = n > 0 ? new double[n] : null;
 			for (int i = 0; i < n; i++)
 				values[i] = reader.ReadDouble();
+			mean = n > 0 ? Mean(values) : 0;
 			dependencies = (DependsOn[])new BinaryFormatter().Deserialize(reader.BaseStream);
 		}
 		#endregion
 
 		#region Element-wise operations
+		private static double Mean(double[] x) {
+			double sum = 0;
+			foreach (double v in x)
+				sum += v;
+			return sum / x.Length;
+		}
+
 		/// <summary>
 		/// The samples, or n copies of the value of a constant.
 		/// </summary>
@@ -227,6 +236,7 @@ namespace Sellania.UncLib.MCProp {
 				for (int i = 0; i < values.Length; i++)
 					res.values[i] = op(values[i]);
 			}
+			res.mean = Mean(res.values);
 			res.dependencies = dependencies;
 			return res;
 		}
@@ -245,6 +255,7 @@ namespace Sellania.UncLib.MCProp {
 				for (int i = 0; i < n; i++)
 					res.values[i] = op(x[i], y[i]);
 			}
+			res.mean = Mean(res.values);
 			res.dependencies = DependsOn<InputDistribution>.GetCommonInputs(Dependencies, b.Dependencies);
 			return res;
 		}

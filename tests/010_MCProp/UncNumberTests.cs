@@ -5,6 +5,7 @@ using Sellania.UncLib.Core.Unc;
 using Sellania.UncLib.MCProp;
 using Sellania.UncLib.MCProp.Misc;
 using Xunit;
+using Math = System.Math;
 
 namespace Sellania.Tests.MCProp
 {
