@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Sellania.UncLib.Core;
 using Sellania.UncLib.Core.Unc;
@@ -34,6 +35,11 @@ namespace Sellania.Tests.MCProp
             Assert.InRange(c.StdUnc, std * (1 - 5 / Math.Sqrt(2 * n)), std * (1 + 5 / Math.Sqrt(2 * n)));
             Assert.Equal(6, c.FcnValue, 12);
             Assert.Equal(2, c.Dependencies.Length);
+            // Value is the sample mean, FcnValue the function at the input means: x^2 for a
+            // standard normal x has mean 1 at the value 0.
+            var x = Normal(0, 1);
+            Assert.Equal(0, Unc.GetFcnValue(x * x).Value);
+            Assert.InRange(Unc.GetValue(x * x).Value, 1 - 5 * Math.Sqrt(2 / n), 1 + 5 * Math.Sqrt(2 / n));
         }
 
         [Fact]
@@ -77,6 +83,62 @@ namespace Sellania.Tests.MCProp
             Assert.Equal(3, j[0][1].Value, 8);
             Assert.Equal(1, j[1][0].Value, 8);
             Assert.Equal(-1, j[1][1].Value, 8);
+            // Against a given input list: dy/dx = 2 and, with an input variance of 0.01, the
+            // component 2 * 0.1.
+            UncList inputs = x, l2 = 2 * x + 1;
+            Assert.Equal(2, Unc.GetJacobi2(l2, inputs)[0][0].Value, 8);
+            Assert.Equal(0.2, Unc.GetUncComponent(l2, inputs)[0][0].Value, 2);
+        }
+
+        [Fact]
+        public void BinaryRoundTripKeepsSamplesAndInputs()
+        {
+            var x = Normal(1, 0.1);
+            var y = x * x + 1;
+            var stream = new MemoryStream();
+            y.BinaryWriteDataTo(new BinaryWriter(stream));
+            stream.Position = 0;
+            var z = new UncNumber();
+            z.BinarySetDataFrom(new BinaryReader(stream));
+            Assert.Equal(y.values, z.values);
+            Assert.Equal(y.ExpValue, z.ExpValue);
+            Assert.Equal(y.FcnValue, z.FcnValue);
+            Assert.Equal(x.Dependencies[0].InternalId, z.Dependencies[0].InternalId);
+            UncList l = z;
+            Assert.Equal(2, l.GetJacobi()[0][0].Value, 2);
+        }
+
+        [Fact]
+        public void RandomChoicesKeepTheRowsPaired()
+        {
+            // Second column twice the first: drawn rows stay paired, so the elements keep
+            // correlation 1.
+            var samples = new Number[50][];
+            for (int r = 0; r < 50; r++)
+            {
+                samples[r] = new Number[] { r, 2 * r };
+            }
+            var id = new InputId(new byte[] { 1, 2, 3, 255 });
+            var l = new UncList();
+            l.InitFromRandomChoices(samples, id, "draws");
+            UncNumber a = l.data[0], b = l.data[1];
+            Assert.All(Enumerable.Range(0, a.values.Length), i => Assert.Equal(2 * a.values[i], b.values[i]));
+            // The elements' ids count up from the one given.
+            Assert.Equal(id, a.Dependencies[0].Input.Id);
+            Assert.Equal(new InputId(new byte[] { 1, 2, 4, 0 }), b.Dependencies[0].Input.Id);
+            Assert.Equal("draws\tContribution: 1", b.Dependencies[0].Input.Description);
+        }
+
+        [Fact]
+        public void MultivariateTWidensByTheDegreesOfFreedom()
+        {
+            // nu = 10: the variance grows by nu / (nu - 2) = 1.25; the correlation stays.
+            var l = new UncList();
+            l.InitMultivariateT(new Number[] { 1, 2 }, new[] { new Number[] { 4, 2 }, new Number[] { 2, 4 } }, 0.1, default(InputId), "");
+            Number[][] cov = l.GetCovariance();
+            Assert.InRange(cov[0][0].Value / 5, 0.95, 1.05);
+            Assert.InRange(cov[0][1].Value / cov[0][0].Value, 0.45, 0.55);
+            Assert.InRange(l.data[1].ExpValue, 2 - 0.05, 2 + 0.05);
         }
 
         [Fact]
