@@ -76,14 +76,6 @@ namespace Sellania.UncLib.MCProp {
 			return a.Add(b);
 		}
 
-		public static UncNumber operator -(UncNumber a, UncNumber b) {
-			return a.Subtract(b);
-		}
-
-		public static UncNumber operator -(UncNumber a) {
-			return a.Negative();
-		}
-
 		public static UncNumber operator *(UncNumber a, UncNumber b) {
 			return a.Multiply(b);
 		}
@@ -160,14 +152,6 @@ namespace Sellania.UncLib.MCProp {
 
 		public int memsize {
 			get { return sizeof(double) * (1 + (values == null ? 0 : values.Length)); }
-		}
-
-		public UncNumber Zero {
-			get { return 0d; }
-		}
-
-		public UncNumber One {
-			get { return 1d; }
 		}
 
 		public bool IsZero() {

@@ -58,7 +58,7 @@ namespace Sellania.Tests.MCProp
         public void ListCovarianceOfResultsSharingAnInput()
         {
             var a = Normal(1, 0.5);
-            UncList l = new[] { 2 * a + Normal(0, 1), 3 * a - Normal(4, 1), (UncNumber)7 };
+            UncList l = new[] { 2 * a + Normal(0, 1), (3 * a).Subtract(Normal(4, 1)), (UncNumber)7 };
             Number[][] cov = l.GetCovariance();
             double n = Global.n;
             // cov(2a + b, 3a - c) = 6 var(a) = 1.5; var(2a + b) = 2.
@@ -75,7 +75,7 @@ namespace Sellania.Tests.MCProp
         {
             var x = Normal(1, 0.1);
             var y = Normal(-2, 0.3);
-            UncList l = new[] { 2 * x + 3 * y + 1, x - y };
+            UncList l = new[] { 2 * x + 3 * y + 1, x.Subtract(y) };
             Number[][] j = Unc.GetJacobi(l);
             Assert.Equal(2, j[0].Length);
             // Columns follow the inputs in the order they were registered: x, then y.
@@ -144,15 +144,16 @@ namespace Sellania.Tests.MCProp
         [Fact]
         public void MklAndManagedPathsAgree()
         {
-            var a = Normal(0.5, 0.1);
-            var b = Normal(2, 0.2);
+            // Narrow enough that every sample stays inside the domains (asin, acosh, atanh).
+            var a = Normal(0.5, 0.05);
+            var b = Normal(2, 0.1);
             Func<UncNumber, UncNumber, UncNumber>[] fs =
             {
-                (p, q) => p + q, (p, q) => p - q, (p, q) => -p * q, (p, q) => p / q, (p, q) => p.Pow(q),
+                (p, q) => p + q, (p, q) => p.Subtract(q), (p, q) => p.Negative() * q, (p, q) => p / q, (p, q) => p.Pow(q),
                 (p, q) => p.Pow(3), (p, q) => p.Exp().Log() + q.Log10(), (p, q) => p.Sqrt().Abs(),
                 (p, q) => p.Sin() + p.Cos() + p.Tan(), (p, q) => p.Asin() + p.Acos() + p.Atan(),
                 (p, q) => p.Sinh() + p.Cosh() + p.Tanh(), (p, q) => p.Asinh() + q.Acosh() + p.Atanh(),
-                (p, q) => p.Atan2(q), (p, q) => (p - 0.5).Sign(),
+                (p, q) => p.Atan2(q), (p, q) => p.Subtract(0.5).Sign(),
             };
             bool mkl = Global.UseIntelMKL;
             try
