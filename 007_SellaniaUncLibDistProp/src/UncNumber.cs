@@ -381,7 +381,7 @@ namespace Sellania.UncLib.DistProp
         {
             using (MemoryStream stream = new MemoryStream(data))
             {
-                return (UncNumber)new BinaryFormatter().Deserialize(stream);
+                return Sorted((UncNumber)new BinaryFormatter().Deserialize(stream));
             }
         }
 
@@ -408,8 +408,16 @@ namespace Sellania.UncLib.DistProp
         {
             using (StringReader reader = new StringReader(xml))
             {
-                return (UncNumber)new XmlSerializer(typeof(UncNumber)).Deserialize(reader);
+                return Sorted((UncNumber)new XmlSerializer(typeof(UncNumber)).Deserialize(reader));
             }
+        }
+
+        /// <summary>
+        /// a with its inputs sorted by the InternalIds they were given in this process.
+        /// </summary>
+        private static UncNumber Sorted(UncNumber a)
+        {
+            return FromPoly(a.ToPoly(), a.Dependencies);
         }
         #endregion
 
