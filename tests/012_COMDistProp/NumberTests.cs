@@ -41,5 +41,21 @@ namespace Sellania.Tests.COMDistProp
             Assert.Equal(0, d.GetStdUnc().DblValue());
             Assert.Equal(Math.Sqrt(0.1 * 0.1 + 0.2 * 0.2), x.Add(y).Negative().GetStdUnc().DblValue(), 12);
         }
+
+        [Fact]
+        public void UncertaintyBudgetAgainstInputsHeldInAnotherWrapper()
+        {
+            RealUncNumber x = Input(2, 0.1), y = Input(3, 0.2);
+            var three = new RealUncNumber();
+            three.InitDbl(3);
+            RealUncNumber f = x.Multiply(three).Add(y);
+            var inputs = new RealUncArray();
+            inputs.Init1dData(new[] { x, y });
+            // Any IDistProp serves as the other side: here an array holding the inputs.
+            Assert.Equal(new double[] { 3, 1 }, f.GetJacobi2(inputs).DblValue());
+            double[] budget = f.GetUncComponent(inputs).DblValue();
+            Assert.Equal(0.3, budget[0], 12);
+            Assert.Equal(0.2, budget[1], 12);
+        }
     }
 }
