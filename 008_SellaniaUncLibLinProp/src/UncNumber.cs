@@ -579,8 +579,8 @@ namespace Sellania.UncLib.LinProp
 
         #region Serialization
         /// <summary>
-        /// Writes the value and, per input, its id, description, mean, standard deviation,
-        /// inverse dof and component; counts as 7-bit encoded ints.
+        /// Writes the value and, per input, its record (Misc.Input: id, description, inverse dof),
+        /// mean, standard deviation and component; counts as 7-bit encoded ints.
         /// </summary>
         public void BinaryWriteDataTo(BinaryWriter writer)
         {
@@ -591,13 +591,14 @@ namespace Sellania.UncLib.LinProp
             w.Write7BitEncodedInt(d.Length);
             foreach (var dep in d)
             {
-                byte[] id = dep.Input.Id.ToByteArray();
+                var input = new Misc.Input { Id = dep.Input.Id, Description = dep.Input.Description, IDof = dep.IDof };
+                byte[] id = input.Id.ToByteArray();
                 w.Write7BitEncodedInt(id.Length);
                 w.Write(id);
-                w.Write(dep.Input.Description ?? "");
+                w.Write(input.Description ?? "");
+                w.Write(input.IDof);
                 w.Write(dep.Input.Distribution.Mean);
                 w.Write(dep.Input.Distribution.Std);
-                w.Write(Misc.Dependencies.GetIDof(dep.InternalId));
                 w.Write(dep.Jacobi_InputStdUnc);
             }
             w.Flush();
@@ -616,16 +617,15 @@ namespace Sellania.UncLib.LinProp
             var cs = new double[n];
             for (int i = 0; i < n; i++)
             {
-                var id = new InputId(r.ReadBytes(r.Read7BitEncodedInt()));
-                string desc = r.ReadString();
-                double mean = r.ReadDouble(), std = r.ReadDouble(), idof = r.ReadDouble();
+                var input = new Misc.Input { Id = new InputId(r.ReadBytes(r.Read7BitEncodedInt())), Description = r.ReadString(), IDof = r.ReadDouble() };
+                double mean = r.ReadDouble(), std = r.ReadDouble();
                 ids[i] = DependsOn.GetInternalId2(new InputDistribution
                 {
-                    Id = id,
-                    Description = desc,
+                    Id = input.Id,
+                    Description = input.Description,
                     Distribution = new NormalDistribution(mean, std)
                 });
-                if (idof != 0) Misc.Dependencies.SetIDof(ids[i], idof);
+                if (input.IDof != 0) Misc.Dependencies.SetIDof(ids[i], input.IDof);
                 cs[i] = r.ReadDouble();
             }
             System.Array.Sort(ids, cs);
