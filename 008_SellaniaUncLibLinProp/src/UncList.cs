@@ -146,6 +146,23 @@ namespace Sellania.UncLib.LinProp
         }
         #endregion
 
+        #region Init
+        /// <summary>
+        /// To first order the shared Student-t factor sqrt(nu / chi2) is 1 and adds no component,
+        /// so the elements are the multivariate normal ones, and its N base inputs carry the
+        /// inverse degrees of freedom idof instead.
+        /// </summary>
+        public override void InitMultivariateT(Number[] values, Number[][] covariance, double idof, InputId id, string desc)
+        {
+            InitMultivariateNormal(values, covariance, id, desc);
+            if (idof <= 0) return;
+            foreach (var x in data)
+            {
+                foreach (var d in x.Dependencies) d.IDof = idof;
+            }
+        }
+        #endregion
+
         #region Budget
         /// <summary>
         /// One row per input any element uses, with the magnitude of its component and its share of

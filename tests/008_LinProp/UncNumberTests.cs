@@ -199,5 +199,17 @@ namespace Sellania.Tests.LinProp
             UncNumber g = Const2018<UncNumber>.G;
             Assert.Equal(0, UncNumber.Covariance(g, alpha) / (g.StdUnc * alpha.StdUnc), 12);
         }
+
+        [Fact]
+        public void MultivariateTKeepsTheCovarianceAndCarriesTheDof()
+        {
+            var l = new UncList();
+            l.InitMultivariateT(new Number[] { 1, 2 }, new[] { new Number[] { 4, 1 }, new Number[] { 1, 2 } }, 0.1, default(InputId), "t");
+            var cov = l.GetCovariance();
+            Assert.Equal(new[] { 4.0, 1.0, 1.0, 2.0 }, new[] { cov[0][0], cov[0][1], cov[1][0], cov[1][1] }.Select(c => Math.Round(c.Value, 12)));
+            Assert.Equal(0.1, l.data[0].IDof, 12);
+            // Welch-Satterthwaite over the Cholesky components 0.5 and sqrt(1.75) of element 1.
+            Assert.Equal(0.1 * (Math.Pow(0.5, 4) + 1.75 * 1.75) / 4, l.data[1].IDof, 12);
+        }
     }
 }
