@@ -167,6 +167,16 @@ namespace Sellania.Tests.LinProp
             var z = new UncNumber();
             z.Init(1, new[] { a, b }, new[] { 2.0, -1.0 });
             Assert.Equal(Math.Sqrt(0.04 + 0.04), z.StdUnc, 12);
+            // Both ways of summing more than two terms agree; a cancels out.
+            var c = Input(1, 0.3, "c");
+            var z4 = new UncNumber();
+            z4.Init(1, new[] { a, c, a }, new[] { 1.0, 2.0, -1.0 });
+            Global.UseChainRule4 = false;
+            var zp = new UncNumber();
+            zp.Init(1, new[] { a, c, a }, new[] { 1.0, 2.0, -1.0 });
+            Global.UseChainRule4 = true;
+            Assert.Equal(z4.Dependencies.Select(d => d.InternalId), zp.Dependencies.Select(d => d.InternalId));
+            Assert.Equal(0.6, zp.StdUnc, 12);
             Assert.Equal(3 * 0.08 * 0.08, z.GetMoment(4), 12);
             Assert.Equal(0, z.GetMoment(3));
             // An uncertain exponent adds f * ln(x) as its sensitivity.

@@ -33,7 +33,7 @@ namespace Sellania.UncLib.LinProp.Misc
         #region Linear combination
         /// <summary>
         /// Sum of der[k] * x[k] over the sparse lists x (null entries are constants); null when
-        /// nothing remains.
+        /// nothing remains. Global.UseChainRule4 picks how more than two terms are summed.
         /// </summary>
         internal static Dependencies Combine(double[] der, Dependencies[] x)
         {
@@ -41,6 +41,14 @@ namespace Sellania.UncLib.LinProp.Misc
             int n = x.Length;
             if (n == 1) return Scale(der[0], x[0]);
             if (n == 2) return Merge(der[0], x[0], der[1], x[1]);
+            if (!Global.UseChainRule4)
+            {
+                // Pairwise: one sorted walk per further term.
+                Dependencies res = Scale(der[0], x[0]);
+                for (int k = 1; k < n; k++) res = Merge(1, res, der[k], x[k]);
+                return res;
+            }
+            // UseChainRule4: all terms are summed by InternalId at once, then sorted.
             var sum = new Dictionary<int, double>();
             for (int k = 0; k < n; k++)
             {
