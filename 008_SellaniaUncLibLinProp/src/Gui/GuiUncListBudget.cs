@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Sellania.UncLib.Core.Unc;
+using Sellania.UncLib.LinProp.Gui.AdvDataGridView;
+
+namespace Sellania.UncLib.LinProp.Gui
+{
+    /// <summary>
+    /// Shows the uncertainty budgets of several UncNumbers side by side: a row per input of any
+    /// of them, with its component and percentage for each value, headed by its info.
+    /// </summary>
+    public class GuiUncListBudget : UserControl
+    {
+        private readonly TreeGridView grid = new TreeGridView();
+        private string[] infos = new string[0];
+        private UncNumber[] values = new UncNumber[0];
+        private UnknownIdDecoderDelegate unknownIdDecoder;
+
+        public GuiUncListBudget()
+        {
+            grid.Dock = DockStyle.Fill;
+            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
+            grid.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
+            grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            Controls.Add(grid);
+        }
+
+        /// <summary>
+        /// One header per value, put before its column titles.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string[] Infos
+        {
+            get { return infos; }
+            set
+            {
+                infos = value;
+                UpdateBudget();
+            }
+        }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public UncNumber[] Values
+        {
+            get { return values; }
+            set
+            {
+                values = value;
+                UpdateBudget();
+            }
+        }
+
+        /// <summary>
+        /// Gives the description of an input that has none.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public UnknownIdDecoderDelegate UnknownIdDecoder
+        {
+            get { return unknownIdDecoder; }
+            set
+            {
+                unknownIdDecoder = value;
+                UpdateBudget();
+            }
+        }
+
+        private void UpdateBudget()
+        {
+            int n = values.Length;
+            grid.Nodes.Clear();
+            grid.Columns.Clear();
+            GuiUncBudget.AddColumn(grid, "Description", null);
+            GuiUncBudget.AddColumn(grid, "ID", null);
+            for (int i = 0; i < n; i++)
+            {
+                string info = i < infos.Length ? infos[i] : "";
+                GuiUncBudget.AddColumn(grid, info + "Unc. Component", "g4");
+                GuiUncBudget.AddColumn(grid, info + "Percentage (%)", "f2");
+            }
+            foreach (var item in GetFlatUncListBudget())
+            {
+                var cells = new object[1 + 2 * n];
+                cells[0] = item.ID.ToString();
+                for (int i = 0; i < n; i++)
+                {
+                    cells[1 + 2 * i] = item.UncComponent[i];
+                    cells[2 + 2 * i] = item.UncPercentage[i];
+                }
+                grid.AddNode(null, GuiUncBudget.Describe(unknownIdDecoder, item.ID, item.Description), cells);
+            }
+            grid.ShowNodes();
+        }
+
+        /// <summary>
+        /// A row per input, in the order the budgets of the values name them; an input that does
+        /// not reach a value has a zero component there.
+        /// </summary>
+        private List<FlatUncListBudgetItem> GetFlatUncListBudget()
+        {
+            var items = new List<FlatUncListBudgetItem>();
+            var byId = new Dictionary<InputId, FlatUncListBudgetItem>();
+            for (int i = 0; i < values.Length; i++)
+            {
+                foreach (var b in values[i].GetFlatUncBudget())
+                {
+                    FlatUncListBudgetItem item;
+                    if (!byId.TryGetValue(b.ID, out item))
+                    {
+                        item = new FlatUncListBudgetItem
+                        {
+                            ID = b.ID,
+                            Description = b.Description,
+                            UncComponent = new double[values.Length],
+                            UncPercentage = new double[values.Length]
+                        };
+                        byId.Add(b.ID, item);
+                        items.Add(item);
+                    }
+                    item.UncComponent[i] = b.UncComponent;
+                    item.UncPercentage[i] = b.UncPercentage;
+                }
+            }
+            return items;
+        }
+    }
+}
