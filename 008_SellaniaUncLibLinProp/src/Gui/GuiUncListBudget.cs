@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Sellania.UncLib.Core.Unc;
 using Sellania.UncLib.LinProp.Gui.AdvDataGridView;
 
 namespace Sellania.UncLib.LinProp.Gui
@@ -78,7 +76,7 @@ namespace Sellania.UncLib.LinProp.Gui
                 GuiUncBudget.AddColumn(grid, info + "Unc. Component", "g4");
                 GuiUncBudget.AddColumn(grid, info + "Percentage (%)", "f2");
             }
-            foreach (var item in GetFlatUncListBudget())
+            foreach (var item in ((UncList)values).GetFlatUncListBudget())
             {
                 var cells = new object[1 + 2 * n];
                 cells[0] = item.ID.ToString();
@@ -90,38 +88,6 @@ namespace Sellania.UncLib.LinProp.Gui
                 grid.AddNode(null, GuiUncBudget.Describe(unknownIdDecoder, item.ID, item.Description), cells);
             }
             grid.ShowNodes();
-        }
-
-        /// <summary>
-        /// A row per input, in the order the budgets of the values name them; an input that does
-        /// not reach a value has a zero component there.
-        /// </summary>
-        private List<FlatUncListBudgetItem> GetFlatUncListBudget()
-        {
-            var items = new List<FlatUncListBudgetItem>();
-            var byId = new Dictionary<InputId, FlatUncListBudgetItem>();
-            for (int i = 0; i < values.Length; i++)
-            {
-                foreach (var b in values[i].GetFlatUncBudget())
-                {
-                    FlatUncListBudgetItem item;
-                    if (!byId.TryGetValue(b.ID, out item))
-                    {
-                        item = new FlatUncListBudgetItem
-                        {
-                            ID = b.ID,
-                            Description = b.Description,
-                            UncComponent = new double[values.Length],
-                            UncPercentage = new double[values.Length]
-                        };
-                        byId.Add(b.ID, item);
-                        items.Add(item);
-                    }
-                    item.UncComponent[i] = b.UncComponent;
-                    item.UncPercentage[i] = b.UncPercentage;
-                }
-            }
-            return items;
         }
     }
 }
