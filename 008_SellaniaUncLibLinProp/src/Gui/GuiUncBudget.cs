@@ -21,7 +21,6 @@ namespace Sellania.UncLib.LinProp.Gui
             grid.Dock = DockStyle.Fill;
             grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             AddColumn(grid, "Description", null);
-            AddColumn(grid, "ID", null);
             AddColumn(grid, "Distribution", null);
             AddColumn(grid, "Value", "g6");
             AddColumn(grid, "Std. Unc.", "g4");
@@ -29,6 +28,8 @@ namespace Sellania.UncLib.LinProp.Gui
             AddColumn(grid, "Unc. Component", "g4");
             AddColumn(grid, "Percentage (%)", "f2");
             AddColumn(grid, "Dof", "g4");
+            // The long ids come last, so the numbers stay in view.
+            AddColumn(grid, "ID", null);
             Controls.Add(grid);
         }
 
@@ -62,8 +63,8 @@ namespace Sellania.UncLib.LinProp.Gui
 
         public bool ShowIdColumn
         {
-            get { return grid.Columns[1].Visible; }
-            set { grid.Columns[1].Visible = value; }
+            get { return grid.Columns[8].Visible; }
+            set { grid.Columns[8].Visible = value; }
         }
 
         /// <summary>
@@ -99,7 +100,7 @@ namespace Sellania.UncLib.LinProp.Gui
             var tree = item as TreeUncBudgetItem;
             if (tree != null && tree.SubItems != null && tree.SubItems.Length > 0)
             {
-                var node = grid.AddNode(parent, tree.ShortDescription, null, null, null, null, null, item.UncComponent, item.UncPercentage, null);
+                var node = grid.AddNode(parent, tree.ShortDescription, null, null, null, null, item.UncComponent, item.UncPercentage, null, null);
                 foreach (var sub in tree.SubItems)
                 {
                     AddItem(node, sub);
@@ -108,8 +109,8 @@ namespace Sellania.UncLib.LinProp.Gui
             else
             {
                 string text = tree != null && !string.IsNullOrEmpty(tree.ShortDescription) ? tree.ShortDescription : Describe(unknownIdDecoder, item.ID, item.Description);
-                grid.AddNode(parent, text, item.ID.ToString(), item.Distribution, item.InputValue, item.InputStdUnc,
-                    item.Sensitivity, item.UncComponent, item.UncPercentage, item.Dof);
+                grid.AddNode(parent, text, item.Distribution, item.InputValue, item.InputStdUnc, item.Sensitivity,
+                    item.UncComponent, item.UncPercentage, item.Dof, item.ID.ToString());
             }
         }
 

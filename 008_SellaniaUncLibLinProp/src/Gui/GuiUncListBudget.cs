@@ -69,22 +69,22 @@ namespace Sellania.UncLib.LinProp.Gui
             grid.Nodes.Clear();
             grid.Columns.Clear();
             GuiUncBudget.AddColumn(grid, "Description", null);
-            GuiUncBudget.AddColumn(grid, "ID", null);
             for (int i = 0; i < n; i++)
             {
                 string info = i < infos.Length ? infos[i] : "";
                 GuiUncBudget.AddColumn(grid, info + "Unc. Component", "g4");
                 GuiUncBudget.AddColumn(grid, info + "Percentage (%)", "f2");
             }
+            GuiUncBudget.AddColumn(grid, "ID", null);
             foreach (var item in ((UncList)values).GetFlatUncListBudget())
             {
                 var cells = new object[1 + 2 * n];
-                cells[0] = item.ID.ToString();
                 for (int i = 0; i < n; i++)
                 {
-                    cells[1 + 2 * i] = item.UncComponent[i];
-                    cells[2 + 2 * i] = item.UncPercentage[i];
+                    cells[2 * i] = item.UncComponent[i];
+                    cells[1 + 2 * i] = item.UncPercentage[i];
                 }
+                cells[2 * n] = item.ID.ToString();
                 grid.AddNode(null, GuiUncBudget.Describe(unknownIdDecoder, item.ID, item.Description), cells);
             }
             grid.ShowNodes();
