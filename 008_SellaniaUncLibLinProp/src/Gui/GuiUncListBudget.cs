@@ -20,7 +20,8 @@ namespace Sellania.UncLib.LinProp.Gui
             grid.Dock = DockStyle.Fill;
             grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             grid.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
-            grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            // Mono does not size the headers to their lines; UpdateBudget sets the height.
+            grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             Controls.Add(grid);
         }
 
@@ -76,6 +77,12 @@ namespace Sellania.UncLib.LinProp.Gui
                 GuiUncBudget.AddColumn(grid, info + "Percentage (%)", "f2");
             }
             GuiUncBudget.AddColumn(grid, "ID", null);
+            int lines = 1;
+            foreach (DataGridViewColumn c in grid.Columns)
+            {
+                lines = System.Math.Max(lines, c.HeaderText.Split('\n').Length);
+            }
+            grid.ColumnHeadersHeight = lines * grid.Font.Height + 8;
             foreach (var item in ((UncList)values).GetFlatUncListBudget())
             {
                 var cells = new object[1 + 2 * n];
