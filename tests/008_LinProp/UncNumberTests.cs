@@ -167,6 +167,16 @@ namespace Sellania.Tests.LinProp
             var z = new UncNumber();
             z.Init(1, new[] { a, b }, new[] { 2.0, -1.0 });
             Assert.Equal(Math.Sqrt(0.04 + 0.04), z.StdUnc, 12);
+            // Both ways of summing more than two terms agree; a cancels out.
+            var c = Input(1, 0.3, "c");
+            var z4 = new UncNumber();
+            z4.Init(1, new[] { a, c, a }, new[] { 1.0, 2.0, -1.0 });
+            Global.UseChainRule4 = false;
+            var zp = new UncNumber();
+            zp.Init(1, new[] { a, c, a }, new[] { 1.0, 2.0, -1.0 });
+            Global.UseChainRule4 = true;
+            Assert.Equal(z4.Dependencies.Select(d => d.InternalId), zp.Dependencies.Select(d => d.InternalId));
+            Assert.Equal(0.6, zp.StdUnc, 12);
             Assert.Equal(3 * 0.08 * 0.08, z.GetMoment(4), 12);
             Assert.Equal(0, z.GetMoment(3));
             // An uncertain exponent adds f * ln(x) as its sensitivity.
@@ -198,6 +208,18 @@ namespace Sellania.Tests.LinProp
             Assert.Equal(1, mu0.StdUnc / mu0.Value / 0.150e-9, 9);
             UncNumber g = Const2018<UncNumber>.G;
             Assert.Equal(0, UncNumber.Covariance(g, alpha) / (g.StdUnc * alpha.StdUnc), 12);
+        }
+
+        [Fact]
+        public void MultivariateTKeepsTheCovarianceAndCarriesTheDof()
+        {
+            var l = new UncList();
+            l.InitMultivariateT(new Number[] { 1, 2 }, new[] { new Number[] { 4, 1 }, new Number[] { 1, 2 } }, 0.1, default(InputId), "t");
+            var cov = l.GetCovariance();
+            Assert.Equal(new[] { 4.0, 1.0, 1.0, 2.0 }, new[] { cov[0][0], cov[0][1], cov[1][0], cov[1][1] }.Select(c => Math.Round(c.Value, 12)));
+            Assert.Equal(0.1, l.data[0].IDof, 12);
+            // Welch-Satterthwaite over the Cholesky components 0.5 and sqrt(1.75) of element 1.
+            Assert.Equal(0.1 * (Math.Pow(0.5, 4) + 1.75 * 1.75) / 4, l.data[1].IDof, 12);
         }
     }
 }
