@@ -12,12 +12,6 @@ namespace Sellania.UncLib.Optimization
 
   public delegate void StoreTempDebugInfoFunction(BackgroundWorker worker, DoWorkEventArgs e);
 
-  public enum Algorithm
-  {
-    LevenbergMarquardt,
-    TrustRegion,
-  }
-
   public enum ComputeInvJacobiAlgorithm
   {
     Cholesky,
