@@ -46,6 +46,8 @@ public partial class alglib
             /// <summary>The m x n Jacobian at x, j[i, k] = dfi/dxk.</summary>
             public double[,] j;
 
+            // The sizes, the stopping rule, the bounds, the stage reached, the damping lambda and
+            // the best point so far: xk with its F (fk), functions (fik) and Jacobian (jk).
             internal int n, m, maxits, stage, iterations;
             internal double epsg, epsf, epsx, lambda, fk;
             internal bool xrep;
@@ -164,7 +166,7 @@ public partial class alglib
                         continue;
 
                     case StageNeedFij:
-                        System.Array.Copy(s.xk, s.x, s.n);
+                        Array.Copy(s.xk, s.x, s.n);
                         s.needfij = true;
                         s.stage = StageFij;
                         return true;
@@ -197,14 +199,14 @@ public partial class alglib
                             step += (s.x[i] - s.xk[i]) * (s.x[i] - s.xk[i]);
                             norm += s.xk[i] * s.xk[i];
                         }
-                        bool stop = System.Math.Sqrt(step) <= s.epsx * (1 + System.Math.Sqrt(norm))
-                            || s.fk - s.f <= s.epsf * System.Math.Max(System.Math.Max(System.Math.Abs(s.fk), System.Math.Abs(s.f)), 1)
+                        bool stop = Math.Sqrt(step) <= s.epsx * (1 + Math.Sqrt(norm))
+                            || s.fk - s.f <= s.epsf * Math.Max(Math.Max(Math.Abs(s.fk), Math.Abs(s.f)), 1)
                             || s.f == 0
                             || (s.maxits > 0 && s.iterations + 1 >= s.maxits);
                         s.iterations++;
                         s.xk = (double[])s.x.Clone();
                         s.fk = s.f;
-                        s.lambda = System.Math.Max(s.lambda / 10, 1e-15);
+                        s.lambda = Math.Max(s.lambda / 10, 1e-15);
                         s.stage = stop ? StageDone : StageNeedFij;
                         if (s.xrep)
                         {
@@ -271,7 +273,7 @@ public partial class alglib
                 }
                 gNorm += g[i] * g[i];
             }
-            if (gNorm == 0 || System.Math.Sqrt(gNorm) <= s.epsg)
+            if (gNorm == 0 || Math.Sqrt(gNorm) <= s.epsg)
             {
                 return Finish(s);
             }
@@ -286,7 +288,7 @@ public partial class alglib
                     {
                         sum -= a[i, k] * a[l, k];
                     }
-                    a[i, l] = i == l ? System.Math.Sqrt(sum) : sum / a[l, l];
+                    a[i, l] = i == l ? Math.Sqrt(sum) : sum / a[l, l];
                 }
             }
             double[] d = new double[n];
@@ -316,7 +318,7 @@ public partial class alglib
                 step += (s.x[i] - s.xk[i]) * (s.x[i] - s.xk[i]);
                 norm += s.xk[i] * s.xk[i];
             }
-            if (System.Math.Sqrt(step) > s.epsx * (1 + System.Math.Sqrt(norm)))
+            if (Math.Sqrt(step) > s.epsx * (1 + Math.Sqrt(norm)))
             {
                 s.needf = true;
                 s.stage = StageTrialF;
@@ -330,14 +332,14 @@ public partial class alglib
         /// </summary>
         private static bool Finish(minlmstate s)
         {
-            System.Array.Copy(s.xk, s.x, s.n);
+            Array.Copy(s.xk, s.x, s.n);
             s.stage = StageDone;
             return false;
         }
 
         private static double Clip(minlmstate s, int i, double value)
         {
-            return System.Math.Min(System.Math.Max(value, s.bndl[i]), s.bndu[i]);
+            return Math.Min(Math.Max(value, s.bndl[i]), s.bndu[i]);
         }
 
         #endregion

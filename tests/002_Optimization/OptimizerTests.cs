@@ -163,7 +163,9 @@ namespace Sellania.Tests.Optimization
             }
             double[] stored = (double[])state.x.Clone();
 
-            // Written: the state goes to the file, and the function and the debug hook see x.
+            // Written: the state goes to the file, and the function and the debug hook see x. The
+            // optimizer writes it only 12 hours after the last time, so the writer is called here
+            // with a last time long past.
             var seen = new List<double[]>();
             bool debugInfo = false;
             StoreTempDebugInfoFunction hook = (w, e) => debugInfo = true;
