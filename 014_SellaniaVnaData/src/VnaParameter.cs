@@ -207,7 +207,7 @@ namespace Sellania.Vna.Data
 
         /// <summary>Returns an n x n matrix of s-parameters</summary>
         /// <param name="ports">List of port indices</param>
-        public static VnaParameter[,] SParameterMatrix(int[] ports)
+        public static VnaParameter[,] SParameterMatrix(params int[] ports)
         {
             return SParameterMatrix(VnaPortDescription.Convert(ports));
         }
@@ -301,7 +301,7 @@ namespace Sellania.Vna.Data
 
         /// <summary>Returns an n x (2n-1) matrix of s-parameters and switch terms measurements</summary>
         /// <param name="ports">List of port indices</param>
-        public static VnaParameter[,] SParameterMatrixAndSwitchTerms(int[] ports)
+        public static VnaParameter[,] SParameterMatrixAndSwitchTerms(params int[] ports)
         {
             return SParameterMatrixAndSwitchTerms(VnaPortDescription.Convert(ports));
         }
@@ -378,7 +378,7 @@ namespace Sellania.Vna.Data
 
         /// <summary>Returns an n x (n+1) matrix of s-parameters and reference receiver measurements</summary>
         /// <param name="ports">List of port indices</param>
-        public static VnaParameter[,] SParameterMatrixAndReferenceReceiver(int[] ports)
+        public static VnaParameter[,] SParameterMatrixAndReferenceReceiver(params int[] ports)
         {
             return SParameterMatrixAndReferenceReceiver(VnaPortDescription.Convert(ports));
         }
@@ -408,7 +408,7 @@ namespace Sellania.Vna.Data
 
         /// <summary>Returns an n x 2n matrix of s-parameters, reference receiver and switch terms measurements</summary>
         /// <param name="ports">List of port indices</param>
-        public static VnaParameter[,] SParameterMatrixReferenceReceiverAndSwitchTerms(int[] ports)
+        public static VnaParameter[,] SParameterMatrixReferenceReceiverAndSwitchTerms(params int[] ports)
         {
             return SParameterMatrixReferenceReceiverAndSwitchTerms(VnaPortDescription.Convert(ports));
         }
@@ -492,7 +492,7 @@ namespace Sellania.Vna.Data
 
         /// <summary>Returns an 2n x n parameter matrix of test and reference receivers</summary>
         /// <param name="ports">List of port indices</param>
-        public static VnaParameter[,] TestAndReferenceReceivers(int[] ports)
+        public static VnaParameter[,] TestAndReferenceReceivers(params int[] ports)
         {
             return TestAndReferenceReceivers(VnaPortDescription.Convert(ports));
         }

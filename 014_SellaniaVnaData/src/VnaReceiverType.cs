@@ -9,6 +9,7 @@ namespace Sellania.Vna.Data
 		// Summary:
 		//     The receiver type is undefined (a parameter is missing). 
 		one,
+		None = one,
 		// Summary:
 		//     The receiver type is B or Ref2 (in reflectometer systems).
 		//     <para>Ref2</para> is the signal from the coupler in the transmission section.

@@ -714,6 +714,31 @@ namespace Sellania.Vna.Data
             return true;
         }
 
+        /// <summary>
+        /// Power absorbed by each port while it drives, Re(V I*) at that port: with V = sqrt(Zr)
+        /// (a + b) and I = (a - b) / sqrt(Zr) this is |a|^2 - |b|^2 for a real Zr. The result is
+        /// [frequency][driven port]; sourcePorts lists the driven ports.
+        /// </summary>
+        public static T[][] Power<T>(WaveParamData<T> x, out VnaPortDescription[] sourcePorts)
+            where T : IRealNumber<T>, new()
+        {
+            int nports = x.NPorts;
+            sourcePorts = x.Ports;
+            T[][] power = new T[x.NFreq][];
+            for (int f = 0; f < x.NFreq; f++)
+            {
+                power[f] = new T[nports];
+                for (int j = 0; j < nports; j++)
+                {
+                    Complex<T> a = x.A[f][j][j];
+                    Complex<T> b = x.B[f][j][j];
+                    Complex<T> sz = x.PortZr[j].Sqrt();
+                    power[f][j] = (sz / sz.Conj() * (a + b) * (a - b).Conj()).real;
+                }
+            }
+            return power;
+        }
+
         #region PRIVATE METHODS
 
         /// <summary>

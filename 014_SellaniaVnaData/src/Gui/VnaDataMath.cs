@@ -195,13 +195,13 @@ namespace Sellania.Vna.Data.Gui
 								dBmFormat = "(dB)";
 								squareFormat = "";
 							}
-							else if (Parameter.DenRcv == VnaSIFormat.Base)
+							else if (Parameter.DenRcv == VnaReceiverType.None)
 							{
 								meterFormat = "(V/sqrt(kΩ))"; // this is full power not RMS
 								dBmFormat = "(dBm)";
 								squareFormat = "(mW)";
 							}
-							else if (Parameter.NumRcv == VnaSIFormat.Base)
+							else if (Parameter.NumRcv == VnaReceiverType.None)
 							{
 								meterFormat = "(sqrt(kΩ)/V)";
 								dBmFormat = "(dBm)";

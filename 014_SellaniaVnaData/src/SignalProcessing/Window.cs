@@ -4,6 +4,13 @@ namespace Sellania.Vna.Data.SignalProcessing {
     /// </summary>
     public class TriangleWindow : Window {
         public TriangleWindow() { }
+
+        /// <summary>Applies the window w[k] = 1 - |2k/(N-1) - 1| to an array of N values</summary>
+        /// <param name="data">data values</param>
+        /// <returns>windowed data</returns>
+        public override T[] Apply<T>(T[] data) {
+            return Scale(data, x => 1.0 - System.Math.Abs(x));
+        }
     }
 
     /// <summary>
@@ -31,6 +38,19 @@ namespace Sellania.Vna.Data.SignalProcessing {
             // The array is stored as given, not copied, so later changes by the caller show
             // through.
             Coefficients = coefficients;
+        }
+
+        /// <summary>Applies the window w[k] = sum_m (-1)^m a_m cos(2 pi m k/(N-1)) to an array of N values</summary>
+        /// <param name="data">data values</param>
+        /// <returns>windowed data</returns>
+        public override T[] Apply<T>(T[] data) {
+            return Scale(data, x => {
+                // x = 2k/(N-1) - 1, so 2 pi m k/(N-1) = pi m (x + 1).
+                double w = 0;
+                for (int m = 0; m < Coefficients.Length; m++)
+                    w += (m % 2 == 0 ? 1 : -1) * Coefficients[m] * System.Math.Cos(System.Math.PI * m * (x + 1));
+                return w;
+            });
         }
     }
 

@@ -16,6 +16,23 @@ namespace Sellania.Vna.Data.SignalProcessing {
         public KaiserWindow(double beta) {
             Beta = beta;
         }
+
+        /// <summary>Applies the window w[k] = I0(beta sqrt(1 - (2k/(N-1) - 1)^2)) / I0(beta) to an array of N values</summary>
+        /// <param name="data">data values</param>
+        /// <returns>windowed data</returns>
+        public override T[] Apply<T>(T[] data) {
+            return Scale(data, x => BesselI0(Beta * System.Math.Sqrt(System.Math.Max(0, 1 - x * x))) / BesselI0(Beta));
+        }
+
+        /// <summary>Modified Bessel function of the first kind and order 0 (power series)</summary>
+        private static double BesselI0(double x) {
+            double sum = 1, term = 1, q = x * x / 4;
+            for (int k = 1; k < 500 && term > 1e-17 * sum; k++) {
+                term *= q / ((double)k * k);
+                sum += term;
+            }
+            return sum;
+        }
     }
 
     /// <summary>

@@ -35,6 +35,23 @@ namespace Sellania.Vna.Data.SignalProcessing
             return result;
         }
 
+
+        /// <summary>
+        /// Multiplies data[k] by w(x) with x = 2k/(N-1) - 1 running from -1 to 1 over the N
+        /// values; a single value is multiplied by w(0).
+        /// </summary>
+        protected static T[] Scale<T>(T[] data, Func<double, double> w) where T : INumber<T>, new()
+        {
+            int n = data.Length;
+            T[] result = new T[n];
+            for (int k = 0; k < n; k++)
+            {
+                T f = new T();
+                f.InitDbl(w(n > 1 ? 2.0 * k / (n - 1) - 1.0 : 0.0));
+                result[k] = data[k].Multiply(f);
+            }
+            return result;
+        }
     }
 
     /// <summary>
