@@ -13,18 +13,16 @@ namespace Sellania.Vna.Data
     {
         #region mass creators
         /// <summary>
-        /// Creates an uncertain object: the value plus a gaussian influence with the given standard
-        /// uncertainty and input id. A number type without uncertainty gets the value only.
+        /// Creates an uncertain object: value + stdunc * x, where x is a new standard normal input
+        /// registered under the input id (so its contribution equals stdunc). A number type
+        /// without uncertainty gets the value only.
         /// </summary>
         /// <param name="description">Description of the influence, or null.</param>
         public static T CreateUncObject<T>(Double value, Double stdunc, InputId id, string description) where T : IRealNumber<T>, new()
         {
-            if (typeof(T) == typeof(UncNumber) && stdunc != 0)
-            {
-                int internalId = HighPerformance.GetInternalId(id);
-                return (T)(object)HighPerformance.CreateUncNumber(value, internalId, stdunc);
-            }
-            return Convert.ToReal<T>(value);
+            T x = new T();
+            x.InitFromDistribution(new StandardNormalDistribution(), id, description);
+            return Convert.ToReal<T>(value).Add(x.Multiply(Convert.ToReal<T>(stdunc)));
         }
         #endregion
 
@@ -32,7 +30,8 @@ namespace Sellania.Vna.Data
         /// <summary>
         /// Writes a vector of numbers with their uncertainty structure: the count, the list of
         /// input ids the vector depends on, then per element the value and its (input index,
-        /// contribution) pairs. Numbers without uncertainty write no pairs.
+        /// contribution) pairs; a contribution is the sensitivity times the input's standard
+        /// deviation. Numbers without uncertainty write no pairs.
         /// </summary>
         public static void FlatVectorToBinaryWriter<T>(T[] v, BinaryWriter writer, bool removeSmallUncInfluences) where T : IRealNumber<T>, new()
         {
@@ -45,7 +44,14 @@ namespace Sellania.Vna.Data
             {
                 if (v[i] is UncNumber)
                 {
-                    ids[i] = HighPerformance.GetInternalIdAndJacobi((UncNumber)(object)v[i], out jacobi[i]);
+                    DependsOn[] deps = ((UncNumber)(object)v[i]).Dependencies;
+                    ids[i] = new int[deps.Length];
+                    jacobi[i] = new double[deps.Length];
+                    for (int k = 0; k < deps.Length; k++)
+                    {
+                        ids[i][k] = deps[k].InternalId;
+                        jacobi[i][k] = deps[k].Jacobi_InputStdUnc;
+                    }
                     if (removeSmallUncInfluences)
                         RemoveSmallInfluencesSub(ref ids[i], ref jacobi[i]);
                 }

@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using Sellania.UncLib.Core;
+using Sellania.UncLib.LinProp;
+using Sellania.Vna.Data;
+using Sellania.Vna.Data.FileIO;
+using Xunit;
+
+namespace Sellania.Tests.VnaData
+{
+    /// <summary>
+    /// A 2-port S-parameter set made in code, saved in each format the extension dispatcher
+    /// (Generic.LoadData) knows and loaded back by file name.
+    /// </summary>
+    public class FileFormatTests
+    {
+        private static readonly double[] Freq = { 1e9, 2e9, 3e9 };
+
+        /// <summary>
+        /// Values with uncertainties; S12 and S21 are the same uncertain number, so their
+        /// difference has no uncertainty as long as the correlation is kept.
+        /// </summary>
+        private static SParamData<UncNumber> Sample()
+        {
+            var s = new SParamData<UncNumber>(Freq, 2, 50.0);
+            for (int f = 0; f < Freq.Length; f++)
+            {
+                s[f, 0, 0] = new Complex<UncNumber>(new UncNumber(0.1 * f + 0.05, 0.001), new UncNumber(-0.2, 0.002));
+                var t = new Complex<UncNumber>(new UncNumber(0.9 - 0.1 * f, 0.003), new UncNumber(0.1 * f, 0.004));
+                s[f, 1, 0] = t;
+                s[f, 0, 1] = t;
+                s[f, 1, 1] = new Complex<UncNumber>(0.3, new UncNumber(0.05, 0.005));
+            }
+            return s;
+        }
+
+        private static void SameValues(SParamData<UncNumber> a, SParamData<UncNumber> b, int digits)
+        {
+            Assert.Equal(a.Frequency, b.Frequency);
+            Assert.Equal(a.NPorts, b.NPorts);
+            for (int p = 0; p < a.NPorts; p++)
+                Assert.Equal(a.PortZr[p].real.Value, b.PortZr[p].real.Value, 9);
+            for (int f = 0; f < a.NFreq; f++)
+                for (int i = 0; i < 2; i++)
+                    for (int j = 0; j < 2; j++)
+                    {
+                        Assert.Equal(a[f, i, j].real.Value, b[f, i, j].real.Value, digits);
+                        Assert.Equal(a[f, i, j].imag.Value, b[f, i, j].imag.Value, digits);
+                    }
+        }
+
+        private static void SameUncertainties(SParamData<UncNumber> a, SParamData<UncNumber> b)
+        {
+            for (int f = 0; f < a.NFreq; f++)
+            {
+                for (int i = 0; i < 2; i++)
+                    for (int j = 0; j < 2; j++)
+                    {
+                        Assert.Equal(a[f, i, j].real.StdUnc, b[f, i, j].real.StdUnc, 9);
+                        Assert.Equal(a[f, i, j].imag.StdUnc, b[f, i, j].imag.StdUnc, 9);
+                    }
+                // The correlation between S21 and S12 is kept.
+                Assert.Equal(0, (b[f, 1, 0].real - b[f, 0, 1].real).StdUnc, 9);
+            }
+        }
+
+        private static string Save(string dir, string name, Action<Stream> save)
+        {
+            string path = Path.Combine(dir, name);
+            save(new FileStream(path, FileMode.Create));
+            return path;
+        }
+
+        [Fact]
+        public void EachFormatKeepsTheData()
+        {
+            string dir = TestTools.NewTempDir();
+            var s = Sample();
+
+            // Own binary format and compressed XML keep values and uncertainties.
+            foreach (string path in new[] {
+                Save(dir, "a.sdatb", fs => Binary.SaveSParamData(fs, s)),
+                Save(dir, "a.sdatx", fs => Xml.SaveSParamData(fs, s)),
+                Save(dir, "a.sdatcv", fs => SParamDataCovarText.Save(fs, s)) })
+            {
+                var r = Generic.LoadSParamData<UncNumber>(path);
+                SameValues(s, r, 9);
+                SameUncertainties(s, r);
+            }
+
+            // Touchstone 1 and 2 and CITI keep the values.
+            foreach (string path in new[] {
+                Save(dir, "a.s2p", fs => Touchstone.Save(fs, s)),
+                Save(dir, "b.ts", fs => Touchstone.Save(fs, s, 2)),
+                Save(dir, "a.cti", fs => CITI.Save(fs, Sellania.Vna.Data.Convert.SParamData2VnaData(s))) })
+            {
+                SameValues(s, Generic.LoadSParamData<UncNumber>(path), 8);
+            }
+
+            // A frequency list gives the frequencies without ports.
+            var fl = Generic.LoadSParamData<Number>(Save(dir, "a.fl", fs => FreqList.Save(fs, s)));
+            Assert.Equal(Freq, fl.Frequency);
+            Assert.Equal(0, fl.NPorts);
+
+            // A ZIP collection of binary items.
+            string zip = Save(dir, "c.zip", fs => SParamDataCollectionBinary.Save(fs, new[] { s, s }, new[] { "x", "y" }));
+            Assert.Equal(new[] { "x.sdatb", "y.sdatb" }, Generic.ListCollectionItems(zip));
+            var item = Generic.LoadCollectionItemAsSParamData<UncNumber>(zip, "y.sdatb");
+            SameValues(s, item, 9);
+            SameUncertainties(s, item);
+        }
+
+        [Fact]
+        public void TouchstoneReadsAHandWrittenFile()
+        {
+            string dir = TestTools.NewTempDir();
+            string path = Path.Combine(dir, "h.s2p");
+            File.WriteAllText(path,
+                "! two-port in MHz, magnitude and angle\n" +
+                "# MHz S MA R 50\n" +
+                "100 0.10 -5 0.95 -20 0.90 -20 0.12 -6\n" +
+                "200 0.11 -9 0.94 -40 0.93 -40 0.13 -11\n");
+            var s = Generic.LoadSParamData<Number>(path);
+            Assert.Equal(new[] { 100e6, 200e6 }, s.Frequency);
+            // S21 is the second pair, S12 the third.
+            Assert.Equal(0.95 * System.Math.Cos(-20 * System.Math.PI / 180), s[0, 1, 0].real.Value, 12);
+            Assert.Equal(0.90 * System.Math.Sin(-20 * System.Math.PI / 180), s[0, 0, 1].imag.Value, 12);
+            Assert.Equal(0.13, s[1, 1, 1].Abs().Value, 12);
+        }
+
+        [Fact]
+        public void UnknownAndUnsupportedExtensions()
+        {
+            string dir = TestTools.NewTempDir();
+            string txt = Path.Combine(dir, "a.txt");
+            File.WriteAllText(txt, "nothing");
+            Assert.Null(Generic.LoadData<Number>(txt));
+
+            string dsd = Path.Combine(dir, "a.dsd");
+            File.WriteAllText(dsd, "nothing");
+            Assert.Throws<NotSupportedException>(() => Generic.LoadData<Number>(dsd));
+        }
+    }
+}
