@@ -1,0 +1,41 @@
+using System.Linq;
+using Sellania.UncLib.Core;
+using Sellania.Vna.Data;
+using Sellania.Vna.Data.MaterialParameters;
+using Xunit;
+
+namespace Sellania.Tests.VnaData
+{
+    /// <summary>Material parameters of a synthetic sample from its forward model.</summary>
+    public class MaterialParamTests
+    {
+        [Fact]
+        public void DirectAndNicholsonRossWeirRecoverThePermittivity()
+        {
+            // er = 4 - 0.1i, ur = 1, 30 mm long (several wavelengths at 10 GHz), reference lines in vacuum.
+            double[] freq = Enumerable.Range(2, 19).Select(i => i * 0.5e9).ToArray();
+            var m = new MaterialParamData<Number>(freq);
+            for (int i = 0; i < freq.Length; i++)
+            {
+                m.RelativePermittivity[i] = new Complex<Number>(4.0, -0.1);
+                m.RelativePermeability[i] = 1.0;
+            }
+            Number length = 0.03;
+            SParamData<Number> s = MaterialParamTools.MaterialParamDataToSParamData(m, 0.0, length, 0.0, 0.0, 1.0);
+
+            foreach (var r in new[] { MaterialParamTools.Direct(s), MaterialParamTools.NicholsonRossWeir(s, length), MaterialParamTools.NewNonIterative(s, length) })
+            {
+                for (int i = 0; i < freq.Length; i++)
+                {
+                    Assert.Equal(4.0, r.RelativePermittivity[i].real.Value, 9);
+                    Assert.Equal(-0.1, r.RelativePermittivity[i].imag.Value, 9);
+                    Assert.Equal(1.0, r.RelativePermeability[i].real.Value, 9);
+                }
+            }
+
+            // Reference impedance other than 1 Ohm is refused.
+            var s50 = new SParamData<Number>(freq, 2, 50.0);
+            Assert.Throws<System.Exception>(() => MaterialParamTools.Direct(s50));
+        }
+    }
+}
