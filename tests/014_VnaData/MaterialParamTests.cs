@@ -1,5 +1,6 @@
 using System.Linq;
 using Sellania.UncLib.Core;
+using Sellania.UncLib.LinProp;
 using Sellania.Vna.Data;
 using Sellania.Vna.Data.MaterialParameters;
 using Xunit;
@@ -31,6 +32,19 @@ namespace Sellania.Tests.VnaData
                     Assert.Equal(-0.1, r.RelativePermittivity[i].imag.Value, 9);
                     Assert.Equal(1.0, r.RelativePermeability[i].real.Value, 9);
                 }
+            }
+
+            // The NIST iterative fit (the optimizer runs on uncertain numbers: S-parameters with
+            // 1e-4 uncertainty; its model has air of er = 1.000649 in the lines), started at er = 3.5.
+            var su = MaterialParamTools.MaterialParamDataToSParamData(m, 0.0, length, 0.0).ConvertTo<UncNumber>();
+            for (int i = 0; i < freq.Length; i++)
+                for (int j = 0; j < 4; j++)
+                    su[i, j / 2, j % 2] += new Complex<UncNumber>(new UncNumber(0, 1e-4), new UncNumber(0, 1e-4));
+            var nist = MaterialParamTools.NIST_Iterative(su, new UncNumber(0.03), 0.0, 3.5, true);
+            for (int i = 0; i < freq.Length; i++)
+            {
+                Assert.Equal(4.0, nist.RelativePermittivity[i].real.Value, 6);
+                Assert.Equal(-0.1, nist.RelativePermittivity[i].imag.Value, 6);
             }
 
             // Reference impedance other than 1 Ohm is refused.
