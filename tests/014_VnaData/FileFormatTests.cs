@@ -111,6 +111,31 @@ namespace Sellania.Tests.VnaData
         }
 
         [Fact]
+        public void BinaryLayoutFollowsNumberTypeAndPortModes()
+        {
+            // Plain numbers: version 1, gzipped; mixed-mode ports: version 3, ports kept.
+            var s = new SParamData<Number>(Freq, new[] { new VnaPortDescription("1d"), new VnaPortDescription("1c") }, 50.0, new Complex<Number>(0.25, -0.5));
+            var single = new SParamData<Number>(Freq, 2, 50.0);
+            var ms = new MemoryStream();
+            Binary.SaveSParamData(ms, single);
+            byte[] bytes = ms.ToArray();
+            Assert.Equal(0x1f, bytes[0]);
+            Assert.Equal(0x8b, bytes[1]);
+            var reader = new BinaryReader(GZip.DecompressStream(new MemoryStream(bytes)));
+            Assert.Equal("%SDATA", reader.ReadString());
+            Assert.Equal(1, reader.ReadInt32());
+
+            ms = new MemoryStream();
+            Binary.SaveSParamData(ms, s);
+            reader = new BinaryReader(GZip.DecompressStream(new MemoryStream(ms.ToArray())));
+            reader.ReadString();
+            Assert.Equal(3, reader.ReadInt32());
+            var r = Binary.LoadSParamData<Number>(new MemoryStream(ms.ToArray()));
+            Assert.Equal(new[] { "1d", "1c" }, System.Array.ConvertAll(r.Ports, p => p.ToString()));
+            Assert.Equal(-0.5, r[2, 1, 0].imag.Value);
+        }
+
+        [Fact]
         public void TouchstoneReadsAHandWrittenFile()
         {
             string dir = TestTools.NewTempDir();
