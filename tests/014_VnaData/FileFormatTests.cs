@@ -154,6 +154,27 @@ namespace Sellania.Tests.VnaData
         }
 
         [Fact]
+        public void CitiReadsExpandedUncertainties()
+        {
+            string dir = TestTools.NewTempDir();
+            string path = Path.Combine(dir, "u.citi");
+            File.WriteAllText(path,
+                "CITIFILE A.01.01\nNAME DATA\nVAR FREQ MAG 2\nDATA S[1,1] RI\nDATA U[1,1] RI\n" +
+                "VAR_LIST_BEGIN\n1e9\n2e9\nVAR_LIST_END\n" +
+                "BEGIN\n0.5,0.1\n0.4,0.2\nEND\nBEGIN\n0.02,0.04\n0.06,0.08\nEND\n");
+            var s = Generic.LoadSParamData<UncNumber>(path);
+            Assert.Equal(new[] { 1e9, 2e9 }, s.Frequency);
+            Assert.Equal(0.4, s[1, 0, 0].real.Value, 12);
+            // Half-widths with k = 2, one input per part and point.
+            Assert.Equal(0.01, s[0, 0, 0].real.StdUnc, 12);
+            Assert.Equal(0.04, s[1, 0, 0].imag.StdUnc, 12);
+            Assert.Equal(0.01 * 0.01 + 0.02 * 0.02, (s[0, 0, 0].real + s[0, 0, 0].imag).StdUnc * (s[0, 0, 0].real + s[0, 0, 0].imag).StdUnc, 12);
+            // The same file gives the same inputs.
+            var again = Generic.LoadSParamData<UncNumber>(path);
+            Assert.Equal(0, (s[0, 0, 0].real - again[0, 0, 0].real).StdUnc, 12);
+        }
+
+        [Fact]
         public void UnknownAndUnsupportedExtensions()
         {
             string dir = TestTools.NewTempDir();
