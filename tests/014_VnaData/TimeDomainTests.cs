@@ -26,6 +26,24 @@ namespace Sellania.Tests.VnaData
             Assert.InRange(time[peak], tau - dt / 2, tau + dt / 2);
         }
 
+        [Fact]
+        public void GatingKeepsTheReflectionInsideTheGate()
+        {
+            // Two reflections, 0.5 at 2 ns and 0.2 at 6 ns; a 2 ns gate around 2 ns keeps the first.
+            double[] freq = Enumerable.Range(1, 200).Select(i => i * 1e7).ToArray();
+            var v = new Sellania.Vna.Data.VnaData<Number>();
+            v.Frequency = freq;
+            v.Ports = new Sellania.Vna.Data.VnaPortDescription[] { 1 };
+            v.PortZr = new Complex<Number>[] { 50.0 };
+            v.ParameterData = new[] { new Sellania.Vna.Data.VnaParameterData<Number>(Sellania.Vna.Data.VnaParameter.SParameter(1, 1),
+                freq.Select(f => 0.5 * new Complex<Number>(0.0, -2 * System.Math.PI * f * 2e-9).Exp() + 0.2 * new Complex<Number>(0.0, -2 * System.Math.PI * f * 6e-9).Exp()).ToArray()) };
+            var settings = new TimeGatingSettings { TimeDomainMode = Mode.Band_Pass_Impulse, CenterTime = 2e-9, TimeSpan = 2e-9, DeltaTime = 0.5e-9, GateType = GateType.Band_Pass };
+            var g = Sellania.Vna.Data.VnaDataTools.TimeGating(v, settings, System.Guid.NewGuid(), true);
+            // Ungated, |S11| swings between 0.3 and 0.7; gated, only the ripple of the gate edges stays.
+            for (int i = 40; i < 160; i++)
+                Assert.InRange(g.ParameterData[0].Data[i].Abs().Value, 0.46, 0.54);
+        }
+
         private static void Near(double[] expected, double[] actual)
         {
             Assert.Equal(expected.Length, actual.Length);
