@@ -78,6 +78,27 @@ namespace Sellania.Tests.VnaData
         }
 
         [Fact]
+        public void ReciprocityAndPassivityChecks()
+        {
+            // The T network: S11 = S22 = a = 5/33, S21 = S12 = b = 16/33; I - S^H S has the
+            // eigenvalues 1 - (a + b)^2 and 1 - (a - b)^2.
+            var s = FromZ(TNetwork, 50);
+            var r = SParamTools.ReciprocityCheck(s);
+            Near(1.0, r[0, 1, 0]);
+            Near(1.0, r[0, 0, 1]);
+            double a = 5.0 / 33, b = 16.0 / 33;
+            var p = SParamTools.PassivityCheck(s);
+            Near(1 - (a + b) * (a + b), p[0, 0, 0]);
+            Near(1 - (a - b) * (a - b), p[0, 1, 1]);
+            Near(0.0, p[0, 1, 0]);
+
+            // An amplifier (S21 = 2) is neither reciprocal nor passive.
+            s[0, 1, 0] = 2.0;
+            Near(2.0 / b, SParamTools.ReciprocityCheck(s)[0, 1, 0]);
+            Assert.True(SParamTools.PassivityCheck(s)[0, 0, 0].real.Value < 0);
+        }
+
+        [Fact]
         public void RenormalisationOfSAndWaveParameters()
         {
             var s50 = FromZ(TNetwork, 50);
