@@ -10,7 +10,8 @@ namespace Sellania.Vna.Data
         /// Unwraps the phase, then shifts it by the multiple of 2*PI that brings the straight line
         /// fitted to phase over cut-off corrected frequency closest to 0 at 0 Hz; the remaining
         /// intercept is returned as overshoot. With auto_fc the cut-off frequency (below the first
-        /// frequency) that gives the smallest overshoot is searched and returned as new_fc.
+        /// frequency) for which the phase is most nearly a straight line is searched and returned
+        /// as new_fc.
         /// </summary>
         /// <param name="freq">Frequency array of complex number</param>
         /// <param name="phase">Phase array of complex number</param>
@@ -28,17 +29,20 @@ namespace Sellania.Vna.Data
                 pv[i] = p[i].Value;
 
             new_fc = fc;
-            double offset = Intercept(CutoffCorrectedFrequency(freq, fc), pv);
-            if (auto_fc && n > 1)
+            double rss;
+            double offset = Intercept(CutoffCorrectedFrequency(freq, fc), pv, out rss);
+            if (auto_fc && n > 2)
             {
-                double best = System.Math.Abs(Remainder(offset));
-                for (int k = 1; k < 100; k++)
+                // The phase of a filled waveguide is linear in the cut-off corrected frequency of
+                // its effective cut-off, which is searched below the first frequency.
+                for (int k = 0; k < 200; k++)
                 {
-                    double fck = freq[0] * k / 100.0;
-                    double o = Intercept(CutoffCorrectedFrequency(freq, fck), pv);
-                    if (System.Math.Abs(Remainder(o)) < best)
+                    double fck = freq[0] * k / 200.0;
+                    double rssk;
+                    double o = Intercept(CutoffCorrectedFrequency(freq, fck), pv, out rssk);
+                    if (rssk < rss)
                     {
-                        best = System.Math.Abs(Remainder(o));
+                        rss = rssk;
                         new_fc = fck;
                         offset = o;
                     }
@@ -75,15 +79,14 @@ namespace Sellania.Vna.Data
             return gd;
         }
 
-        private static double Remainder(double offset)
-        {
-            return offset - 2 * System.Math.PI * System.Math.Round(offset / (2 * System.Math.PI));
-        }
-
-        /// <summary>Value at x = 0 of the least-squares line through (x, y); y[0] for one point.</summary>
-        private static double Intercept(double[] x, double[] y)
+        /// <summary>
+        /// Value at x = 0 of the least-squares line through (x, y), and the sum of the squared
+        /// residuals; y[0] for one point.
+        /// </summary>
+        private static double Intercept(double[] x, double[] y, out double rss)
         {
             int n = y.Length;
+            rss = 0;
             if (n < 2)
                 return n == 1 ? y[0] : 0;
             double sx = 0, sy = 0, sxx = 0, sxy = 0;
@@ -95,7 +98,13 @@ namespace Sellania.Vna.Data
                 sxy += x[i] * y[i];
             }
             double slope = (n * sxy - sx * sy) / (n * sxx - sx * sx);
-            return (sy - slope * sx) / n;
+            double intercept = (sy - slope * sx) / n;
+            for (int i = 0; i < n; i++)
+            {
+                double r = y[i] - intercept - slope * x[i];
+                rss += r * r;
+            }
+            return intercept;
         }
         #endregion
     }

@@ -47,6 +47,25 @@ namespace Sellania.Tests.VnaData
                 Assert.Equal(-0.1, nist.RelativePermittivity[i].imag.Value, 6);
             }
 
+            // In a waveguide (cut-off 6.557 GHz, X band) with air of er = 1 in the lines.
+            double fc = 6.557e9;
+            double[] xband = Enumerable.Range(0, 22).Select(i => 8.2e9 + i * 0.2e9).ToArray();
+            var mx = new MaterialParamData<Number>(xband);
+            for (int i = 0; i < xband.Length; i++)
+            {
+                mx.RelativePermittivity[i] = new Complex<Number>(4.0, -0.1);
+                mx.RelativePermeability[i] = 1.0;
+            }
+            SParamData<Number> sx = MaterialParamTools.MaterialParamDataToSParamData(mx, 0.0, length, 0.0, fc, 1.0);
+            foreach (var r in new[] { MaterialParamTools.NicholsonRossWeir(sx, length, fc), MaterialParamTools.NewNonIterative(sx, length, fc) })
+            {
+                for (int i = 0; i < xband.Length; i++)
+                {
+                    Assert.Equal(4.0, r.RelativePermittivity[i].real.Value, 9);
+                    Assert.Equal(-0.1, r.RelativePermittivity[i].imag.Value, 9);
+                }
+            }
+
             // Reference impedance other than 1 Ohm is refused.
             var s50 = new SParamData<Number>(freq, 2, 50.0);
             Assert.Throws<System.Exception>(() => MaterialParamTools.Direct(s50));

@@ -19,8 +19,8 @@ namespace Sellania.Vna.Data.MaterialParameters
 		/// <summary>
 		/// Nicholson-Ross-Weir (newNonIterative false) or NIST new non-iterative (true, permeability
 		/// taken as 1) extraction from S11 and S21 of a sample of the given length. The phase of
-		/// the transmission term is unwrapped over frequency (see PhaseTools.Unwrap), which picks
-		/// the branch of its logarithm.
+		/// the transmission term is unwrapped over frequency (see PhaseTools.Unwrap, with the
+		/// sample's effective cut-off searched), which picks the branch of its logarithm.
 		/// </summary>
 		private static MaterialParamData<T> NicholsonRossWeir_NewNonIterative_Sub<T>(SParamData<T> sdata, T length, double fc, bool newNonIterative) where T : IRealNumber<T>, new()
 		{
@@ -43,7 +43,8 @@ namespace Sellania.Vna.Data.MaterialParameters
 				trans[i] = (s11 + s21 - gamma[i]) / (1.0 - (s11 + s21) * gamma[i]);
 				phase[i] = trans[i].Angle();
 			}
-			phase = PhaseTools.Unwrap(sdata.Frequency, phase, fc);
+			// The sample's effective cut-off is searched, as it lies below fc for er > 1.
+			phase = PhaseTools.Unwrap(sdata.Frequency, phase, fc, true);
 			double ilc2 = fc * fc / (c0 * c0); // 1/lambda_c^2
 			for (int i = 0; i < nfreq; i++) {
 				double il02 = sdata.Frequency[i] * sdata.Frequency[i] / (c0 * c0); // 1/lambda_0^2
