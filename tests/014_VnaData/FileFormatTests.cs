@@ -111,6 +111,31 @@ namespace Sellania.Tests.VnaData
         }
 
         [Fact]
+        public void BinaryLayoutFollowsNumberTypeAndPortModes()
+        {
+            // Plain numbers: version 1, gzipped; mixed-mode ports: version 3, ports kept.
+            var s = new SParamData<Number>(Freq, new[] { new VnaPortDescription("1d"), new VnaPortDescription("1c") }, 50.0, new Complex<Number>(0.25, -0.5));
+            var single = new SParamData<Number>(Freq, 2, 50.0);
+            var ms = new MemoryStream();
+            Binary.SaveSParamData(ms, single);
+            byte[] bytes = ms.ToArray();
+            Assert.Equal(0x1f, bytes[0]);
+            Assert.Equal(0x8b, bytes[1]);
+            var reader = new BinaryReader(GZip.DecompressStream(new MemoryStream(bytes)));
+            Assert.Equal("%SDATA", reader.ReadString());
+            Assert.Equal(1, reader.ReadInt32());
+
+            ms = new MemoryStream();
+            Binary.SaveSParamData(ms, s);
+            reader = new BinaryReader(GZip.DecompressStream(new MemoryStream(ms.ToArray())));
+            reader.ReadString();
+            Assert.Equal(3, reader.ReadInt32());
+            var r = Binary.LoadSParamData<Number>(new MemoryStream(ms.ToArray()));
+            Assert.Equal(new[] { "1d", "1c" }, System.Array.ConvertAll(r.Ports, p => p.ToString()));
+            Assert.Equal(-0.5, r[2, 1, 0].imag.Value);
+        }
+
+        [Fact]
         public void TouchstoneReadsAHandWrittenFile()
         {
             string dir = TestTools.NewTempDir();
@@ -126,6 +151,27 @@ namespace Sellania.Tests.VnaData
             Assert.Equal(0.95 * System.Math.Cos(-20 * System.Math.PI / 180), s[0, 1, 0].real.Value, 12);
             Assert.Equal(0.90 * System.Math.Sin(-20 * System.Math.PI / 180), s[0, 0, 1].imag.Value, 12);
             Assert.Equal(0.13, s[1, 1, 1].Abs().Value, 12);
+        }
+
+        [Fact]
+        public void CitiReadsExpandedUncertainties()
+        {
+            string dir = TestTools.NewTempDir();
+            string path = Path.Combine(dir, "u.citi");
+            File.WriteAllText(path,
+                "CITIFILE A.01.01\nNAME DATA\nVAR FREQ MAG 2\nDATA S[1,1] RI\nDATA U[1,1] RI\n" +
+                "VAR_LIST_BEGIN\n1e9\n2e9\nVAR_LIST_END\n" +
+                "BEGIN\n0.5,0.1\n0.4,0.2\nEND\nBEGIN\n0.02,0.04\n0.06,0.08\nEND\n");
+            var s = Generic.LoadSParamData<UncNumber>(path);
+            Assert.Equal(new[] { 1e9, 2e9 }, s.Frequency);
+            Assert.Equal(0.4, s[1, 0, 0].real.Value, 12);
+            // Half-widths with k = 2, one input per part and point.
+            Assert.Equal(0.01, s[0, 0, 0].real.StdUnc, 12);
+            Assert.Equal(0.04, s[1, 0, 0].imag.StdUnc, 12);
+            Assert.Equal(0.01 * 0.01 + 0.02 * 0.02, (s[0, 0, 0].real + s[0, 0, 0].imag).StdUnc * (s[0, 0, 0].real + s[0, 0, 0].imag).StdUnc, 12);
+            // The same file gives the same inputs.
+            var again = Generic.LoadSParamData<UncNumber>(path);
+            Assert.Equal(0, (s[0, 0, 0].real - again[0, 0, 0].real).StdUnc, 12);
         }
 
         [Fact]
