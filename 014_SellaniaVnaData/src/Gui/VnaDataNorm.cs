@@ -10,16 +10,17 @@ namespace Sellania.Vna.Data.Gui
 	public static class VnaDataNorm
 	{
 		/// <summary>
-		/// Divides every trace y[i] point by point by trace y[norm]. With VnaDataNormMode.Value the
+		/// Divides every trace y[i] point by point by trace y[norm - 1] (norm counts from 1, so the
+		/// default 0 of GuiXYPlotAdvanced.Norm means none). With VnaDataNormMode.Value the
 		/// divisor is taken without its uncertainty; with Value_Unc it keeps it, so correlated
-		/// influences cancel. A norm outside the trace range leaves the traces as they are.
+		/// influences cancel. A norm outside 1..number of traces leaves the traces as they are.
 		/// </summary>
 		public static T[][] Norm<T>(T[][] y, int norm, VnaDataNormMode mode) where T : IRealNumber<T>, new()
 		{
 			int n = y == null ? 0 : y.Length;
-			if (norm < 0 || norm >= n)
+			if (norm < 1 || norm > n)
 				return y;
-			T[] d = y[norm];
+			T[] d = y[norm - 1];
 			T[][] res = new T[n][];
 			for (int i = 0; i < n; i++)
 			{
