@@ -88,8 +88,8 @@ namespace NationalInstruments.UI.WindowsForms
         {
             get
             {
-                int right = YAxes.Any(a => a.Visible && a.Position == YAxisPosition.Right) ? 60 : 15;
-                var r = new Rectangle(70, 10, ClientSize.Width - 70 - right, ClientSize.Height - 10 - 40);
+                int right = YAxes.Any(a => a.Visible && a.Position == YAxisPosition.Right) ? 60 : 25;
+                var r = new Rectangle(75, 10, ClientSize.Width - 75 - right, ClientSize.Height - 10 - 40);
                 return r.Width > 0 && r.Height > 0 ? r : new Rectangle(0, 0, 1, 1);
             }
         }
@@ -154,8 +154,11 @@ namespace NationalInstruments.UI.WindowsForms
                     SizeF size = g.MeasureString(s, Font);
                     g.DrawString(s, Font, Brushes.Black, right ? r.Right + 3 : r.Left - size.Width - 3, py - size.Height / 2);
                 }
-                var vertical = new StringFormat(StringFormatFlags.DirectionVertical) { Alignment = StringAlignment.Center };
-                g.DrawString(a.Caption, Font, Brushes.Black, new RectangleF(right ? r.Right + 42 : 2, r.Top, 16, r.Height), vertical);
+                GraphicsState rotated = g.Save();
+                g.TranslateTransform(right ? r.Right + 42 : 2, r.Top + r.Height / 2f);
+                g.RotateTransform(-90);
+                g.DrawString(a.Caption, Font, Brushes.Black, 0, 0, new StringFormat { Alignment = StringAlignment.Center });
+                g.Restore(rotated);
             }
             g.DrawRectangle(Pens.Gray, r);
             GraphicsState state = g.Save();
