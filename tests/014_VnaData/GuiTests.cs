@@ -11,6 +11,7 @@ using Sellania.UncLib.LinProp.Gui;
 using Sellania.Vna.Data;
 using Sellania.Vna.Data.Debug;
 using Sellania.Vna.Data.Gui;
+using Sellania.Vna.Data.MaterialParameters;
 using Xunit;
 
 namespace Sellania.Tests.VnaData
@@ -192,6 +193,36 @@ namespace Sellania.Tests.VnaData
                 Assert.Equal("VNA Data Debugger Visualizier", title);
                 Assert.IsType<GuiVnaData<UncNumber>>(shown);
                 Assert.Equal(new[] { 3, 3, 3, 3 }, points);
+            });
+        }
+
+        [Fact]
+        public void MaterialParamDialogShowsTheExtractedParametersInTableAndGraph()
+        {
+            Gui.Run(() =>
+            {
+                // er = 4 - 0.1i, ur = 1, 30 mm long, at 1, 1.5 and 2 GHz
+                var m = new MaterialParamData<Number>(new[] { 1e9, 1.5e9, 2e9 });
+                for (int i = 0; i < 3; i++)
+                {
+                    m.RelativePermittivity[i] = new Complex<Number>(4.0, -0.1);
+                    m.RelativePermeability[i] = 1.0;
+                }
+                SParamData<UncNumber> s = MaterialParamTools.MaterialParamDataToSParamData(m, 0.0, 0.03, 0.0, 0.0, 1.0).ConvertTo<UncNumber>();
+                using (var d = new GuiMaterialParamDataDialog { Algorithm = new[] { false, false, false, true } })
+                {
+                    d.Data = new[] { s };
+                    d.Show();
+                    var table = Field<GuiMaterialParamDataTable<UncNumber>>(d, "table");
+                    double[,] shown = Field<NumericTable>(table, "numericTable1").Data;
+                    // frequency in MHz, then Re and Im of er and ur
+                    Assert.Equal(new[] { 1500, 4, -0.1, 1, 0 }, Enumerable.Range(0, 5).Select(c => System.Math.Round(shown[1, c], 9)));
+                    table.UncFormat = VnaDataUncFormat.U95;
+                    Assert.Equal(9, Field<NumericTable>(table, "numericTable1").Data.GetLength(1));
+                    var graph = Field<GuiMaterialParamDataGraph<UncNumber>>(d, "graph");
+                    var plots = Field<GuiXYPlotAdvanced<UncNumber>[]>(graph, "plots");
+                    Assert.Equal(new[] { 3, 3, 3, 3 }, plots.Select(p => p.PlotControl.Plots.Single().GetXData().Length));
+                }
             });
         }
     }
