@@ -225,5 +225,57 @@ namespace Sellania.Tests.VnaData
                 }
             });
         }
+
+        [Fact]
+        public void VnaCovarianceShowsAParameterOverFrequencyOrAllParametersAtAPoint()
+        {
+            Gui.Run(() =>
+            {
+                var cov = new GuiVnaCovariance<UncNumber>();
+                using (Gui.Show(cov))
+                {
+                    cov.Data = OnePort();
+                    cov.Format = VnaDataCovarianceFormat.Imag;
+                    var viewer = Field<GuiCovarianceViewer>(cov, "guiCovarianceViewer1");
+                    viewer.Mode = VnaDataCovarianceMode.Covariance;
+                    Field<ToolStripComboBox>(cov, "cParameter").SelectedIndex = 0;
+                    Field<ToolStripComboBox>(cov, "cFreq").SelectedIndex = 0;
+                    // All: Im S11 at 1 and 2 GHz, u = 0.02 and 0 (independent)
+                    double[,] shown = Field<NumericTable>(viewer, "numericTable1").Data;
+                    Assert.Equal(new[] { 4e-4, 0, 0, 0 }, shown.Cast<double>().Select(x => System.Math.Round(x, 12)));
+                    // one point: every parameter there, here S11 at 1 GHz
+                    Field<ToolStripComboBox>(cov, "cFreq").SelectedIndex = 1;
+                    cov.Format = VnaDataCovarianceFormat.Real;
+                    Assert.Equal(new[] { 1e-4 }, Field<NumericTable>(viewer, "numericTable1").Data.Cast<double>().Select(x => System.Math.Round(x, 12)));
+                }
+            });
+        }
+
+        [Fact]
+        public void CustomSetUpSetsTheParameterMatrixAfterOk()
+        {
+            Gui.Run(() =>
+            {
+                var setUp = new GuiSplitButtonVnaParameterSetUp { ParameterMatrix = VnaParameter.SParameterMatrix(1) };
+                int changes = 0;
+                setUp.ParameterMatrixChanged += delegate { changes++; };
+                Timer timer = new Timer { Interval = 50 };
+                timer.Tick += delegate
+                {
+                    var dialog = Application.OpenForms.OfType<GuiVnaGraphCustomSetUp>().FirstOrDefault();
+                    if (dialog != null && dialog.Visible)
+                    {
+                        timer.Stop();
+                        // two columns: the new entry is S1,2
+                        Field<MyNumericEdit>(dialog, "nColumns").Value = 2;
+                        Field<Button>(dialog, "bOK").PerformClick();
+                    }
+                };
+                timer.Start();
+                Field<ToolStripMenuItem>(setUp, "mCustom").PerformClick();
+                Assert.Equal(1, changes);
+                Assert.Equal(new[] { "S1,1", "S1,2" }, setUp.ParameterMatrix.Cast<VnaParameter>().Select(p => p.Name));
+            });
+        }
     }
 }
