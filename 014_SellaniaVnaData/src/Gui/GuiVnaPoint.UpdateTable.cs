@@ -32,7 +32,10 @@ namespace Sellania.Vna.Data.Gui
                 }
             }
             int i = cFreq.SelectedIndex;
-            guiUncBudget1.UnknownIdDecoder = UncIdDefs.GetInfluenceInfo2;
+            if (guiUncBudget1.UnknownIdDecoder == null)
+            {
+                guiUncBudget1.UnknownIdDecoder = UncIdDefs.GetInfluenceInfo2;
+            }
             if (0 <= i && i < formattedData.Length && formattedData[i] is UncNumber value)
             {
                 guiUncBudget1.Value = value;
