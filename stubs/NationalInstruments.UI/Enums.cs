@@ -33,11 +33,11 @@ namespace NationalInstruments.UI
 
     public enum PointStyle { None, Plus }
 
-    public enum ScaleInteractionMode { Default, NoChange }
+    public enum ScaleInteractionMode { NoChange }
 
     public enum ScaleType { Linear, Logarithmic }
 
-    public enum ScrollMode { None, Auto }
+    public enum ScrollMode { Auto }
 
     public enum VerticalCaptionOrientation { BottomToTop }
 

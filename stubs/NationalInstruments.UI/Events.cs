@@ -6,12 +6,6 @@ namespace NationalInstruments.UI
 {
     public class XAxisEventArgs : EventArgs
     {
-        public XAxisEventArgs(XAxis axis)
-        {
-            XAxis = axis;
-        }
-
-        public XAxis XAxis { get; }
     }
 
     public delegate void XAxisEventHandler(object sender, XAxisEventArgs e);

@@ -28,24 +28,21 @@ namespace NationalInstruments.UI
         }
     }
 
-    /// <summary>The number format of an axis range editor; kept, as there is no editor here.</summary>
+    /// <summary>The number format of an axis range editor; there is no editor here, so it holds nothing.</summary>
     public class NumericFormatMode
     {
-        private NumericFormatMode(string format)
+        private NumericFormatMode()
         {
-            Format = format;
         }
-
-        internal string Format { get; }
 
         public static NumericFormatMode CreateEngineeringMode(string format, bool siPrefix)
         {
-            return new NumericFormatMode(format);
+            return new NumericFormatMode();
         }
 
         public static NumericFormatMode CreateGenericMode(string format)
         {
-            return new NumericFormatMode(format);
+            return new NumericFormatMode();
         }
     }
 }

@@ -42,7 +42,7 @@ namespace NationalInstruments.UI
 
         public double XPosition { get; private set; } = double.NaN;
 
-        public double YPosition { get; private set; } = double.NaN;
+        internal double YPosition { get; private set; } = double.NaN;
 
         /// <summary>The graph the cursor was added to; told when it moves.</summary>
         internal Action Changed { get; set; }

@@ -38,7 +38,7 @@ namespace NationalInstruments.UI
             Changed?.Invoke();
         }
 
-        public void ClearData()
+        internal void ClearData()
         {
             PlotXY(new double[0], new double[0]);
         }

@@ -21,7 +21,7 @@ namespace NationalInstruments.UI.WindowsForms
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw
                 | ControlStyles.UserPaint | ControlStyles.Selectable, true);
             BackColor = SystemColors.Control;
-            XAxes = new ItemCollection<XAxis>(a => a.RangeChanged += (s, e) => XAxisRangeChanged?.Invoke(this, new XAxisEventArgs(a)), DataChanged);
+            XAxes = new ItemCollection<XAxis>(a => a.RangeChanged += (s, e) => XAxisRangeChanged?.Invoke(this, new XAxisEventArgs()), DataChanged);
             YAxes = new ItemCollection<YAxis>(null, DataChanged);
             Cursors = new ItemCollection<XYCursor>(c => c.Changed = Invalidate, Invalidate);
         }
