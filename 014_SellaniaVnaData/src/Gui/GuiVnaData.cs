@@ -5,13 +5,10 @@ using Sellania.UncLib.Core.Interface;
 namespace Sellania.Vna.Data.Gui
 {
     /// <summary>
-    /// Viewer of VNA data: the graph of the parameter matrix over frequency, and for the first
-    /// data set the uncertainty budget at a point and the covariance view, each on its own tab.
+    /// Viewer of VNA data: the graph of the parameter matrix over frequency.
     /// </summary>
     public class GuiVnaData<T> : UserControl where T : IRealNumber<T>, new()
     {
-        private VnaData<T>[] data = new VnaData<T>[0];
-
         /// <summary>
         /// Initializes a new instance of the <see cref="GuiVnaData&lt;T&gt;"/> class.
         /// </summary>
@@ -26,71 +23,34 @@ namespace Sellania.Vna.Data.Gui
         public GuiVnaGraph<T> Graph => graph;
 
         /// <summary>
-        /// Gets / sets the data sets to view. The graph shows all of them, the point and
-        /// covariance tabs the first.
+        /// Gets / sets the data sets to view, one trace each.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public VnaData<T>[] Data
         {
-            get { return data; }
-            set
-            {
-                data = value ?? new VnaData<T>[0];
-                graph.Data = data;
-                VnaData<T> first = data.Length > 0 ? data[0] : new VnaData<T>();
-                point.Data = first;
-                covariance.Data = first;
-            }
+            get { return graph.Data; }
+            set { graph.Data = value; }
         }
 
         #region Component Designer generated code
 
-        private TabControl tabControl1;
-        private TabPage tabPageGraph;
-        private TabPage tabPagePoint;
-        private TabPage tabPageCovariance;
         private GuiVnaGraph<T> graph;
-        private GuiVnaPoint<T> point;
-        private GuiVnaCovariance<T> covariance;
 
         private void InitializeComponent()
         {
-            this.tabControl1 = new TabControl();
-            this.tabPageGraph = new TabPage();
-            this.tabPagePoint = new TabPage();
-            this.tabPageCovariance = new TabPage();
             this.graph = new GuiVnaGraph<T>();
-            this.point = new GuiVnaPoint<T>();
-            this.covariance = new GuiVnaCovariance<T>();
-            this.tabControl1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // tabControl1
+            // graph
             // 
-            this.tabControl1.Controls.Add(this.tabPageGraph);
-            this.tabControl1.Controls.Add(this.tabPagePoint);
-            this.tabControl1.Controls.Add(this.tabPageCovariance);
-            this.tabControl1.Dock = DockStyle.Fill;
-            this.tabControl1.Name = "tabControl1";
-            // 
-            // tab pages
-            // 
-            this.tabPageGraph.Text = "Graph";
-            this.tabPageGraph.Controls.Add(this.graph);
-            this.tabPagePoint.Text = "Point";
-            this.tabPagePoint.Controls.Add(this.point);
-            this.tabPageCovariance.Text = "Covariance";
-            this.tabPageCovariance.Controls.Add(this.covariance);
             this.graph.Dock = DockStyle.Fill;
-            this.point.Dock = DockStyle.Fill;
-            this.covariance.Dock = DockStyle.Fill;
+            this.graph.Name = "graph";
             // 
             // GuiVnaData
             // 
-            this.Controls.Add(this.tabControl1);
+            this.Controls.Add(this.graph);
             this.Name = "GuiVnaData";
             this.Size = new System.Drawing.Size(800, 600);
-            this.tabControl1.ResumeLayout(false);
             this.ResumeLayout(false);
         }
 
