@@ -13,7 +13,6 @@ namespace Sellania.Vna.Data.Gui
     /// </summary>
     public class GuiVnaGraph<T> : UserControl where T : IRealNumber<T>, new()
     {
-        private VnaParameter[,] parameterMatrix = new VnaParameter[0, 0];
         private VnaData<T>[] data = new VnaData<T>[0];
         private GuiXYPlotAdvanced<T>[,] plots = new GuiXYPlotAdvanced<T>[0, 0];
 
@@ -30,22 +29,13 @@ namespace Sellania.Vna.Data.Gui
 
         /// <summary>
         /// Gets / sets the parameters to plot, one plot per entry (null entries leave their place
-        /// empty). Null is ignored. The SetUp button sets it, too.
+        /// empty). Null is ignored. It is the SetUp button's matrix, which the button sets, too.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public VnaParameter[,] ParameterMatrix
         {
-            get { return parameterMatrix; }
-            set
-            {
-                if (value != null)
-                {
-                    parameterMatrix = value;
-                    bSetUp.ParameterMatrix = value;
-                    BuildPlots();
-                    UpdatePlots();
-                }
-            }
+            get { return bSetUp.ParameterMatrix; }
+            set { bSetUp.ParameterMatrix = value; }
         }
 
         /// <summary>
@@ -113,6 +103,7 @@ namespace Sellania.Vna.Data.Gui
         /// </summary>
         private void BuildPlots()
         {
+            VnaParameter[,] parameterMatrix = ParameterMatrix;
             int n = parameterMatrix.GetLength(0);
             int m = parameterMatrix.GetLength(1);
             table.SuspendLayout();
@@ -162,7 +153,7 @@ namespace Sellania.Vna.Data.Gui
                     {
                         continue;
                     }
-                    var math = new VnaDataMath(parameterMatrix[i, j], VnaDataConv.None, Format, UncFormat);
+                    var math = new VnaDataMath(ParameterMatrix[i, j], VnaDataConv.None, Format, UncFormat);
                     double[][] x = new double[data.Length][];
                     T[][] y = new T[data.Length][];
                     for (int k = 0; k < data.Length; k++)
@@ -183,10 +174,8 @@ namespace Sellania.Vna.Data.Gui
 
         private void bSetUp_ParameterMatrixChanged(object sender, EventArgs e)
         {
-            if (bSetUp.ParameterMatrix != parameterMatrix)
-            {
-                ParameterMatrix = bSetUp.ParameterMatrix;
-            }
+            BuildPlots();
+            UpdatePlots();
         }
 
         private void cFormat_SelectedIndexChanged(object sender, EventArgs e) => UpdatePlots();
