@@ -1,10 +1,8 @@
 namespace Sellania.Vna.Data.Gui
 {
-    using Sellania.GuiControls;
     using Sellania.UncLib.Core;
     using Sellania.UncLib.Core.Interface;
     using Sellania.Vna.Data.MaterialParameters;
-    using System;
     using System.ComponentModel;
     using System.Windows.Forms;
 
@@ -18,24 +16,27 @@ namespace Sellania.Vna.Data.Gui
         private static readonly string[] PartNames = new string[] { "Re(\u03B5r)", "Im(\u03B5r)", "Re(\u00B5r)", "Im(\u00B5r)" };
 
         private MaterialParamData<T>[] data = new MaterialParamData<T>[0];
-        private string rootPath = "";
         private GuiXYPlotAdvanced<T>[] plots = new GuiXYPlotAdvanced<T>[PartNames.Length];
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GuiMaterialParamDataGraph&lt;T&gt;"/> class.
+        /// </summary>
         public GuiMaterialParamDataGraph()
         {
             InitializeComponent();
-            Init();
         }
 
         #region Properties
 
+        /// <summary>
+        /// Gets / sets the root path of the calling application.
+        /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public string RootPath
-        {
-            get => rootPath;
-            set => rootPath = value;
-        }
+        public string RootPath { get; set; }
 
+        /// <summary>
+        /// Gets / sets the data sets to plot, one trace each.
+        /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public MaterialParamData<T>[] Data
         {
@@ -57,6 +58,9 @@ namespace Sellania.Vna.Data.Gui
             set => legend.Items = value ?? new string[0];
         }
 
+        /// <summary>
+        /// Gets / sets whether the legend is shown.
+        /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool LegendVisible
         {
@@ -64,39 +68,15 @@ namespace Sellania.Vna.Data.Gui
             set => legend.Visible = value;
         }
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public VnaDataUncFormat UncFormat
-        {
-            get => (VnaDataUncFormat)this.cUnc.SelectedIndex;
-            set
-            {
-                if (cUnc.SelectedIndex != (int)value)
-                {
-                    cUnc.SelectedIndex = (int)value;
-                }
-            }
-        }
-
         #endregion Properties
 
         #region Private methods
-
-        private void Init()
-        {
-            cUnc.Items.Clear();
-            cUnc.Items.AddRange(Enum.GetNames(typeof(VnaDataUncFormat)));
-            UncFormat = VnaDataUncFormat.None;
-        }
 
         /// <summary>
         /// Plots each part of every data set against its frequencies.
         /// </summary>
         private void UpdatePlots()
         {
-            if ((int)UncFormat < 0)
-            {
-                return;
-            }
             int n = data.Length;
             for (int k = 0; k < PartNames.Length; k++)
             {
@@ -112,42 +92,23 @@ namespace Sellania.Vna.Data.Gui
                         y[i][f] = k % 2 == 0 ? c[f].Real() : c[f].Imag();
                     }
                 }
-                plots[k].UncFormat = UncFormat;
                 plots[k].UncPlotXY(x, y, "ff3", "Hz", PartNames[k]);
             }
         }
-
-        private void cUnc_SelectedIndexChanged(object sender, EventArgs e) => UpdatePlots();
 
         #endregion Private methods
 
         #region Component Designer generated code
 
-        private MyToolStrip toolStrip1;
-        private ToolStripLabel labelUnc;
-        private ToolStripComboBox cUnc;
         private TableLayoutPanel table;
         private GuiXYPlotLegend legend;
 
         private void InitializeComponent()
         {
-            this.toolStrip1 = new MyToolStrip();
-            this.labelUnc = new ToolStripLabel();
-            this.cUnc = new ToolStripComboBox();
             this.table = new TableLayoutPanel();
             this.legend = new GuiXYPlotLegend();
-            this.toolStrip1.SuspendLayout();
             this.table.SuspendLayout();
             this.SuspendLayout();
-            // 
-            // toolStrip1
-            // 
-            this.toolStrip1.Items.AddRange(new ToolStripItem[] { this.labelUnc, this.cUnc });
-            this.toolStrip1.Name = "toolStrip1";
-            this.labelUnc.Text = "Unc:";
-            this.cUnc.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.cUnc.ToolTipText = "Unc sets the uncertainty shown to None, Standard or U95.";
-            this.cUnc.SelectedIndexChanged += new EventHandler(this.cUnc_SelectedIndexChanged);
             // 
             // table: two rows (permittivity, permeability), two columns (real, imaginary part)
             // 
@@ -174,11 +135,8 @@ namespace Sellania.Vna.Data.Gui
             // 
             this.Controls.Add(this.table);
             this.Controls.Add(this.legend);
-            this.Controls.Add(this.toolStrip1);
             this.Name = "GuiMaterialParamDataGraph";
             this.Size = new System.Drawing.Size(800, 600);
-            this.toolStrip1.ResumeLayout(false);
-            this.toolStrip1.PerformLayout();
             this.table.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
