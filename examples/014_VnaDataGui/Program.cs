@@ -8,12 +8,13 @@ using Sellania.Vna.Data.Gui;
 
 // Shows a 2-port data set in the VNA data viewer (GuiVnaData): a matched line of 0.9 magnitude
 // and 10 cm electrical length, with uncertain magnitudes, from 1 to 10 GHz; the graph shows U95
-// bands.
-// Usage: mono VnaDataGuiExample.exe
+// bands. With "zr" it opens the reference impedance dialog for the data set's ports instead and
+// prints what was chosen.
+// Usage: mono VnaDataGuiExample.exe [zr]
 class Program
 {
     [STAThread]
-    static void Main()
+    static void Main(string[] args)
     {
         double[] freq = Enumerable.Range(0, 91).Select(i => 1e9 + i * 1e8).ToArray();
         var s = new SParamData<UncNumber>(freq, 2, 50.0);
@@ -31,6 +32,18 @@ class Program
         }
         VnaData<UncNumber> data = Sellania.Vna.Data.Convert.SParamData2VnaData(s);
 
+        if (args.Length > 0 && args[0] == "zr")
+        {
+            using (var dialog = new GuiVnaChangePortZrDialog { Ports = data.Ports })
+            {
+                dialog.PortZr = data.PortZr.Select(z => new Complex<Number>(z.real.Value, z.imag.Value)).ToArray();
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    Console.WriteLine("Zr: " + string.Join(", ", dialog.PortZr.Select(z => z.real.Value + " + " + z.imag.Value + "i Ohm")));
+                }
+            }
+            return;
+        }
         using (Form form = new Form { Text = "2-port data", Width = 1024, Height = 768 })
         {
             var viewer = new GuiVnaData<UncNumber> { Dock = DockStyle.Fill };
