@@ -13,7 +13,10 @@ namespace Sellania.Vna.Data.Gui
     /// </summary>
     public class GuiMaterialParamDataGraph<T> : UserControl where T : IRealNumber<T>, new()
     {
-        private static readonly string[] PartNames = new string[] { "Re(\u03B5r)", "Im(\u03B5r)", "Re(\u00B5r)", "Im(\u00B5r)" };
+        /// <summary>
+        /// The parts plotted, also the table's column names.
+        /// </summary>
+        internal static readonly string[] PartNames = new string[] { "Re(\u03B5r)", "Im(\u03B5r)", "Re(\u00B5r)", "Im(\u00B5r)" };
 
         private MaterialParamData<T>[] data = new MaterialParamData<T>[0];
         private GuiXYPlotAdvanced<T>[] plots = new GuiXYPlotAdvanced<T>[PartNames.Length];

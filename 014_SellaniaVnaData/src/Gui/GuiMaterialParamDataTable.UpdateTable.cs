@@ -13,19 +13,16 @@ namespace Sellania.Vna.Data.Gui
         /// </summary>
         private void UpdateTable()
         {
-            updating = true;
             bool unc = UncFormat == VnaDataUncFormat.Standard || UncFormat == VnaDataUncFormat.U95;
             int freqFormat = Math.Max(0, (int)FreqFormat);
-            string[] names = new string[] { "Re(\u03B5r)", "Im(\u03B5r)", "Re(\u00B5r)", "Im(\u00B5r)" };
+            string[] names = GuiMaterialParamDataGraph<T>.PartNames;
 
             header_text = new List<string> { "Frequency\n(" + (VnaDataFreqFormat)freqFormat + ")" };
             round_modes = new List<RoundMode> { RoundMode.Round };
-            columns_format = new List<VnaDataFormat>();
             for (int i = 0; i < names.Length; i++)
             {
                 header_text.Add(names[i] + "\nValue");
                 round_modes.Add(RoundMode.Round);
-                columns_format.Add(i % 2 == 0 ? VnaDataFormat.Real : VnaDataFormat.Imag);
                 if (unc)
                 {
                     // uncertainties are rounded up
@@ -56,7 +53,6 @@ namespace Sellania.Vna.Data.Gui
             numericTable1.Header = header_text.ToArray();
             numericTable1.RoundModes = round_modes.ToArray();
             numericTable1.Data = table;
-            updating = false;
         }
     }
 }
