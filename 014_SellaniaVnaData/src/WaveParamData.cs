@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Sellania.UncLib.Core;
 using Sellania.UncLib.Core.Interface;
-using System.Xml.Serialization;
 
 namespace Sellania.Vna.Data
 {
@@ -9,26 +8,10 @@ namespace Sellania.Vna.Data
     /// Incident (A) and scattered (B) waves per frequency: A[f][i][j] and B[f][i][j] are the waves
     /// at port i while port j drives, so S = B A^-1.
     /// </summary>
-    [System.Serializable]
-    [XmlType("WaveParamData")]
     public class WaveParamData<T> : IWaveParamData<T>
         where T : IRealNumber<T>, new()
     {
         #region Constructors
-        /// <summary>Generate an empty WaveParamData.</summary>
-        public WaveParamData()
-        {
-            Init(0, 0);
-        }
-
-        /// <summary>Generate a WaveParamData.</summary>
-        /// <param name="nfreq">Number of frequencies.</param>
-        /// <param name="nports">Number of ports.</param>
-        public WaveParamData(int nfreq, int nports)
-        {
-            Init(nfreq, nports);
-        }
-
         /// <summary>Generate a WaveParamData with zero waves.</summary>
         /// <param name="freq">List of frequencies.</param>
         /// <param name="ports">List of ports.</param>
@@ -49,18 +32,12 @@ namespace Sellania.Vna.Data
 
         #region Parameters
         /// <summary>List of frequencies.</summary>
-        [XmlArray("FrequencyList")]
-        [XmlArrayItem("Frequency")]
         public double[] Frequency { get; set; }
 
         /// <summary>List of VNA ports.</summary>
-        [XmlArray("PortList")]
-        [XmlArrayItem("Port")]
         public VnaPortDescription[] Ports { get; set; }
 
         /// <summary>Port impedance.</summary>
-        [XmlArray("PortZrList")]
-        [XmlArrayItem("PortZr")]
         public Complex<T>[] PortZr { get; set; }
 
         /// <summary>Incident waves [frequency][port][driven port].</summary>

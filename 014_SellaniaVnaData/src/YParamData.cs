@@ -1,6 +1,5 @@
 using Sellania.UncLib.Core;
 using Sellania.UncLib.Core.Interface;
-using System.Xml.Serialization;
 
 namespace Sellania.Vna.Data
 {
@@ -8,8 +7,6 @@ namespace Sellania.Vna.Data
     /// Admittance-parameter data: one ports x ports matrix per frequency, computed from S-parameter
     /// data as Y = sqrt(Zr)^-1 (I - S)(I + S)^-1 sqrt(Zr)^-1.
     /// </summary>
-    [System.Serializable]
-    [XmlType("YParamData")]
     public class YParamData<T> : IYParamData<T>
         where T : IRealNumber<T>, new()
     {
@@ -18,14 +15,6 @@ namespace Sellania.Vna.Data
         public YParamData()
         {
             Init(0, 0);
-        }
-
-        /// <summary>Generate a YParamData.</summary>
-        /// <param name="nfreq">Number of frequencies.</param>
-        /// <param name="nports">Number of ports.</param>
-        public YParamData(int nfreq, int nports)
-        {
-            Init(nfreq, nports);
         }
 
         /// <summary>Generate a YParamData from S-parameter data.</summary>
@@ -38,13 +27,9 @@ namespace Sellania.Vna.Data
 
         #region Parameters
         /// <summary>List of frequencies.</summary>
-        [XmlArray("FrequencyList")]
-        [XmlArrayItem("Frequency")]
         public double[] Frequency { get; set; }
 
         /// <summary>List of VNA ports.</summary>
-        [XmlArray("PortList")]
-        [XmlArrayItem("Port")]
         public VnaPortDescription[] Ports { get; set; }
 
         /// <summary>Y-parameter data [frequency][port][port].</summary>

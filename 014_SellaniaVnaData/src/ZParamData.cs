@@ -1,6 +1,5 @@
 using Sellania.UncLib.Core;
 using Sellania.UncLib.Core.Interface;
-using System.Xml.Serialization;
 
 namespace Sellania.Vna.Data
 {
@@ -8,8 +7,6 @@ namespace Sellania.Vna.Data
     /// Impedance-parameter data: one ports x ports matrix per frequency, computed from S-parameter
     /// data as Z = sqrt(Zr) (I + S)(I - S)^-1 sqrt(Zr).
     /// </summary>
-    [System.Serializable]
-    [XmlType("ZParamData")]
     public class ZParamData<T> : IZParamData<T>
         where T : IRealNumber<T>, new()
     {
@@ -18,14 +15,6 @@ namespace Sellania.Vna.Data
         public ZParamData()
         {
             Init(0, 0);
-        }
-
-        /// <summary>Generate a ZParamData.</summary>
-        /// <param name="nfreq">Number of frequencies.</param>
-        /// <param name="nports">Number of ports.</param>
-        public ZParamData(int nfreq, int nports)
-        {
-            Init(nfreq, nports);
         }
 
         /// <summary>Generate a ZParamData from S-parameter data.</summary>
@@ -38,13 +27,9 @@ namespace Sellania.Vna.Data
 
         #region Parameters
         /// <summary>List of frequencies.</summary>
-        [XmlArray("FrequencyList")]
-        [XmlArrayItem("Frequency")]
         public double[] Frequency { get; set; }
 
         /// <summary>List of VNA ports.</summary>
-        [XmlArray("PortList")]
-        [XmlArrayItem("Port")]
         public VnaPortDescription[] Ports { get; set; }
 
         /// <summary>Z-parameter data [frequency][port][port].</summary>
