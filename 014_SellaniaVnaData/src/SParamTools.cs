@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Sellania.UncLib.Core;
 using Sellania.UncLib.Core.Interface;
 
@@ -65,7 +66,6 @@ namespace Sellania.Vna.Data
             SParamData<T> s = new SParamData<T>(freq, portZr, 0.0);
             for (int f = 0; f < s.NFreq; f++)
             {
-                s[f] = Sellania.UncLib.Core.Array.Zeros2d<Complex<T>>(2 * n, 2 * n);
                 for (int i = 0; i < n; i++)
                 {
                     s[f, i, n + i] = 1.0;
@@ -99,16 +99,7 @@ namespace Sellania.Vna.Data
         /// <summary>True when both lists hold the same ports in the same order.</summary>
         public static bool SamePorts(VnaPortDescription[] a, VnaPortDescription[] b)
         {
-            if (a == null || b == null)
-                return a == b;
-            if (a.Length != b.Length)
-                return false;
-            for (int i = 0; i < a.Length; i++)
-            {
-                if (a[i] != b[i])
-                    return false;
-            }
-            return true;
+            return a.SequenceEqual(b);
         }
 
         /// <summary>
@@ -135,7 +126,7 @@ namespace Sellania.Vna.Data
             where T : IRealNumber<T>, new()
         {
             int n = s.NPorts;
-            SParamData<T> r = new SParamData<T>(s.Frequency, s.Ports, s.PortZr);
+            SParamData<T> r = new SParamData<T>(s.Frequency, s.Ports, s.PortZr, 0.0);
             for (int f = 0; f < s.NFreq; f++)
             {
                 // H = I - S^H S = A + jB; the real symmetric matrix [A -B; B A] has every
@@ -157,7 +148,6 @@ namespace Sellania.Vna.Data
                     }
                 }
                 T[] eig = LinAlg.ComputeJacobiEig(m)[0];
-                r[f] = Sellania.UncLib.Core.Array.Zeros2d<Complex<T>>(n, n);
                 for (int i = 0; i < n; i++)
                     r[f, i, i] = eig[2 * i];
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Sellania.UncLib.Core;
 using Sellania.UncLib.Core.Interface;
 
@@ -44,15 +45,8 @@ namespace Sellania.Vna.Data.Gui
 			int n = data == null ? 0 : data.Length;
 			for (int i = 1; i < n; i++)
 			{
-				double[] f0 = data[0].Frequency;
-				double[] f = data[i].Frequency;
-				if (f.Length != f0.Length)
+				if (!data[i].Frequency.SequenceEqual(data[0].Frequency))
 					return false;
-				for (int j = 0; j < f.Length; j++)
-				{
-					if (f[j] != f0[j])
-						return false;
-				}
 			}
 			return true;
 		}
