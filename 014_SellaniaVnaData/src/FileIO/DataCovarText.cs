@@ -65,7 +65,7 @@ namespace Sellania.Vna.Data.FileIO
 			dataDescription = new string[n];
 			System.Array.Copy(titles, 1, dataDescription, 0, n);
 
-			Guid guid = GuidTools.CreateFromString(uncDescription);
+			Guid guid = GuidTools.CreateFromStream(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(uncDescription)));
 			int nrows = rows.Count;
 			x = new double[nrows];
 			T[][] data = new T[nrows][];

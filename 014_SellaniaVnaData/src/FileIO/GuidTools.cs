@@ -25,16 +25,5 @@ namespace Sellania.Vna.Data.FileIO
 			fs.Position = pos;
 			return new Guid(hash);
 		}
-
-		/// <summary>
-		/// A Guid from the MD5 hash of a text (UTF-8).
-		/// </summary>
-		public static Guid CreateFromString(string s)
-		{
-			using (MD5 md5 = MD5.Create())
-			{
-				return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(s ?? "")));
-			}
-		}
 	}
 }
