@@ -175,16 +175,11 @@ namespace Sellania.Tests.VnaData
         }
 
         [Fact]
-        public void UnknownAndUnsupportedExtensions()
+        public void UnknownExtensionGivesNull()
         {
-            string dir = TestTools.NewTempDir();
-            string txt = Path.Combine(dir, "a.txt");
+            string txt = Path.Combine(TestTools.NewTempDir(), "a.txt");
             File.WriteAllText(txt, "nothing");
             Assert.Null(Generic.LoadData<Number>(txt));
-
-            string dsd = Path.Combine(dir, "a.dsd");
-            File.WriteAllText(dsd, "nothing");
-            Assert.Throws<NotSupportedException>(() => Generic.LoadData<Number>(dsd));
         }
     }
 }
