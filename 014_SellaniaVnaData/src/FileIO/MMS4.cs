@@ -10,6 +10,7 @@ namespace Sellania.Vna.Data.FileIO
 	/// </summary>
 	public static class MMS4
 	{
+		/// <summary>Closes the stream and throws NotSupportedException.</summary>
 		public static object LoadDSD<T>(Stream fs, string fileName) where T : IRealNumber<T>, new()
 		{
 			fs.Close();

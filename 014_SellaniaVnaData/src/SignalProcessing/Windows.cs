@@ -35,7 +35,6 @@ namespace Sellania.Vna.Data.SignalProcessing
             return result;
         }
 
-
         /// <summary>
         /// Multiplies data[k] by w(x) with x = 2k/(N-1) - 1 running from -1 to 1 over the N
         /// values; a single value is multiplied by w(0).
