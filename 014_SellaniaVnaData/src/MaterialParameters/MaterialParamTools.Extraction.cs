@@ -13,7 +13,7 @@ namespace Sellania.Vna.Data.MaterialParameters
 		public static MaterialParamData<T> NIST_Iterative<T>(SParamData<T> sdata, T length, double fc, double er_start, bool ur_fix) where T : IRealNumber<T>, new()
 		{
 			T zero = Convert.ToReal<T>(0);
-			return NIST_Iterative(sdata, zero, length, zero, fc, new Complex<T>[] { er_start }, 1.000649, ur_fix, null);
+			return NIST_Iterative(sdata, zero, length, zero, fc, new Complex<T>[] { er_start }, ur_fix: ur_fix);
 		}
 
 		/// <summary>
@@ -25,7 +25,6 @@ namespace Sellania.Vna.Data.MaterialParameters
 		private static MaterialParamData<T> NicholsonRossWeir_NewNonIterative_Sub<T>(SParamData<T> sdata, T length, double fc, bool newNonIterative) where T : IRealNumber<T>, new()
 		{
 			CheckSParamData(sdata);
-			const double c0 = 2.99792458e+08;
 			int nfreq = sdata.NFreq;
 			MaterialParamData<T> mdata = new MaterialParamData<T>(sdata.Frequency);
 			Complex<T>[] gamma = new Complex<T>[nfreq];
@@ -45,9 +44,9 @@ namespace Sellania.Vna.Data.MaterialParameters
 			}
 			// The sample's effective cut-off is searched, as it lies below fc for er > 1.
 			phase = PhaseTools.Unwrap(sdata.Frequency, phase, fc, true);
-			double ilc2 = fc * fc / (c0 * c0); // 1/lambda_c^2
+			double ilc2 = fc * fc / (Const.c0 * Const.c0); // 1/lambda_c^2
 			for (int i = 0; i < nfreq; i++) {
-				double il02 = sdata.Frequency[i] * sdata.Frequency[i] / (c0 * c0); // 1/lambda_0^2
+				double il02 = sdata.Frequency[i] * sdata.Frequency[i] / (Const.c0 * Const.c0); // 1/lambda_0^2
 				// ln(1/T) = -ln|T| - j phase; 1/Lambda = ln(1/T) / (j 2 pi L).
 				Complex<T> ln = new Complex<T>(trans[i].Abs().Log().Negative(), phase[i].Negative());
 				Complex<T> iLambda = ln / (new Complex<T>(Convert.ToReal<T>(0), length) * (2.0 * Math.PI));
