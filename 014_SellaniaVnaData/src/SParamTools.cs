@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Sellania.UncLib.Core;
 using Sellania.UncLib.Core.Interface;
@@ -21,9 +20,6 @@ namespace Sellania.Vna.Data
             where T : IRealNumber<T>, new()
         {
             int n = s.NPorts;
-            if (portZr.Length != n)
-                throw new Exception("Number of ports must agree");
-
             Complex<T>[] p = new Complex<T>[n];
             Complex<T>[] q = new Complex<T>[n];
             for (int i = 0; i < n; i++)

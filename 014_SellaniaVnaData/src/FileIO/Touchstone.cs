@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Globalization;
 using Sellania.UncLib.Core;
@@ -19,7 +18,6 @@ namespace Sellania.Vna.Data.FileIO {
 		/// <param name="refImpedance">Reference impedance of the option line</param>
 		/// <param name="version">Touchstone version, 1 or 2</param>
 		public static void Save<T>(Stream fs, SParamData<T> data, double refImpedance, int version) where T : IRealNumber<T>, new() {
-			if (version != 1 && version != 2) { throw new Exception("Unknown Touchstone version"); }
 			CultureInfo ci = CultureInfo.InvariantCulture;
 			int n = data.NPorts;
 			StreamWriter sw = new StreamWriter(fs);
