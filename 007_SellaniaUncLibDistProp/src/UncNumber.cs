@@ -58,21 +58,6 @@ namespace Sellania.UncLib.DistProp
             return new UncNumber(d);
         }
 
-        public static UncNumber operator +(UncNumber a, UncNumber b)
-        {
-            return a.Add(b);
-        }
-
-        public static UncNumber operator -(UncNumber a, UncNumber b)
-        {
-            return a.Subtract(b);
-        }
-
-        public static UncNumber operator -(UncNumber a)
-        {
-            return a.Negative();
-        }
-
         public static UncNumber operator *(UncNumber a, UncNumber b)
         {
             return a.Multiply(b);

@@ -23,7 +23,7 @@ namespace Sellania.Tests.DistProp
         {
             UncNumber x = new UncNumber(1, 0.5), y = new UncNumber(2, 0.2);
             UncList inputs = new UncNumber[] { x, y };
-            UncList outputs = new UncNumber[] { 2 * x + 3 * y, x - y, 7 };
+            UncList outputs = new UncNumber[] { (2 * x).Add(3 * y), x.Subtract(y), 7 };
             // Against the standardized inputs the sensitivities carry the input uncertainties.
             Equal(new[] { new[] { 1.0, 0.6 }, new[] { 0.5, -0.2 }, new[] { 0.0, 0.0 } }, outputs.GetJacobi());
             Equal(new[] { new[] { 2.0, 3.0 }, new[] { 1.0, -1.0 }, new[] { 0.0, 0.0 } }, outputs.GetJacobi2(inputs));

@@ -17,7 +17,7 @@ namespace Sellania.Tests.DistProp
         public void LinearFunctionHasAnalyticStdUnc()
         {
             UncNumber a = new UncNumber(2, 0.1), b = new UncNumber(3, 0.2);
-            UncNumber f = 2 * a - 5 * b + 1;
+            UncNumber f = (2 * a).Subtract(5 * b).Add(1);
             Assert.Equal(-10, f.Value, 12);
             Assert.Equal(Math.Sqrt(0.2 * 0.2 + 1.0), f.StdUnc, 12);
         }
@@ -37,7 +37,7 @@ namespace Sellania.Tests.DistProp
         public void ResultsSharingAnInputAreCorrelated()
         {
             UncNumber x = new UncNumber(1, 0.5), z = new UncNumber(4, 2);
-            UncNumber a = x + z, b = z - 2 * x;
+            UncNumber a = x.Add(z), b = z.Subtract(2 * x);
             Assert.Equal(4 - 2 * 0.25, UncNumber.Moment(new UncNumber[] { a, b }), 12);
             Assert.Equal(0, UncNumber.Moment(new UncNumber[] { x, z }), 12);
         }
@@ -69,7 +69,7 @@ namespace Sellania.Tests.DistProp
         public void FunctionsComposeTheirTaylorSeries()
         {
             double c = 0.6, s = 0.05;
-            UncNumber x = c + s * new UncNumber(InputId.NewInputId());
+            UncNumber x = (s * new UncNumber(InputId.NewInputId())).Add(c);
             // E[sin(c + s z)] to third order is sin(c) (1 - s^2/2); the slope of atan(1/x) is -1/(1+c^2).
             Assert.Equal(Math.Sin(c) * (1 - s * s / 2), x.Sin().Value, 12);
             Assert.Equal(s / (1 + c * c), new UncNumber(1).Divide(x).Atan().StdUnc, 4);
@@ -78,13 +78,13 @@ namespace Sellania.Tests.DistProp
             Assert.Equal(Math.Atan2(c, -1), q.FcnValue, 12);
             Assert.Equal(s / (1 + c * c), q.StdUnc, 4);
             // A constant exponent allows a negative base.
-            Assert.Equal(-c * c * c, (-x).Pow(3).FcnValue, 12);
+            Assert.Equal(-c * c * c, x.Negative().Pow(3).FcnValue, 12);
         }
 
         [Fact]
         public void BinaryStorageKeepsTheInputs()
         {
-            UncNumber x = new UncNumber(1, 0.5), y = (x * x).Exp() + new UncNumber(0, 0.1);
+            UncNumber x = new UncNumber(1, 0.5), y = (x * x).Exp().Add(new UncNumber(0, 0.1));
             MemoryStream stream = new MemoryStream();
             y.BinaryWriteDataTo(new BinaryWriter(stream));
             stream.Position = 0;
