@@ -10,6 +10,11 @@ using Xunit;
 
 namespace Sellania.Tests.Core
 {
+    /// <summary>
+    /// The registry of DependsOn&lt;Input&gt; and its InputUpdated flag are process-wide and
+    /// DistProp registers its inputs there, so these tests run in the DistProp collection.
+    /// </summary>
+    [Collection("DistProp")]
     public class UncTests
     {
         [Fact]
