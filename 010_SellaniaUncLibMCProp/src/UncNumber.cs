@@ -1,6 +1,7 @@
 using Sellania.IntelMKL;
 using Sellania.UncLib.Core;
 using Sellania.UncLib.Core.Interface;
+using Sellania.UncLib.Core.Special;
 using Sellania.UncLib.Core.Unc;
 using Sellania.UncLib.MCProp.Interface;
 using Sellania.UncLib.MCProp.Misc;
@@ -42,7 +43,7 @@ namespace Sellania.UncLib.MCProp {
 			// list share, so the rows stay paired.
 			InputId seed = d is RandomChoicesFromSamples r ? r.Seed : input.Id;
 			values = d.GenerateRandomNumbers(Global.n, seed.ToUInt32Array());
-			mean = Mean(values);
+			mean = Statistics.Mean(values);
 			dependencies = new[] { new DependsOn { Input = input } };
 		}
 
@@ -183,19 +184,12 @@ namespace Sellania.UncLib.MCProp {
 			values = n > 0 ? new double[n] : null;
 			for (int i = 0; i < n; i++)
 				values[i] = reader.ReadDouble();
-			mean = n > 0 ? Mean(values) : 0;
+			mean = n > 0 ? Statistics.Mean(values) : 0;
 			dependencies = (DependsOn[])new BinaryFormatter().Deserialize(reader.BaseStream);
 		}
 		#endregion
 
 		#region Element-wise operations
-		private static double Mean(double[] x) {
-			double sum = 0;
-			foreach (double v in x)
-				sum += v;
-			return sum / x.Length;
-		}
-
 		/// <summary>
 		/// The samples, or n copies of the value of a constant.
 		/// </summary>
@@ -220,7 +214,7 @@ namespace Sellania.UncLib.MCProp {
 				for (int i = 0; i < values.Length; i++)
 					res.values[i] = op(values[i]);
 			}
-			res.mean = Mean(res.values);
+			res.mean = Statistics.Mean(res.values);
 			res.dependencies = dependencies;
 			return res;
 		}
@@ -239,7 +233,7 @@ namespace Sellania.UncLib.MCProp {
 				for (int i = 0; i < n; i++)
 					res.values[i] = op(x[i], y[i]);
 			}
-			res.mean = Mean(res.values);
+			res.mean = Statistics.Mean(res.values);
 			res.dependencies = DependsOn<InputDistribution>.GetCommonInputs(Dependencies, b.Dependencies);
 			return res;
 		}
