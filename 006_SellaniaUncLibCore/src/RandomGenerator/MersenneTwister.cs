@@ -78,20 +78,5 @@ namespace Sellania.UncLib.Core.RandomGenerator
             uint a = NextUInt32() >> 5, b = NextUInt32() >> 6;
             return (a * 67108864.0 + b) * (1.0 / 9007199254740992.0);
         }
-
-        public override int Next()
-        {
-            return (int)(NextUInt32() >> 1);
-        }
-
-        public override int Next(int maxValue)
-        {
-            return (int)(Sample() * maxValue);
-        }
-
-        public override int Next(int minValue, int maxValue)
-        {
-            return minValue + (int)(Sample() * ((long)maxValue - minValue));
-        }
     }
 }
