@@ -70,10 +70,5 @@ namespace Sellania.UncLib.Core
         {
             return value.Pow(b);
         }
-
-        public override string ToString()
-        {
-            return value.ToString();
-        }
     }
 }

@@ -30,11 +30,6 @@ namespace Sellania.UncLib.Core.Unc
             return other is StandardNormalDistribution;
         }
 
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
         public override double[] GenerateRandomNumbers(int n, uint[] seed)
         {
             return RandomGenerator.Random.Normal(n, 0, 1, seed);
