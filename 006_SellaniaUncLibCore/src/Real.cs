@@ -1,4 +1,5 @@
 using Sellania.UncLib.Core.Interface;
+using Sellania.UncLib.Core.Unc;
 
 namespace Sellania.UncLib.Core
 {
@@ -25,13 +26,6 @@ namespace Sellania.UncLib.Core
         {
             return a.value;
         }
-
-        private static T Dbl(double d)
-        {
-            var res = new T();
-            res.InitDbl(d);
-            return res;
-        }
         #endregion
 
         #region Operators
@@ -42,12 +36,12 @@ namespace Sellania.UncLib.Core
 
         public static Real<T> operator *(Real<T> a, double b)
         {
-            return a.value.Multiply(Dbl(b));
+            return a.value.Multiply(UncList<T>.Constant(b));
         }
 
         public static Real<T> operator *(double a, Real<T> b)
         {
-            return Dbl(a).Multiply(b.value);
+            return UncList<T>.Constant(a).Multiply(b.value);
         }
 
         public static Real<T> operator /(Real<T> a, Real<T> b)
@@ -57,12 +51,12 @@ namespace Sellania.UncLib.Core
 
         public static Real<T> operator /(Real<T> a, double b)
         {
-            return a.value.Divide(Dbl(b));
+            return a.value.Divide(UncList<T>.Constant(b));
         }
 
         public static Real<T> operator /(double a, Real<T> b)
         {
-            return Dbl(a).Divide(b.value);
+            return UncList<T>.Constant(a).Divide(b.value);
         }
         #endregion
 
