@@ -148,7 +148,6 @@ namespace Sellania.UncLib.MCProp {
 		/// </summary>
 		public DependsOn[] Dependencies {
 			get { return dependencies ?? new DependsOn[0]; }
-			set { dependencies = value; }
 		}
 
 		public int memsize {
