@@ -47,9 +47,24 @@ namespace Sellania.UncLib.Core.Unc
         #region Lists
 
         /// <summary>
-        /// One row [lower, upper] per element, see UncList.GetCoverageInterval.
+        /// For each element the interval [lower, upper] (one row of two) that holds it with
+        /// probability p: Value -/+ k StdUnc, k the quantile of Student's t with 1/IDof degrees
+        /// of freedom, or of the normal distribution when IDof is 0.
         /// </summary>
-        public static Number[][] GetCoverageInterval(TList x, double p) { return x.GetCoverageInterval(p); }
+        public static Number[][] GetCoverageInterval(TList x, double p)
+        {
+            int n = x.data.Length;
+            var res = new Number[n][];
+            for (int i = 0; i < n; i++)
+            {
+                TNum a = x.data[i];
+                double k = a.IDof > 0
+                    ? MathNet.Numerics.Distributions.StudentT.InvCDF(0, 1, 1 / a.IDof, (1 + p) / 2)
+                    : MathNet.Numerics.Distributions.Normal.InvCDF(0, 1, (1 + p) / 2);
+                res[i] = new Number[] { a.Value - k * a.StdUnc, a.Value + k * a.StdUnc };
+            }
+            return res;
+        }
 
         public static Number[][] GetJacobi(TList x) { return x.GetJacobi(); }
 

@@ -28,25 +28,6 @@ namespace Sellania.UncLib.Core.Unc
 
         public abstract Number[][] GetUncComponent(IUncList<T> other);
 
-        /// <summary>
-        /// For each element the interval [lower, upper] (one row of two) that holds it with
-        /// probability p: Value -/+ k StdUnc, k the quantile of Student's t with 1/IDof degrees
-        /// of freedom, or of the normal distribution when IDof is 0.
-        /// </summary>
-        public virtual Number[][] GetCoverageInterval(double p)
-        {
-            int n = data.Length;
-            var res = new Number[n][];
-            for (int i = 0; i < n; i++)
-            {
-                double k = data[i].IDof > 0
-                    ? MathNet.Numerics.Distributions.StudentT.InvCDF(0, 1, 1 / data[i].IDof, (1 + p) / 2)
-                    : MathNet.Numerics.Distributions.Normal.InvCDF(0, 1, (1 + p) / 2);
-                res[i] = new Number[] { data[i].Value - k * data[i].StdUnc, data[i].Value + k * data[i].StdUnc };
-            }
-            return res;
-        }
-
         #endregion
 
         #region Init
