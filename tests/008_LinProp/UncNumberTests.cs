@@ -10,6 +10,16 @@ using Math = System.Math;
 
 namespace Sellania.Tests.LinProp
 {
+    /// <summary>
+    /// Runs alone: the tests that switch the process-wide Misc.Global settings (here and in
+    /// 013) join it, so no other test computes while they are switched.
+    /// </summary>
+    [CollectionDefinition("LinProp.Global", DisableParallelization = true)]
+    public class GlobalCollection
+    {
+    }
+
+    [Collection("LinProp.Global")]
     public class UncNumberTests
     {
         private static UncNumber Input(double value, double stdunc, string description)

@@ -5,17 +5,10 @@ using Xunit;
 namespace Sellania.Tests.COMLinProp
 {
     /// <summary>
-    /// Runs alone: the settings are process-wide.
+    /// Global, the instance through which a COM client reaches the process-wide settings (in
+    /// LinProp's collection, which runs alone).
     /// </summary>
-    [CollectionDefinition("COMLinProp.Global", DisableParallelization = true)]
-    public class GlobalCollection
-    {
-    }
-
-    /// <summary>
-    /// Global, the instance through which a COM client reaches the process-wide settings.
-    /// </summary>
-    [Collection("COMLinProp.Global")]
+    [Collection("LinProp.Global")]
     public class GlobalTests
     {
         [Fact]
