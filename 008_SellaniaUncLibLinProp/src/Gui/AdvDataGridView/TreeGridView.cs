@@ -44,7 +44,7 @@ namespace Sellania.UncLib.LinProp.Gui.AdvDataGridView
         }
 
         /// <summary>
-        /// Shows the root nodes and, below each expanded node, its sub-nodes.
+        /// Shows the root nodes (new nodes are collapsed).
         /// </summary>
         public void ShowNodes()
         {
@@ -53,10 +53,6 @@ namespace Sellania.UncLib.LinProp.Gui.AdvDataGridView
             {
                 Rows.Add(node);
                 UpdateText(node);
-                if (node.IsExpanded)
-                {
-                    InsertSubNodes(node);
-                }
             }
         }
 
