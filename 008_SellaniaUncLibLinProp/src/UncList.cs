@@ -171,40 +171,17 @@ namespace Sellania.UncLib.LinProp
         /// </summary>
         public FlatUncListBudgetItem[] GetFlatUncListBudget()
         {
-            return GetBudgetRows<FlatUncListBudgetItem>();
-        }
-
-        /// <summary>
-        /// The list budget grouped by the tab-separated parts of the input descriptions; a node's
-        /// components are the root sums of squares of the rows below it.
-        /// </summary>
-        public TreeUncListBudgetItem[] GetTreeUncListBudget()
-        {
             int n = data.Length;
-            return UncNumber.BuildTree(GetBudgetRows<TreeUncListBudgetItem>().ToList(), 0, r => r.Description, (r, s) => r.ShortDescription = s,
-                (desc, shortDesc, sub) => new TreeUncListBudgetItem
-                {
-                    Description = desc,
-                    ShortDescription = shortDesc,
-                    SubItems = sub,
-                    UncComponent = Enumerable.Range(0, n).Select(i => System.Math.Sqrt(sub.Sum(s => s.UncComponent[i] * s.UncComponent[i]))).ToArray(),
-                    UncPercentage = Enumerable.Range(0, n).Select(i => sub.Sum(s => s.UncPercentage[i])).ToArray()
-                });
-        }
-
-        private T[] GetBudgetRows<T>() where T : FlatUncListBudgetItem, new()
-        {
-            int n = data.Length;
-            var rows = new SortedDictionary<int, T>();
+            var rows = new SortedDictionary<int, FlatUncListBudgetItem>();
             for (int i = 0; i < n; i++)
             {
                 double u2 = data[i].StdUnc * data[i].StdUnc;
                 foreach (var d in data[i].Dependencies)
                 {
-                    T row;
+                    FlatUncListBudgetItem row;
                     if (!rows.TryGetValue(d.InternalId, out row))
                     {
-                        row = new T
+                        row = new FlatUncListBudgetItem
                         {
                             ID = d.Input.Id,
                             Description = d.Input.Description,

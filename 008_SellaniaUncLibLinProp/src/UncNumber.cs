@@ -61,17 +61,6 @@ namespace Sellania.UncLib.LinProp
             this.value = value;
             this.deps = Misc.Dependencies.FromDependsOn(dependencies, removeZeros);
         }
-
-        /// <summary>
-        /// A new input with the given distribution (value = its mean, component = its standard
-        /// deviation).
-        /// </summary>
-        public UncNumber(Distribution distribution, InputId id, string description)
-        {
-            this.value = 0;
-            this.deps = null;
-            InitFromDistribution(distribution, id, description);
-        }
         #endregion
 
         #region Init
@@ -345,7 +334,7 @@ namespace Sellania.UncLib.LinProp
         /// description ends at this level stays a leaf (its ShortDescription the last part); rows
         /// sharing a further part become the SubItems of makeNode(path, part, subItems).
         /// </summary>
-        internal static T[] BuildTree<T>(List<T> rows, int level, Func<T, string> description, Action<T, string> setShortDescription, Func<string, string, T[], T> makeNode)
+        private static T[] BuildTree<T>(List<T> rows, int level, Func<T, string> description, Action<T, string> setShortDescription, Func<string, string, T[], T> makeNode)
         {
             Func<T, string[]> parts = r => (description(r) ?? "").Split('\t');
             var res = new List<T>();

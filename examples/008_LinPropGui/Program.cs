@@ -11,8 +11,9 @@ class Program
     [STAThread]
     static void Main()
     {
-        UncNumber a = new UncNumber(new NormalDistribution(2.0, 0.1), InputId.NewInputId(), "Length a");
-        UncNumber b = new UncNumber(new NormalDistribution(3.0, 0.2), InputId.NewInputId(), "Length b");
+        UncNumber a = new UncNumber(), b = new UncNumber();
+        a.InitFromDistribution(new NormalDistribution(2.0, 0.1), InputId.NewInputId(), "Length a");
+        b.InitFromDistribution(new NormalDistribution(3.0, 0.2), InputId.NewInputId(), "Length b");
         UncNumber y = a * b;
         Console.WriteLine("y = a*b = " + y.Value + ", u(y) = " + y.StdUnc);
         VisualizerUncNumber.TestShowVisualizer(y);

@@ -15,7 +15,9 @@ namespace Sellania.Tests.LinProp
     {
         internal static UncNumber Input(double value, double stdunc, string description)
         {
-            return new UncNumber(new NormalDistribution(value, stdunc), InputId.NewInputId(), description);
+            var x = new UncNumber();
+            x.InitFromDistribution(new NormalDistribution(value, stdunc), InputId.NewInputId(), description);
+            return x;
         }
 
         /// <summary>

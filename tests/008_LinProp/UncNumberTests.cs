@@ -22,18 +22,11 @@ namespace Sellania.Tests.LinProp
     [Collection("LinProp.Global")]
     public class UncNumberTests
     {
-        private static UncNumber Input(double value, double stdunc, string description)
-        {
-            var x = new UncNumber();
-            x.InitFromDistribution(new NormalDistribution(value, stdunc), InputId.NewInputId(), description);
-            return x;
-        }
-
         [Fact]
         public void FirstOrderValueUncertaintyAndSensitivities()
         {
-            var a = Input(2, 0.1, "a");
-            var b = Input(3, 0.2, "b");
+            var a = GuiUncBudgetTests.Input(2, 0.1, "a");
+            var b = GuiUncBudgetTests.Input(3, 0.2, "b");
             var y = a * b + a.Sin();
             double ca = 3 + Math.Cos(2), cb = 2;
             Assert.Equal(2 * 3 + Math.Sin(2), y.Value, 12);
@@ -49,9 +42,9 @@ namespace Sellania.Tests.LinProp
         [Fact]
         public void ResultsSharingAnInputAreCorrelatedAsJJt()
         {
-            var a = Input(1, 0.5, "a");
-            var b = Input(4, 0.3, "b");
-            var c = Input(-2, 0.7, "c");
+            var a = GuiUncBudgetTests.Input(1, 0.5, "a");
+            var b = GuiUncBudgetTests.Input(4, 0.3, "b");
+            var c = GuiUncBudgetTests.Input(-2, 0.7, "c");
             UncList l = new[] { a * b, b.Exp() + c };
             // Sensitivities to a, b, c with the input variances on the diagonal.
             double[,] j = { { 4, 1, 0 }, { 0, Math.Exp(4), 1 } };
@@ -66,8 +59,8 @@ namespace Sellania.Tests.LinProp
         [Fact]
         public void UncListJacobiAndUncComponents()
         {
-            var a = Input(1, 0.5, "a");
-            var b = Input(2, 0.25, "b");
+            var a = GuiUncBudgetTests.Input(1, 0.5, "a");
+            var b = GuiUncBudgetTests.Input(2, 0.25, "b");
             UncList y = new[] { a * b, a - b * 3.0 };
             UncList x = new[] { a, b };
             var jac = y.GetJacobi();
@@ -87,9 +80,9 @@ namespace Sellania.Tests.LinProp
         [Fact]
         public void BudgetListsComponentsAndPercentagesFlatAndAsTree()
         {
-            var a = Input(2, 0.3, "Length\tCalibration");
-            var b = Input(5, 0.4, "Length\tTemperature");
-            var c = Input(1, 0.1, "Mass");
+            var a = GuiUncBudgetTests.Input(2, 0.3, "Length\tCalibration");
+            var b = GuiUncBudgetTests.Input(5, 0.4, "Length\tTemperature");
+            var c = GuiUncBudgetTests.Input(1, 0.1, "Mass");
             var y = a + b + c * 10.0;
             var flat = y.GetFlatUncBudget();
             Assert.Equal(new[] { 0.3, 0.4, 1.0 }, flat.Select(f => Math.Round(f.UncComponent, 12)));
@@ -102,16 +95,12 @@ namespace Sellania.Tests.LinProp
             Assert.Equal(20, tree[0].UncPercentage, 10);
             Assert.Equal(new[] { "Calibration", "Temperature" }, tree[0].SubItems.Select(t => t.ShortDescription));
             Assert.Null(tree[1].SubItems);
-
-            var list = ((UncList)new[] { y, a * 2.0 }).GetTreeUncListBudget();
-            Assert.Equal(new[] { 0.5, 0.6 }, list[0].UncComponent.Select(v => Math.Round(v, 12)));
-            Assert.Equal(new[] { 20.0, 100.0 }, list[0].UncPercentage.Select(v => Math.Round(v, 10)));
         }
 
         [Fact]
         public void HighPerformanceCovarianceEqualsPlainRoute()
         {
-            var inputs = Enumerable.Range(0, 5).Select(i => Input(i + 1, 0.1 * (i + 1), "x" + i)).ToArray();
+            var inputs = Enumerable.Range(0, 5).Select(i => GuiUncBudgetTests.Input(i + 1, 0.1 * (i + 1), "x" + i)).ToArray();
             UncList l = new[] { inputs[0] * inputs[1], inputs[1].Log() - inputs[4], inputs[2].Sqrt() * inputs[3], inputs[0] + inputs[4] };
             var plain = l.GetCovariance();
             var mkl = HighPerformance.ComputeCovariance(l.data, false);
@@ -123,7 +112,7 @@ namespace Sellania.Tests.LinProp
         [Fact]
         public void XmlAndBinaryRoundTripsKeepTheDependencies()
         {
-            var a = Input(2, 0.1, "a");
+            var a = GuiUncBudgetTests.Input(2, 0.1, "a");
             var b = new UncNumber();
             b.Init(3, 0.2, 0.25);
             var y = a * b;
@@ -156,7 +145,7 @@ namespace Sellania.Tests.LinProp
         [Fact]
         public void ChainRuleRules()
         {
-            var a = Input(2, 0.1, "a");
+            var a = GuiUncBudgetTests.Input(2, 0.1, "a");
             var b = new UncNumber();
             b.Init(3, 0.2, 0.5);
             // A cancelled input is dropped, unless zero components are kept.
@@ -178,7 +167,7 @@ namespace Sellania.Tests.LinProp
             z.Init(1, new[] { a, b }, new[] { 2.0, -1.0 });
             Assert.Equal(Math.Sqrt(0.04 + 0.04), z.StdUnc, 12);
             // Both ways of summing more than two terms agree; a cancels out.
-            var c = Input(1, 0.3, "c");
+            var c = GuiUncBudgetTests.Input(1, 0.3, "c");
             var z4 = new UncNumber();
             z4.Init(1, new[] { a, c, a }, new[] { 1.0, 2.0, -1.0 });
             Global.UseChainRule4 = false;
@@ -201,8 +190,8 @@ namespace Sellania.Tests.LinProp
         [Fact]
         public void CreateUncNumberSortsAndRejectsRepeatedInputs()
         {
-            var a = Input(2, 0.1, "a");
-            var b = Input(3, 0.2, "b");
+            var a = GuiUncBudgetTests.Input(2, 0.1, "a");
+            var b = GuiUncBudgetTests.Input(3, 0.2, "b");
             int ia = a.Dependencies[0].InternalId, ib = b.Dependencies[0].InternalId;
             var y = HighPerformance.CreateUncNumber(1, new[] { ib, ia, ia + ib + 1000 }, new[] { 0.2, 0.1, 0.0 });
             Assert.Equal(new[] { Math.Min(ia, ib), Math.Max(ia, ib) }, y.Dependencies.Select(d => d.InternalId));
