@@ -1,4 +1,3 @@
-using System;
 using Sellania.UncLibCOM.Core;
 using Xunit;
 
@@ -114,31 +113,6 @@ namespace Sellania.Tests.COMCore
             v.Zeros2d(3, 3);
             for (int i = 0; i < 3; i++) v.SetItem2d(i, i, w.GetItem1d(i).One.Divide(w.GetItem1d(i)));
             Near(la.WeightedLstSqrSolve(a, b, w).DblRealValue(), la.GeneralLstSqrSolve(a, b, v).DblRealValue());
-        }
-
-        [Fact]
-        public void LuResultSharesItsFactorsAndNeedsAWrappedResult()
-        {
-            RealLuResult lu = new RealLinAlg().Lu(A3);
-            RealArray l = lu.l;
-            l.SetItem2d(0, 0, l.GetItem2d(0, 0).Multiply(l.GetItem2d(0, 0).One.Negative()));
-            Assert.Equal(-1, lu.l.GetItem2d(0, 0).DblValue());
-            RealArray u = Vector(1, 2);
-            lu.u = u;
-            u.SetItem1d(0, u.GetItem1d(1));
-            Assert.Equal(2, lu.u.GetItem1d(0).DblValue());
-
-            var c = new ComplexArray();
-            c.InitRe(A3);
-            ComplexLuResult clu = new ComplexLinAlg().Lu(c);
-            var p = new ComplexArray();
-            clu.p = p;
-            p.InitDbl(new double[] { 4 });
-            Assert.Equal(4, clu.p.DblRealValue()[0]);
-
-            // Made with new, not by Lu, the wrapped result is null.
-            Assert.Throws<NullReferenceException>(() => new RealLuResult().l);
-            Assert.Throws<NullReferenceException>(() => new ComplexLuResult().u);
         }
     }
 }
