@@ -6,14 +6,14 @@ namespace Sellania.UncLib.LinProp
     /// Exposes BinaryWriter's protected 7-bit integer encoding so stored uncertainty objects can
     /// write compact counts.
     /// </summary>
-    internal class MyBinaryWriter : BinaryWriter
+    internal class MyBinaryWriter : Core.IO.MyBinaryWriter
     {
         public MyBinaryWriter(Stream stream) : base(stream) { }
         public void Write7BitEncodedInt(int i)
         { base.Write7BitEncodedInt(i); }
     }
 
-    internal class MyBinaryReader : BinaryReader
+    internal class MyBinaryReader : Core.IO.MyBinaryReader
     {
         public MyBinaryReader(Stream stream) : base(stream) { }
         /// <summary>
