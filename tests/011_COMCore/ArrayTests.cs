@@ -2,6 +2,8 @@ using System;
 using Sellania.UncLibCOM.Core;
 using Xunit;
 using Number = Sellania.UncLib.Core.Number;
+using RealNArray = Sellania.UncLib.Core.Ndims.RealNArray<Sellania.UncLib.Core.Number>;
+using ComplexNArray = Sellania.UncLib.Core.Ndims.ComplexNArray<Sellania.UncLib.Core.Number>;
 
 namespace Sellania.Tests.COMCore
 {
@@ -89,6 +91,34 @@ namespace Sellania.Tests.COMCore
             var r = new ComplexArray();
             r.InitRe(Vector(1, 2));
             Assert.Equal(new double[] { 0, 0 }, r.Imag().DblValue());
+        }
+
+        [Fact]
+        public void WrapperAndWrappedArrayShareOneInstance()
+        {
+            var core = new RealNArray();
+            core.Init1dData(new Number[] { 1, 2, 3 });
+            RealArray wrapper = core;
+            wrapper.SetItem1d(0, Real(-5));
+            Assert.Equal(-5, core[0].Value);
+            core[2] = 8;
+            Assert.Equal(8, wrapper.GetItem1d(2).DblValue());
+            Assert.Same(core, (RealNArray)wrapper);
+
+            var ccore = new ComplexNArray();
+            ccore.InitDblReIm(new double[] { 1, 2 }, new double[] { 0, 0 });
+            ComplexArray cwrapper = ccore;
+            cwrapper.SetItem1d(1, Complex(0, 7));
+            Assert.Equal(7, ccore.DblImagValue()[1]);
+            Assert.Same(ccore, (ComplexNArray)cwrapper);
+
+            // Results are new arrays; Init*Data copies the caller's elements.
+            Assert.NotSame(core, (RealNArray)wrapper.Copy());
+            var data = new[] { Real(1), Real(2) };
+            var a = new RealArray();
+            a.Init1dData(data);
+            data[0] = Real(100);
+            Assert.Equal(1, a.GetItem1d(0).DblValue());
         }
 
         [Fact]
