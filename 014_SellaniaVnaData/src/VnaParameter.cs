@@ -171,7 +171,7 @@ namespace Sellania.Vna.Data
         {
             // The denominator is fixed so that Equals and the ratio checks see the same values for
             // every receiver; the port is set to zero only so it has a definite value.
-            return new VnaParameter { NumRcv = rcv_type, NumPort = rcv_port, DenRcv = VnaReceiverType.one/* irrelevant */, DenPort = (VnaPortDescription)0/* irrelevant */, SrcPort = src_port };
+            return new VnaParameter { NumRcv = rcv_type, NumPort = rcv_port, DenRcv = VnaReceiverType.None/* irrelevant */, DenPort = (VnaPortDescription)0/* irrelevant */, SrcPort = src_port };
         }
 
         /// <summary>Returns a reference receiver</summary>
@@ -641,7 +641,7 @@ namespace Sellania.Vna.Data
 
                 // The numerator is the constant one at port 0, and the receiver becomes the
                 // denominator.
-                return Ratio(VnaReceiverType.one, (VnaPortDescription)0, rcv, rcv_port, src_port);
+                return Ratio(VnaReceiverType.None, (VnaPortDescription)0, rcv, rcv_port, src_port);
             }
 
 
@@ -721,7 +721,7 @@ namespace Sellania.Vna.Data
 
                 // Each side is parsed again with the shared source port added, using the
                 // single-receiver patterns above; a leading "1" becomes the constant numerator.
-                VnaParameter numerator = sp[0].StartsWith("1") ? Receiver(VnaReceiverType.one, (VnaPortDescription)0, (VnaPortDescription)0) : FromString(sp[0] + "," + sp[2]);
+                VnaParameter numerator = sp[0].StartsWith("1") ? Receiver(VnaReceiverType.None, (VnaPortDescription)0, (VnaPortDescription)0) : FromString(sp[0] + "," + sp[2]);
                 VnaParameter denominator = FromString(sp[1] + "," + sp[2]);
 
                 // Both sides must parse, or this dereferences null.

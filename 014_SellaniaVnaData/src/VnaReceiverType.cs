@@ -8,8 +8,7 @@ namespace Sellania.Vna.Data
 	{
 		// Summary:
 		//     The receiver type is undefined (a parameter is missing). 
-		one,
-		None = one,
+		None,
 		// Summary:
 		//     The receiver type is B or Ref2 (in reflectometer systems).
 		//     <para>Ref2</para> is the signal from the coupler in the transmission section.
