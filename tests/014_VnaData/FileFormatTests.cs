@@ -111,6 +111,41 @@ namespace Sellania.Tests.VnaData
         }
 
         [Fact]
+        public void TouchstoneWritesPortsOfAnotherZrRenormalised()
+        {
+            var s50 = Sample();
+            var s = new SParamData<UncNumber>(Freq, s50.Ports, new Complex<UncNumber>[] { 50.0, 75.0 });
+            for (int f = 0; f < Freq.Length; f++)
+                s[f] = s50[f];
+            var r = Generic.LoadSParamData<UncNumber>(Save(TestTools.NewTempDir(), "m.s2p", fs => Touchstone.Save(fs, s)));
+            SameValues(SParamTools.ChangeZr(s, new Complex<UncNumber>[] { 50.0, 50.0 }), r, 9);
+            // the same network
+            ZParamData<UncNumber> z = new ZParamData<UncNumber>(s), zr = new ZParamData<UncNumber>(r);
+            for (int f = 0; f < Freq.Length; f++)
+                for (int i = 0; i < 2; i++)
+                    for (int j = 0; j < 2; j++)
+                        Assert.Equal(z[f, i, j].real.Value, zr[f, i, j].real.Value, 6);
+        }
+
+        [Fact]
+        public void CovarianceFilesShareInputsOnlyWithTheirOwnContent()
+        {
+            SParamData<UncNumber> Saved(double v, out string path)
+            {
+                var s = new SParamData<UncNumber>(Freq, 1, 50.0);
+                for (int f = 0; f < Freq.Length; f++)
+                    s[f, 0, 0] = new Complex<UncNumber>(new UncNumber(v, 0.01), 0.0);
+                path = Save(TestTools.NewTempDir(), "a.sdatcv", fs => SParamDataCovarText.Save(fs, s));
+                return Generic.LoadSParamData<UncNumber>(path);
+            }
+            var a = Saved(0.5, out string pathA);
+            var b = Saved(0.9, out string pathB);
+            var a2 = Generic.LoadSParamData<UncNumber>(pathA);
+            Assert.Equal(0, UncNumber.Covariance(a[0, 0, 0].real, b[0, 0, 0].real), 12);
+            Assert.Equal(1e-4, UncNumber.Covariance(a[0, 0, 0].real, a2[0, 0, 0].real), 12);
+        }
+
+        [Fact]
         public void BinaryLayoutFollowsNumberTypeAndPortModes()
         {
             // Plain numbers: version 1, gzipped; mixed-mode ports: version 3, ports kept.

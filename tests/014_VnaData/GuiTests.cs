@@ -158,6 +158,62 @@ namespace Sellania.Tests.VnaData
             });
         }
 
+        /// <summary>The viewer's one plot of S1,1 of <see cref="OnePort"/> in the given format.</summary>
+        private static GuiXYPlotAdvanced<UncNumber> ViewerPlot(GuiVnaData<UncNumber> viewer, VnaDataFormat format)
+        {
+            viewer.Graph.ParameterMatrix = VnaParameter.SParameterMatrix(1);
+            viewer.Data = new[] { OnePort() };
+            viewer.Graph.Format = format;
+            return Field<TableLayoutPanel>(viewer.Graph, "table").Controls.Cast<GuiXYPlotAdvanced<UncNumber>>().Single();
+        }
+
+        [Fact]
+        public void RealAndImagAreShownInTheViewerAndThePointBudgetAndThePassivityCheckIsReal()
+        {
+            Gui.Run(() =>
+            {
+                var viewer = new GuiVnaData<UncNumber>();
+                var point = new GuiVnaPoint<UncNumber>();
+                using (Gui.Show(viewer))
+                using (Gui.Show(point))
+                {
+                    var plot = ViewerPlot(viewer, VnaDataFormat.Imag);
+                    Assert.Equal("Imag S1,1 ", plot.YLabel);
+                    Assert.Equal(new[] { 0.4, 0.0 }, Field<UncNumber[][]>(plot, "_y2")[0].Select(v => v.Value));
+
+                    point.Data = OnePort();
+                    Field<ToolStripComboBox>(point, "cParameter").SelectedIndex = 0;
+                    Field<ToolStripComboBox>(point, "cFreq").SelectedIndex = 0;
+                    point.Format = VnaDataFormat.Real;
+                    var budget = Field<GuiUncBudget>(point, "guiUncBudget1");
+                    Assert.Equal(new[] { "re1" }, GuiUncBudgetTests.Rows(budget).Select(r => r[0]));
+                    // the eigenvalue 1 - |S11|^2: sensitivities -2 Re and -2 Im
+                    point.Conv = VnaDataConv.PassivityCheck;
+                    Assert.Equal(new[] { new[] { "re1", "-0.6" }, new[] { "im1", "-0.8" } },
+                        GuiUncBudgetTests.Rows(budget).Select(r => new[] { r[0], r[4] }));
+                }
+            });
+        }
+
+        [Fact]
+        public void CartesianPlotsImagOverRealWithEllipses()
+        {
+            Gui.Run(() =>
+            {
+                var viewer = new GuiVnaData<UncNumber>();
+                using (Gui.Show(viewer))
+                {
+                    viewer.Graph.UncFormat = VnaDataUncFormat.Standard;
+                    var plot = ViewerPlot(viewer, VnaDataFormat.Cartesian);
+                    Assert.Equal(new[] { "Real S1,1 ", "Imag S1,1 " }, new[] { plot.XLabel, plot.YLabel });
+                    var trace = plot.PlotControl.Plots.Single(p => p.Tag is string[]);
+                    Assert.Equal(new[] { 0.3, 0.6 }, trace.GetXData());
+                    Assert.Equal(new[] { "Trace 1; 1.000 GHz", "Trace 1; 2.000 GHz" }, (string[])trace.Tag);
+                    Assert.Contains(plot.PlotControl.Plots, p => "Trace 1 + Unc".Equals(p.Tag));
+                }
+            });
+        }
+
         [Fact]
         public void VisualizerVnaDataShowsGuiVnaDataWithAPlotPerSParameter()
         {

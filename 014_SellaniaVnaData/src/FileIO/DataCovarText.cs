@@ -17,13 +17,15 @@ namespace Sellania.Vna.Data.FileIO
 		/// values and their covariance matrix (lower triangle or full, told by the column count).
 		/// The values are rebuilt with that covariance: with C = V D V^T, value i depends on n
 		/// standard inputs with the contributions V[i][k] sqrt(D[k]); their ids are made from
-		/// uncDescription, the row and k, so loading the same file again gives the same inputs.
+		/// the file's content (as CITI.Load does), the row and k, so loading the same file again
+		/// gives the same inputs and two different files share none.
 		/// </summary>
 		/// <returns>values [row][column]</returns>
 		public static T[][] Load<T>(Stream fs, string uncDescription, string fileDescription, string xDescription, string xDescriptionLong,
 			out string[] headerLines, out string[] dataDescription, out double[] x)
 			where T : IRealNumber<T>, new()
 		{
+			Guid guid = GuidTools.CreateFromStream(fs);
 			StreamReader sr = new StreamReader(fs);
 			List<string> header = new List<string>();
 			string[] titles = null;
@@ -65,7 +67,6 @@ namespace Sellania.Vna.Data.FileIO
 			dataDescription = new string[n];
 			System.Array.Copy(titles, 1, dataDescription, 0, n);
 
-			Guid guid = GuidTools.CreateFromStream(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(uncDescription)));
 			int nrows = rows.Count;
 			x = new double[nrows];
 			T[][] data = new T[nrows][];

@@ -7,11 +7,12 @@ namespace Sellania.Vna.Data.FileIO {
 	public static partial class Touchstone {
 		/// <summary>
 		/// Writes S-parameters in the Touchstone format (values only, real and imaginary parts,
-		/// frequencies in Hz). Version 1 writes the option line with refImpedance and a comment
-		/// naming the parameters; version 2 adds the keyword lines, among them [Reference] with
-		/// the real part of every port's reference impedance. Two-port data are written in the
-		/// order S11 S21 S12 S22, larger ones row by row, one matrix row per line. The stream is
-		/// closed.
+		/// frequencies in Hz), referenced to refImpedance: ports with another reference impedance
+		/// are renormalised first (<see cref="SParamTools.ChangeZr"/>). Version 1 writes the
+		/// option line with refImpedance and a comment naming the parameters; version 2 adds the
+		/// keyword lines, among them [Reference] with the real part of every port's reference
+		/// impedance. Two-port data are written in the order S11 S21 S12 S22, larger ones row by
+		/// row, one matrix row per line. The stream is closed.
 		/// </summary>
 		/// <param name="fs">Stream to write to</param>
 		/// <param name="data">S-parameter data</param>
@@ -20,6 +21,13 @@ namespace Sellania.Vna.Data.FileIO {
 		public static void Save<T>(Stream fs, SParamData<T> data, double refImpedance, int version) where T : IRealNumber<T>, new() {
 			CultureInfo ci = CultureInfo.InvariantCulture;
 			int n = data.NPorts;
+			Complex<T>[] refZr = new Complex<T>[n];
+			bool renormalise = false;
+			for (int i = 0; i < n; i++) {
+				refZr[i] = refImpedance;
+				renormalise |= data.PortZr[i].real.Value != refImpedance || data.PortZr[i].imag.Value != 0;
+			}
+			if (renormalise) { data = SParamTools.ChangeZr(data, refZr); }
 			StreamWriter sw = new StreamWriter(fs);
 			sw.NewLine = "\r\n";
 			if (version == 2) {

@@ -53,6 +53,7 @@ namespace Sellania.Vna.Data.Gui
             // 
             // dgvFileInfo
             // 
+            this.dgvFileInfo.AllowUserToAddRows = false;
             this.dgvFileInfo.AllowUserToResizeRows = false;
             this.dgvFileInfo.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dgvFileInfo.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {

@@ -127,7 +127,7 @@ namespace Sellania.Vna.Data.Gui
                 {
                     if (parameterMatrix[i, j] != null)
                     {
-                        plots[i, j] = new GuiXYPlotAdvanced<T> { Dock = DockStyle.Fill, XLabel = "Frequency (Hz)" };
+                        plots[i, j] = new GuiXYPlotAdvanced<T> { Dock = DockStyle.Fill };
                         table.Controls.Add(plots[i, j], j, i);
                     }
                 }
@@ -136,8 +136,9 @@ namespace Sellania.Vna.Data.Gui
         }
 
         /// <summary>
-        /// Plots every parameter of every data set in the selected format and uncertainty. A
-        /// parameter that a data set lacks gives an empty trace.
+        /// Plots every parameter of every data set in the selected format and uncertainty, over
+        /// frequency or, in Cartesian format, as Im over Re. A parameter that a data set lacks
+        /// gives an empty trace.
         /// </summary>
         private void UpdatePlots()
         {
@@ -153,17 +154,30 @@ namespace Sellania.Vna.Data.Gui
                     {
                         continue;
                     }
-                    var math = new VnaDataMath(ParameterMatrix[i, j], VnaDataConv.None, Format, UncFormat);
+                    // Cartesian plots Im against Re, the frequencies labelling the points.
+                    bool cartesian = Format == VnaDataFormat.Cartesian;
+                    var math = new VnaDataMath(ParameterMatrix[i, j], VnaDataConv.None, cartesian ? VnaDataFormat.Imag : Format, UncFormat);
+                    var mathRe = new VnaDataMath(ParameterMatrix[i, j], VnaDataConv.None, VnaDataFormat.Real, UncFormat);
                     double[][] x = new double[data.Length][];
                     T[][] y = new T[data.Length][];
+                    T[][] re = new T[data.Length][];
                     for (int k = 0; k < data.Length; k++)
                     {
                         y[k] = math.FormatData(data[k]);
                         x[k] = y[k].Length > 0 ? data[k].Frequency : new double[0];
+                        re[k] = cartesian ? mathRe.FormatData(data[k]) : null;
                     }
+                    plots[i, j].XLabel = cartesian ? mathRe.GraphYLabel : "Frequency (Hz)";
                     plots[i, j].YLabel = math.IsValid ? math.GraphYLabel : math.Name;
                     plots[i, j].UncFormat = UncFormat;
-                    plots[i, j].UncPlotXY(x, y, "ff3", "Hz", math.Name);
+                    if (cartesian)
+                    {
+                        plots[i, j].UncPlotCartesian(re, y, x, "", "ff3", "Hz");
+                    }
+                    else
+                    {
+                        plots[i, j].UncPlotXY(x, y, "ff3", "Hz", math.Name);
+                    }
                 }
             }
         }

@@ -47,7 +47,7 @@ namespace Sellania.Vna.Data.Gui
 
 				if (DataConv == VnaDataConv.SdivST && (!Parameter.IsSParameter || DataFormat == VnaDataFormat.VSWR)) return false;
 
-				if (DataConv == VnaDataConv.PassivityCheck && (!Parameter.IsReflectionSParameter || DataFormat != VnaDataFormat.Mag)) return false;
+				if (DataConv == VnaDataConv.PassivityCheck && (!Parameter.IsReflectionSParameter || DataFormat != VnaDataFormat.Real)) return false;
 
 				if (DataConv == VnaDataConv.AbsorbedPower && (!Parameter.IsReflectionSParameter || DataFormat == VnaDataFormat.VSWR)) return false;
 
@@ -60,8 +60,6 @@ namespace Sellania.Vna.Data.Gui
 				if (DataConv == VnaDataConv.Admittance && (!Parameter.IsReflectionSParameter || DataFormat == VnaDataFormat.VSWR)) return false;
 
 				if (DataConv == VnaDataConv.Time_Domain && (!Parameter.IsSParameter || (DataFormat != VnaDataFormat.Mag && DataFormat != VnaDataFormat.Mag_Log))) return false;
-
-				if (DataFormat < VnaDataFormat.Mag) return false;
 
 				return true;
 			}
