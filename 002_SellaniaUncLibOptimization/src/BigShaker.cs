@@ -83,7 +83,7 @@ namespace Sellania.UncLib.Optimization
             T[] xOut = Optimizer.Start(f, xFlat, pFlat, weightsFlat, bndLFlat, bndUFlat, epsx, worker, e, largeProblem, covarianceWeighting, statusText, statusProgress, algorithm);
 
             // Return Make 2D
-            return Make2D(xOut, xLengths);
+            return xOut == null ? null : Make2D(xOut, xLengths);
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace Sellania.UncLib.Optimization
             T[] xOut = Optimizer.Start(f, xFlat, pFlat, weightsFlat, bndLFlat, bndUFlat, epsx, InitCompressFunction_All, CompressFunction_All, worker, e, largeProblem, covarianceWeighting, statusText, statusProgress, algorithm, fpRecoveryState, StoreTempDebugInfoFunction_All);
 
             // Return Make 2D
-            return Make2DWithIds(xOut, xIds);
+            return xOut == null ? null : Make2DWithIds(xOut, xIds);
         }
 
         /// <summary>

@@ -250,5 +250,23 @@ namespace Sellania.UncLib.DistProp
             }
             return uncMx;
         }
+
+        /// <summary>
+        /// The multivariate normal elements of InitMultivariateNormal, whose N base inputs carry
+        /// the inverse degrees of freedom idof (as InputIDof, like Init(value, stdunc, idof))
+        /// instead of a shared chi-squared factor, which the series would take as a normal input.
+        /// </summary>
+        public override void InitMultivariateT(Number[] values, Number[][] covariance, double idof, InputId id, string desc)
+        {
+            InitMultivariateNormal(values, covariance, id, desc);
+            if (idof <= 0) return;
+            foreach (UncNumber x in data)
+            {
+                foreach (DependsOn d in x.Dependencies)
+                {
+                    d.Input = new InputIDof() { Id = d.Input.Id, Description = d.Input.Description, IDof = idof };
+                }
+            }
+        }
     }
 }

@@ -212,6 +212,40 @@ namespace Sellania.Tests.Optimization
             Assert.Equal(GenericUnc<UncList, UncNumber>.GetStdUnc(x[0][1]).Value, GenericUnc<UncList, UncNumber>.GetStdUnc(x[1][1]).Value);
         }
 
+        [Fact]
+        public void BigShakerCancelledInAWorkerReturnsNullAndCompletesCancelled()
+        {
+            UncNumber[][] p = { Samples(A, B), Samples(2, B) };
+            UncNumber[][] xStart = { Start(3, 1), Start(3, 0.5) };
+            int[][] ids = { new[] { 0, 7 }, new[] { 0, 7 } };
+            double[] ones = { 1, 1, 1, 1, 1, 1, 1, 1 };
+            double[][] weights = { ones, ones };
+            double[][] lower = { new[] { 0.0, 0.0 }, new[] { 0.0, 0.0 } };
+            double[][] upper = { new[] { 10.0, 10.0 }, new[] { 10.0, 10.0 } };
+            // both overloads, without and with ids
+            var starts = new Func<ObjectiveFunction<UncNumber>[], BackgroundWorker, DoWorkEventArgs, UncNumber[][]>[] {
+                (func, w, e) => BigShaker.Start(func, xStart, p, weights, lower, upper, 0, w, e, false, true, null, 0),
+                (func, w, e) => BigShaker.Start(func, xStart, ids, p, weights, lower, upper, 0, null, null, w, e, false, true, null, 0) };
+            foreach (var start in starts)
+            {
+                var worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+                ObjectiveFunction<UncNumber> decay = Decay();
+                // the user cancels during the first evaluation
+                ObjectiveFunction<UncNumber> cancelling = (x, q, debug) => { worker.CancelAsync(); return decay(x, q, debug); };
+                object result = "none";
+                RunWorkerCompletedEventArgs completed = null;
+                var done = new System.Threading.ManualResetEventSlim();
+                worker.DoWork += (sender, e) => result = start(new[] { cancelling, Decay() }, worker, e);
+                worker.RunWorkerCompleted += (sender, e) => { completed = e; done.Set(); };
+                worker.RunWorkerAsync();
+
+                Assert.True(done.Wait(60000));
+                Assert.Null(result);
+                Assert.True(completed.Cancelled);
+                Assert.Null(completed.Error);
+            }
+        }
+
         [Theory]
         [InlineData(Algorithm.LevenbergMarquardt)]
         [InlineData(Algorithm.TrustRegion)]

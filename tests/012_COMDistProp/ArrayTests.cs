@@ -45,6 +45,23 @@ namespace Sellania.Tests.COMDistProp
         }
 
         [Fact]
+        public void DegreesOfFreedomOfACovarianceAreThoseOfASingleNumber()
+        {
+            var a = new RealUncArray();
+            a.Init(Matrix(1, 1), Matrix(1, 0.04), 0.1);
+            var x = new RealUncNumber();
+            x.Init(NumberTests.Real(1), 0.2, 0.1);
+            RealUncNumber e = a.GetItem1d(0);
+            Assert.Equal(0.2, e.GetStdUnc().DblValue(), 12);
+            Assert.Equal(0.1, e.GetIDof().DblValue(), 12);
+            // the Student-t interval, 1 +- 2.228 * 0.2
+            Near(x.GetCoverageInterval(0.95).DblValue(), e.GetCoverageInterval(0.95).DblValue());
+            var b = new RealUncArray();
+            b.Init(Matrix(1, 1, 2), Matrix(2, 0.04, 0.03, 0.03, 0.09), 0.1);
+            Near(new double[] { 0.04, 0.03, 0.03, 0.09 }, b.GetCovariance().DblValue());
+        }
+
+        [Fact]
         public void ComplexUncArrayPartsKeepTheirUncertainty()
         {
             var value = new ComplexArray();
