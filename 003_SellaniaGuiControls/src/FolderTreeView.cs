@@ -577,7 +577,7 @@ namespace Sellania.GuiControls
           {
             // A collapsed folder with no children gets a placeholder again so it still shows an
             // expand sign.
-            if (IsNodeEmptyDir(childNode))
+            if (childNode.Tag != null && IsNodeEmptyDir(childNode))
             {
               childNode.Nodes.Add(new TreeNode());
             }

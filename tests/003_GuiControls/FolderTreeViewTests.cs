@@ -44,6 +44,11 @@ namespace Sellania.Tests.GuiControls
                     Assert.Empty(tree.SelectedDirs);
                     tree.SelectedNode = rootNode.Nodes["dir2"];
                     Assert.Equal(new[] { Path.Combine(root, "dir2") }, tree.SelectedPaths);
+
+                    // A folder deleted since it was listed does not open.
+                    Directory.Delete(Path.Combine(root, "dir10"));
+                    rootNode.Nodes["dir10"].Expand();
+                    Assert.False(rootNode.Nodes["dir10"].IsExpanded);
                 }
             });
         }
