@@ -33,10 +33,11 @@ namespace Sellania.GuiControls
     {
       get
       {
-        // Null unless RootPath exists, the name is non-empty and no such .lnk exists yet. For
-        // example, RootPath "C:\Links" and name "Docs" give "C:\Links\Docs.lnk".
+        // Null unless RootPath exists, the name is non-empty and valid in a file name, and no such
+        // .lnk exists yet. For example, RootPath "C:\Links" and name "Docs" give "C:\Links\Docs.lnk".
         return !string.IsNullOrEmpty(RootPath) && Directory.Exists(RootPath) &&
-               !string.IsNullOrEmpty(textBoxShortcutName.Text) && !File.Exists(
+               !string.IsNullOrEmpty(textBoxShortcutName.Text) &&
+               ShortcutName.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && !File.Exists(
           RootPath + Path.DirectorySeparatorChar + ShortcutName + ".lnk")
           ? RootPath + Path.DirectorySeparatorChar + ShortcutName + ".lnk"
           : null;

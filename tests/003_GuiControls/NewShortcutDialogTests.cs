@@ -27,6 +27,9 @@ namespace Sellania.Tests.GuiControls
                     Assert.Equal(DialogResult.OK, dialog.ShowDialog());
                     // The name is taken now.
                     Assert.Null(dialog.NewShortcutPath);
+                    // A name that no file may have gives no path either.
+                    dialog.ShortcutName = "Measurements/2";
+                    Assert.Null(dialog.NewShortcutPath);
                 }
 
                 FolderTreeView tree = new FolderTreeView();
