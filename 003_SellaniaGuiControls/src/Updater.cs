@@ -3,14 +3,16 @@ using System.Xml;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 
 namespace Sellania.GuiControls
 {
     public static class Updater
     {
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CheckForUpdates(string appName, string xmlURL)
         {
-            CheckForUpdates(appName, xmlURL, null);
+            CheckForUpdates(appName, xmlURL, null, Assembly.GetCallingAssembly());
         }
 
         /// <summary>
@@ -18,7 +20,13 @@ namespace Sellania.GuiControls
         /// node goes to the most recent element name. When f is given, it owns the prompt, and this
         /// method may run off the UI thread.
         /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CheckForUpdates(string appName, string xmlURL, Form f)
+        {
+            CheckForUpdates(appName, xmlURL, f, Assembly.GetCallingAssembly());
+        }
+
+        private static void CheckForUpdates(string appName, string xmlURL, Form f, Assembly callingAssembly)
         {
             string latestUrl = "";
             Version latestVersion = null;
@@ -67,7 +75,7 @@ namespace Sellania.GuiControls
                 }
             }
             // Version.CompareTo(null) is positive, so no prompt appears when no version was read.
-            if (Assembly.GetCallingAssembly().GetName().Version.CompareTo(latestVersion) < 0)
+            if (callingAssembly.GetName().Version.CompareTo(latestVersion) < 0)
             {
                 // Shows major.minor only, for example 2.3 for 2.3.1.0.
                 string question = "A new version of " + appName + " (" + latestVersion.ToString(2) + ") is available. Would you like do download it now?";
