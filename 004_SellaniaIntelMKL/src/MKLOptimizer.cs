@@ -159,7 +159,7 @@ namespace Sellania.IntelMKL
               cachedJacobian = true;
             }
           }
-          // On error or cancellation the handle is never deleted.
+          // On error or cancellation the handle is still deleted.
           if (error == 0)
           {
             /**** Get statistics ****/
@@ -170,11 +170,15 @@ namespace Sellania.IntelMKL
             }
 
             // delete the created solver 
-            else if (_mkl.dtrnlsp_delete(ref handle) != TR_SUCCESS)
+            if (_mkl.dtrnlsp_delete(ref handle) != TR_SUCCESS)
             {
               Console.WriteLine("| error in dtrnlsp_delete");
               error = 1;
             }
+          }
+          else
+          {
+            _mkl.dtrnlsp_delete(ref handle);
           }
         }
       }
@@ -364,11 +368,15 @@ namespace Sellania.IntelMKL
             }
 
             // delete the created solver 
-            else if (_mkl.dtrnlspbc_delete(ref handle) != TR_SUCCESS)
+            if (_mkl.dtrnlspbc_delete(ref handle) != TR_SUCCESS)
             {
               Console.WriteLine("| error in dtrnlspbc_delete");
               error = 1;
             }
+          }
+          else
+          {
+            _mkl.dtrnlspbc_delete(ref handle);
           }
         }
       }
