@@ -620,7 +620,7 @@ namespace Sellania.IntelMKL
             char uplo,
             char diag,
             MKL_INT32 n,
-            [In, Out] IntPtr[,] a,
+            [In, Out] IntPtr a,
             MKL_INT32 lda);
         #endregion
 
