@@ -187,9 +187,10 @@ namespace Sellania.UncLib.Core.Unc
         /// </returns>
         public override int GetHashCode()
         {
-            // The hash covers Type, Seed and Samples, while Equals compares samples within a
+            // The hash covers Type, Seed and the sample count, since Equals compares samples within a
             // tolerance.
-            return HashCode.Combine(Type, Seed, Samples);
+            var n = Samples != null ? Samples.Length : 0;
+            return HashCode.Combine(Type, Seed, n);
         }
 
         /// <summary> Generate random numbers from the distribution. </summary>
