@@ -638,9 +638,9 @@ namespace Sellania.UncLibCOM.Core
         #endregion
 
         /// <summary>
-        /// Leaves the wrapped result null; the properties can be read or set only on instances made
-        /// through the conversion from RealLuResult of Number.
+        /// COM clients create instances through this parameterless constructor, so it starts with an
+        /// empty wrapped result rather than a null field.
         /// </summary>
-        public RealLuResult() { }
+        public RealLuResult() { i = new RealLuResult<Number>(); }
     }
 }
