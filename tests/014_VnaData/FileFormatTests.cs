@@ -186,6 +186,11 @@ namespace Sellania.Tests.VnaData
             Assert.Equal(0.95 * System.Math.Cos(-20 * System.Math.PI / 180), s[0, 1, 0].real.Value, 12);
             Assert.Equal(0.90 * System.Math.Sin(-20 * System.Math.PI / 180), s[0, 0, 1].imag.Value, 12);
             Assert.Equal(0.13, s[1, 1, 1].Abs().Value, 12);
+
+            // An option line with omitted fields and a comment, then an indented comment line.
+            File.WriteAllText(path, "# MHz ! magnitude and angle, R 50\n   ! S11 S21 S12 S22\n" +
+                "100 0.10 -5 0.95 -20 0.90 -20 0.12 -6\n");
+            Assert.Equal(0.95 * System.Math.Cos(-20 * System.Math.PI / 180), Generic.LoadSParamData<Number>(path)[0, 1, 0].real.Value, 12);
         }
 
         [Fact]

@@ -77,48 +77,50 @@ namespace Sellania.Vna.Data.FileIO {
 				line = line.Replace('\t', ' ');
 				// remove characters outside 20..7F ascii range
 				line = Regex.Replace(line, @"[^\u0020-\u007F]", "");
+				line = line.Trim();
 				// skip empty lines
 				if (line.Length == 0) { continue; }
 				if (!optionLineRead) {
 					// lines until option line
 					if (line[0] == '#') {
 						// A header written as "#GHZ" is turned into "# GHZ" so the split below
-						// still gives six fields.
+						// still gives separate fields.
 						if (!line.StartsWith ("# ")) {
 							line = line.Replace("#", "# ");
 						}
-						// is option line
-						string[] param = line.ToUpper().Split (new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-						// Exactly six fields are required: "#", unit, parameter, format, "R" and
-						// the impedance, as in "# GHz S RI R 50".
-						if (param.Length != 6) { throw new Exception ("Unknown option line"); }
-						// GHZ, MHZ and KHZ are tested before HZ because each of them also contains
-						// HZ.
-						if (param [1].Contains ("GHZ")) {
-							freqUnit = 1.0e9;
-						} else if (param [1].Contains ("MHZ")) {
-							freqUnit = 1.0e6;
-						} else if (param [1].Contains ("KHZ")) {
-							freqUnit = 1.0e3;
-						} else if (param [1].Contains ("HZ")) {
-							freqUnit = 1.0;
-						} else {
-							throw new Exception ("Unknown frequency unit");
+						// is option line; a trailing comment after "!" is ignored
+						string[] param = line.ToUpper().Split('!')[0].Split (new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+						// Fields may appear in any order and may be omitted, as in "# GHz S RI R 50";
+						// omitted fields keep the defaults GHz, S, MA and R 50.
+						format = Format.mag_phase;
+						refImpedance = 50.0;
+						for (int i = 1; i < param.Length; i++) {
+							if (param[i] == "GHZ") {
+								freqUnit = 1.0e9;
+							} else if (param[i] == "MHZ") {
+								freqUnit = 1.0e6;
+							} else if (param[i] == "KHZ") {
+								freqUnit = 1.0e3;
+							} else if (param[i] == "HZ") {
+								freqUnit = 1.0;
+							} else if (param[i] == "S") {
+								// S-Parameter
+							} else if ((param[i] == "Y") || (param[i] == "Z") || (param[i] == "H") || (param[i] == "G")) {
+								throw new Exception ("Unknown parameter");
+							} else if (param[i] == "RI") {
+								format = Format.real_imag;
+							} else if (param[i] == "MA") {
+								format = Format.mag_phase;
+							} else if (param[i] == "DB") {
+								format = Format.magdb_phase;
+							} else if ((param[i] == "R") && (i + 1 < param.Length)) {
+								// An impedance that is not a number throws a FormatException here, not the
+								// "Unknown option line" error.
+								refImpedance = double.Parse(param[++i],CultureInfo.InvariantCulture);
+							} else {
+								throw new Exception("Unknown option line");
+							}
 						}
-						if (!param [2].Contains ("S")) { throw new Exception ("Unknown parameter"); }
-						if (param[3].Contains("RI")) {
-							format = Format.real_imag;
-						} else if (param[3].Contains("MA")) {
-							format = Format.mag_phase;
-						} else if (param[3].Contains("DB")) {
-							format = Format.magdb_phase;
-						} else {
-							throw new Exception("Unknown format");
-						}
-						if (!param[4].Contains("R")) { throw new Exception("Unknown option line"); }
-						// An impedance that is not a number throws a FormatException here, not the
-						// "Unknown option line" error.
-						refImpedance = double.Parse(param[5],CultureInfo.InvariantCulture);
 						optionLineRead = true;
 					}
 					// Every line before the option line is discarded, whatever it holds.
