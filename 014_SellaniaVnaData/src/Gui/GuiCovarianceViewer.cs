@@ -447,7 +447,7 @@ namespace Sellania.Vna.Data.Gui
 		private void numericTable1_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
 		{
 			// Cells outside the colour array keep their default back colour.
-			if (e.RowIndex < cellBackColors.GetLength(0) && e.ColumnIndex < cellBackColors.GetLength(1))
+			if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && e.RowIndex < cellBackColors.GetLength(0) && e.ColumnIndex < cellBackColors.GetLength(1))
 				e.CellStyle.BackColor = cellBackColors[e.RowIndex, e.ColumnIndex];
 		}
 
