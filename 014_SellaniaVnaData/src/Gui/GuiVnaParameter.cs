@@ -55,13 +55,13 @@ namespace Sellania.Vna.Data.Gui {
             refresh = true;
             cNumRcv.SelectedIndex = (int)parameter.NumRcv;
             nNumPort.Enabled = parameter.NumRcv != VnaReceiverType.None;
-            cNumMode.Enabled = nNumPort.Enabled;
+            cNumMode.Enabled = nNumPort.Enabled && mixedModeSParametersVisible;
             if (!nNumPort.Enabled) parameter.NumPort = (VnaPortDescription)0;
             nNumPort.Value = parameter.NumPort.Port;
             cNumMode.SelectedIndex = (int)parameter.NumPort.Mode;
             cDenRcv.SelectedIndex = (int)parameter.DenRcv;
             nDenPort.Enabled = parameter.DenRcv != VnaReceiverType.None;
-            cDenMode.Enabled = nDenPort.Enabled;
+            cDenMode.Enabled = nDenPort.Enabled && mixedModeSParametersVisible;
             if (!nDenPort.Enabled) parameter.DenPort = (VnaPortDescription)0;
             nDenPort.Value = parameter.DenPort.Port;
             cDenMode.SelectedIndex = (int)parameter.DenPort.Mode;
