@@ -724,9 +724,9 @@ namespace Sellania.Vna.Data
 
         public SParamData<T> SingleFrequency(int i0)
         {
-            // Shares PortZr and the frequency's row arrays with this object, so it is not an
+            // Shares Ports, PortZr and the frequency's row arrays with this object, so it is not an
             // independent copy.
-            SParamData<T> s = new SParamData<T>(new double[] { Frequency[i0] }, PortZr);
+            SParamData<T> s = new SParamData<T>(new double[] { Frequency[i0] }, Ports, PortZr);
             s[0] = this[i0];
             return s;
         }
