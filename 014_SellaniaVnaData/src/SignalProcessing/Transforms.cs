@@ -407,7 +407,7 @@ namespace Sellania.Vna.Data.SignalProcessing {
             unchecked {
                 // Frequency in millihertz, doubled, is packed into the id fields; the imaginary
                 // part uses freq_unique + 1 so each point has two separate ids.
-                ulong freq_file = (ulong)(freq * 1000.0) * 2;
+                ulong freq_file = (ulong)(long)(freq * 1000.0) * 2;
                 ushort freq_factor = (ushort)(freq_file >> 48);
                 byte freq_prefix = (byte)(freq_file >> 40);
                 byte freq_prefix_base = (byte)(freq_file >> 32);
