@@ -619,8 +619,8 @@ namespace Sellania.Vna.Data
                 // split by s and ,
                 string[] indizes = re1.Match(p).Value.Split(new char[] { 'A', 'B', ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-                // Note the swap here: the letter A selects VnaReceiverType.b.
-                VnaReceiverType rcv = (re1.Match(p).Value[0] == 'A' ? VnaReceiverType.b : VnaReceiverType.a);
+                // The letter A selects VnaReceiverType.a.
+                VnaReceiverType rcv = (re1.Match(p).Value[0] == 'A' ? VnaReceiverType.a : VnaReceiverType.b);
                 VnaPortDescription rcv_port = new VnaPortDescription(indizes[0]);
                 VnaPortDescription src_port = new VnaPortDescription(indizes[1]);
 
@@ -635,7 +635,7 @@ namespace Sellania.Vna.Data
                 string[] indizes = re1.Match(p).Value.Split(new char[] { 'A', 'B', '/', ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                 // Character 2 follows the "1/" prefix.
-                VnaReceiverType rcv = (re1.Match(p).Value[2] == 'A' ? VnaReceiverType.b : VnaReceiverType.a);
+                VnaReceiverType rcv = (re1.Match(p).Value[2] == 'A' ? VnaReceiverType.a : VnaReceiverType.b);
                 VnaPortDescription rcv_port = new VnaPortDescription(indizes[1]);
                 VnaPortDescription src_port = new VnaPortDescription(indizes[2]);
 
@@ -655,8 +655,8 @@ namespace Sellania.Vna.Data
                 // [1] start with the numerator and denominator letters.
                 string[] denominator = re1.Match(p).Value.Split(new char[] { '/', ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-                VnaReceiverType num_rcv = (denominator[0][0] == 'A' ? VnaReceiverType.b : VnaReceiverType.a);
-                VnaReceiverType den_rcv = (denominator[1][0] == 'A' ? VnaReceiverType.b : VnaReceiverType.a);
+                VnaReceiverType num_rcv = (denominator[0][0] == 'A' ? VnaReceiverType.a : VnaReceiverType.b);
+                VnaReceiverType den_rcv = (denominator[1][0] == 'A' ? VnaReceiverType.a : VnaReceiverType.b);
 
                 VnaPortDescription num_port =  new VnaPortDescription(numerator[0]);
                 VnaPortDescription den_port =  new VnaPortDescription(numerator[1]);

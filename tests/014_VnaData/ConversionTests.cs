@@ -137,6 +137,11 @@ namespace Sellania.Tests.VnaData
             Near(s, w.ConvertToSParamData());
             Near(s, Sellania.Vna.Data.Convert.VnaData2SParamData(w.ConvertToVnaData(true)));
 
+            // The receiver names a and b come back unchanged from a covariance text file.
+            string path = System.IO.Path.Combine(TestTools.NewTempDir(), "w.vdatcv");
+            Sellania.Vna.Data.FileIO.VnaDataCovarText.Save(new System.IO.FileStream(path, System.IO.FileMode.Create), v);
+            Near(s, new WaveParamData<Number>(Sellania.Vna.Data.FileIO.Generic.LoadVnaData<Number>(path), false).ConvertToSParamData());
+
             // Absorbed power at the driven port: |a|^2 - |b|^2 for real Zr.
             VnaPortDescription[] src;
             Number[][] p = WaveParamTools.Power(w, out src);
