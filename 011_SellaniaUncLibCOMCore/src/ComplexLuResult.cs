@@ -18,10 +18,10 @@ namespace Sellania.UncLibCOM.Core
 public class ComplexLuResult : IComplexLuResult
 {
     /// <summary>
-    /// Starts null, and a wrapper only gets a value through the implicit conversion. A wrapper made
-    /// any other way throws on first property access.
+    /// Starts as an empty result, so a wrapper that COM creates can be set; the implicit
+    /// conversion gives a wrapper of the converted result.
     /// </summary>
-    private ComplexLuResult<Number> i;
+    private ComplexLuResult<Number> i = new ComplexLuResult<Number>();
 
     public static implicit operator ComplexLuResult(ComplexLuResult<Number> a) 
                      { return new ComplexLuResult() {i=a}; }

@@ -18,10 +18,10 @@ namespace Sellania.UncLibCOM.DistProp
     public class ComplexUncLuResult : Interface.IComplexUncLuResult
     {
         /// <summary>
-        /// Stays null for an instance created through COM until a wrapped result is assigned, so
-        /// property access on such an instance fails.
+        /// Starts as an empty result, so an instance created through COM can be set; the implicit
+        /// conversion gives a wrapper of the converted result.
         /// </summary>
-        ComplexLuResult<UncNumber> i;
+        ComplexLuResult<UncNumber> i = new ComplexLuResult<UncNumber>();
 
         public static implicit operator ComplexUncLuResult(ComplexLuResult<UncNumber> a)
         {

@@ -21,9 +21,9 @@ namespace Sellania.UncLibCOM.LinProp
     public class RealUncLuResult : IRealUncLuResult
     {
         /// <summary>
-        /// Holds the wrapped result; it is null until set through the implicit conversion.
+        /// Holds the wrapped result; an empty one until set through the implicit conversion.
         /// </summary>
-        private RealLuResult<UncNumber> i;
+        private RealLuResult<UncNumber> i = new RealLuResult<UncNumber>();
 
         #region methods to convert between Sellania.UncLibCOM.LinProp and Sellania.UncLib.LinProp
 
