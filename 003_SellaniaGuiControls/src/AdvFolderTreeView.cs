@@ -553,7 +553,7 @@ namespace Sellania.GuiControls
 			cIcons.Items.AddRange( System.Enum.GetNames( typeof( FolderTreeViewIcons)));
 			// Setting the index raises SelectedIndexChanged, which pushes the icon size into the
 			// tree.
-			cIcons.SelectedIndex = 1; // the small icons
+			cIcons.SelectedIndex = (int)FolderTreeViewIcons.Small;
 
 			// drop down browse
 			rootPathBrowser = new DropDownFolderBrowser(bBrowseRootPath ,new DropDownFolderBrowserPathDelegate(BrowserRootPath));
