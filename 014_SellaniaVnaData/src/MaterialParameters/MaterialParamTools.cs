@@ -138,12 +138,12 @@ namespace Sellania.Vna.Data.MaterialParameters
 			T l1, T length, T l2,
 			double fc = 0.0, double er_air = 1.000649) where T : IRealNumber<T>, new()
 		{
-			double c_square = 2.99792458e+08 * 2.99792458e+08;
+			double c_square = Const.c0 * Const.c0;
 			double c_square_air = c_square / er_air;
 			// This is the refractive index of air, sqrt(er_air), and scales the impedance ratio in
 			// the coaxial case.
 			double c_air = System.Math.Sqrt(er_air);
-			double mu0 = 1.2566370614359173e-06;
+			double mu0 = Const.u0;
 			// Cutoff wavenumber squared, (2π fc / c)²; it is 0 when fc = 0.
 			double kc_square = 2.0 * System.Math.PI * fc * (2.0 * System.Math.PI * fc) / c_square;
 			Complex<T> one = 1.0;
