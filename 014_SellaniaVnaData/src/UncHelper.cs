@@ -415,22 +415,22 @@ namespace Sellania.Vna.Data
                     switch (quantity)
                     {
                         // Only these quantity numbers are merged across frequencies.
-                        case 8:
-                        case 9:
-                        case 17:
-                        case 18:
-                        case 49:
-                        case 50:
-                        case 51:
-                        case 52:
-                        case 53:
-                        case 54:
-                        case 64:
-                        case 65:
-                        case 66:
-                        case 80:
-                        case 81:
-                        case 88:
+                        case UncIdDefs.VnaExperimentStatistical:
+                        case UncIdDefs.VnaExperimentSystematic:
+                        case UncIdDefs.VnaNoiseFloor:
+                        case UncIdDefs.VnaTraceNoise:
+                        case UncIdDefs.VnaDriftSwitchTerm:
+                        case UncIdDefs.VnaDriftDirectivity:
+                        case UncIdDefs.VnaDriftTracking:
+                        case UncIdDefs.VnaDriftMatch:
+                        case UncIdDefs.VnaDriftIsolation:
+                        case UncIdDefs.VnaDriftSymmetry:
+                        case UncIdDefs.CableTransmission:
+                        case UncIdDefs.CableReflection:
+                        case UncIdDefs.CableSymmetry:
+                        case UncIdDefs.ConnectorReflection:
+                        case UncIdDefs.ConnectorTransmission:
+                        case UncIdDefs.DUTUncertainty:
                             if (findexDiff)
                             {
                                 uint findexpartnew = (uint)findex << 1;

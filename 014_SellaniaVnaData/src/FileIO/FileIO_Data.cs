@@ -241,8 +241,8 @@ namespace Sellania.Vna.Data.FileIO
 				    if (param_index < 0) 
 					    throw new Exception("Unknown uncertainty format");
 				    // Uncertainties in file
-				    InputId id_reim = UncIdDefs.ComputeId(id, (ushort)114, 0, 0, param.NumPort.ToByte(), param.DenPort.ToByte(), 0);
-				    InputId id_polar = UncIdDefs.ComputeId(id, (ushort)115, 0, 0, param.NumPort.ToByte(), param.DenPort.ToByte(), 0);
+				    InputId id_reim = UncIdDefs.ComputeId(id, UncIdDefs.AgilentUncCITIFileRI, 0, 0, param.NumPort.ToByte(), param.DenPort.ToByte(), 0);
+				    InputId id_polar = UncIdDefs.ComputeId(id, UncIdDefs.AgilentUncCITIFileMP, 0, 0, param.NumPort.ToByte(), param.DenPort.ToByte(), 0);
 
 					if (datatype.Contains("RI")) {
 						int num = freq_data[j].Length / 2;

@@ -402,7 +402,6 @@ namespace Sellania.Vna.Data.SignalProcessing {
         }
 
         private static Complex<T> UnknownFrequencyError<T>(double stdunc_real, double stdunc_imag, double freq, Guid id) where T : IRealNumber<T>, new() {
-            const ushort num = 257;
             const byte siPrefxExp = 0;
             unchecked {
                 // Frequency in millihertz, doubled, is packed into the id fields; the imaginary
@@ -413,8 +412,8 @@ namespace Sellania.Vna.Data.SignalProcessing {
                 byte freq_prefix_base = (byte)(freq_file >> 32);
                 uint freq_unique = (uint)(freq_file >> 0);
 
-                T real_err = UncHelper.CreateUncObject<T>(0, stdunc_real, UncIdDefs.ComputeId(id, num, siPrefxExp, freq_factor, freq_prefix, freq_prefix_base, freq_unique));
-                T image_err = UncHelper.CreateUncObject<T>(0, stdunc_imag, UncIdDefs.ComputeId(id, num, siPrefxExp, freq_factor, freq_prefix, freq_prefix_base, freq_unique + 1));
+                T real_err = UncHelper.CreateUncObject<T>(0, stdunc_real, UncIdDefs.ComputeId(id, UncIdDefs.TimeDomainUnknownFrequencyPoint, siPrefxExp, freq_factor, freq_prefix, freq_prefix_base, freq_unique));
+                T image_err = UncHelper.CreateUncObject<T>(0, stdunc_imag, UncIdDefs.ComputeId(id, UncIdDefs.TimeDomainUnknownFrequencyPoint, siPrefxExp, freq_factor, freq_prefix, freq_prefix_base, freq_unique + 1));
                 return new Complex<T>(real_err, image_err);
             }
         }
