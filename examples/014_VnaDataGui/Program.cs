@@ -22,7 +22,7 @@ class Program
         UncNumber transmission = new UncNumber(0.9, 0.02);
         for (int f = 0; f < freq.Length; f++)
         {
-            double phase = -2 * System.Math.PI * freq[f] * 0.1 / 299792458.0;
+            double phase = -2 * System.Math.PI * freq[f] * 0.1 / Const.c0;
             var t = new Complex<UncNumber>(transmission * System.Math.Cos(phase), transmission * System.Math.Sin(phase));
             var r = new Complex<UncNumber>(reflection * System.Math.Cos(2 * phase), reflection * System.Math.Sin(2 * phase));
             s[f, 0, 0] = r;
