@@ -289,15 +289,14 @@ namespace Sellania.Vna.Data.Gui
             }
 
             // test if frequency data has changed
-            bool dataChanged = nFreq == _FreqTime.Length;
-            // The flag named dataChanged is true while the new values equal the cached ones, so
-            // the list is rebuilt only when the count or any single value differs.
-            if (dataChanged)
+            bool dataUnchanged = nFreq == _FreqTime.Length;
+            // The list is rebuilt only when the count or any single value differs.
+            if (dataUnchanged)
             {
                 for (int i = 0; i < nFreq; i++)
                 {
-                    dataChanged = freqTime[i] == _FreqTime[i];
-                    if (!dataChanged)
+                    dataUnchanged = freqTime[i] == _FreqTime[i];
+                    if (!dataUnchanged)
                         break;
                 }
             }
@@ -305,7 +304,7 @@ namespace Sellania.Vna.Data.Gui
             // Clearing the items drops the current selection, so a rebuild happens only on a real
             // change; otherwise the user keeps the chosen point across conversion or format
             // changes.
-            if (!dataChanged)  // update frequency values
+            if (!dataUnchanged)  // update frequency values
             {
                 cFreq.Items.Clear();
                 for (int i = 0; i < nFreq; i++)
@@ -332,15 +331,15 @@ namespace Sellania.Vna.Data.Gui
             }
 
             // test if parameter names have changed
-            dataChanged = nParameter == _ParameterNames.Length;
-            if (dataChanged)
+            dataUnchanged = nParameter == _ParameterNames.Length;
+            if (dataUnchanged)
             {
                 for (int i = 0; i < nParameter; i++)
                 {
                     // String == compares contents, so a new array with the same names counts as
                     // unchanged and keeps the parameter selection.
-                    dataChanged = data.ParameterNames[i] == _ParameterNames[i];
-                    if (!dataChanged)
+                    dataUnchanged = data.ParameterNames[i] == _ParameterNames[i];
+                    if (!dataUnchanged)
                     {
                         break;
                     }
@@ -349,7 +348,7 @@ namespace Sellania.Vna.Data.Gui
 
             // This follows the same rule as the frequency list: rebuild and clear only when the
             // names differ.
-            if (!dataChanged)
+            if (!dataUnchanged)
             {
                 cParameter.Items.Clear();
                 for (int i = 0; i < nParameter; i++)
