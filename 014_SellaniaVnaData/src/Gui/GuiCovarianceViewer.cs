@@ -13,14 +13,14 @@ namespace Sellania.Vna.Data.Gui
 	{
 		public void ShowCovariance(string[] desc, double[,] covar)
 		{
-			int descLength = header.Length;
-			int covLength = desc.Length;
+			int headerLength = header.Length;
+			int descLength = desc.Length;
 
 			// With equal lengths the existing header array is kept and overwritten element by
 			// element. Otherwise header becomes the caller's own array.
-			if (descLength == covLength)
+			if (headerLength == descLength)
 			{
-				for (int i = 0; i < descLength; i++)
+				for (int i = 0; i < headerLength; i++)
 					if (header[i] != desc[i])
 						header[i] = desc[i];
 			}
