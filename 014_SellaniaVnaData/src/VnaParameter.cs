@@ -765,31 +765,30 @@ namespace Sellania.Vna.Data
         {
             if (p != null)
             {
-                // Dimension 0 counts rows of measurements per source port, and the code calls it
-                // columnCount; the labels are swapped relative to the names.
-                int columnCount = p.GetLength(0);
-                int rowCount = p.GetLength(1);
+                // Dimension 0 counts rows of measurements per source port.
+                int rowCount = p.GetLength(0);
+                int columnCount = p.GetLength(1);
 
-                if (columnCount > 0 && rowCount > 0)
+                if (rowCount > 0 && columnCount > 0)
                 {
                     // A single measurement is shown by its name.
-                    if (columnCount == 1 && rowCount == 1)
+                    if (rowCount == 1 && columnCount == 1)
                         return p[0, 0].Name;
 
-                    if (columnCount == rowCount)
+                    if (rowCount == columnCount)
                     {
                         // check for s-parameters
                         bool isSParameterMatrix = true;
-                        VnaPortDescription[] ps = new VnaPortDescription[columnCount];
-                        for (int j = 0; j < columnCount; j++)
+                        VnaPortDescription[] ps = new VnaPortDescription[rowCount];
+                        for (int j = 0; j < rowCount; j++)
                         {
                             // The diagonal source ports give the port order that the rest of the
                             // checks test against.
                             ps[j] = p[j, j].SrcPort;
                         }
-                        for (int j = 0; j < columnCount; j++)
+                        for (int j = 0; j < rowCount; j++)
                         {
-                            for (int i = 0; i < rowCount; i++)
+                            for (int i = 0; i < columnCount; i++)
                             {
                                 isSParameterMatrix &= p[i, j].IsSParameter;
                                 isSParameterMatrix &= p[i, j].NumPort == ps[i];
@@ -802,19 +801,19 @@ namespace Sellania.Vna.Data
                         }
                         if (isSParameterMatrix)
                         {
-                            string[] pstring = new string[columnCount];
-                            for (int k = 0; k < columnCount; k++)
+                            string[] pstring = new string[rowCount];
+                            for (int k = 0; k < rowCount; k++)
                                 pstring[k] = ps[k].ToString();
                             string portList = string.Join(", ", pstring);
 
                             return "Sx,x Ports: " + portList;
                         }
                     }
-                    else if (columnCount == 2 * rowCount - 1)
+                    else if (rowCount == 2 * columnCount - 1)
                     {
                         // Copy ports of diagonal elements
-                        VnaPortDescription[] ps = new VnaPortDescription[rowCount];
-                        for (int j = 0; j < rowCount; j++)
+                        VnaPortDescription[] ps = new VnaPortDescription[columnCount];
+                        for (int j = 0; j < columnCount; j++)
                         {
                             ps[j] = p[j, j].SrcPort;
                         }
@@ -824,17 +823,17 @@ namespace Sellania.Vna.Data
                         if (CompareParameterMatrices(p, SParameterMatrixAndSwitchTerms(ps)))
                             return "Sx,x and Switch Terms Ports: " + PortsToString(ps);                            
                     }
-                    if (columnCount == rowCount + 1)
+                    if (rowCount == columnCount + 1)
                     {
                         // Copy ports of diagonal elements
-                        VnaPortDescription[] ps = new VnaPortDescription[rowCount];
-                        for (int j = 0; j < rowCount; j++)
+                        VnaPortDescription[] ps = new VnaPortDescription[columnCount];
+                        for (int j = 0; j < columnCount; j++)
                         {
                             ps[j] = p[j, j].SrcPort;
                         }
 
                         if (CompareParameterMatrices(p, SParameterMatrixAndReferenceReceiver(ps)))
-                            if (rowCount == 1)
+                            if (columnCount == 1)
                                 return "S" + ps[0] + "," + ps[0] + " and Reference Receiver";
                             else
                                 return "Sx,x and Reference Receiver Ports: " + PortsToString(ps);
@@ -842,34 +841,34 @@ namespace Sellania.Vna.Data
 
                     // Both the reference-plus-switch-terms layout and the test-and-reference
                     // layout are 2n x n; they are tried in turn.
-                    if (columnCount == 2 * rowCount)
+                    if (rowCount == 2 * columnCount)
                     {
                         // Copy ports of diagonal elements
-                        VnaPortDescription[] ps = new VnaPortDescription[rowCount];
-                        for (int j = 0; j < rowCount; j++)
+                        VnaPortDescription[] ps = new VnaPortDescription[columnCount];
+                        for (int j = 0; j < columnCount; j++)
                         {
                             ps[j] = p[j, j].SrcPort;
                         }
                         if (CompareParameterMatrices(p, SParameterMatrixReferenceReceiverAndSwitchTerms(ps)))
                             return "Sx,x, Reference Receiver and Switch Terms Ports: " + PortsToString(ps);
                     }
-                    if (columnCount == 2 * rowCount)
+                    if (rowCount == 2 * columnCount)
                     {
                         // Copy ports of diagonal elements
-                        VnaPortDescription[] ps = new VnaPortDescription[rowCount];
-                        for (int j = 0; j < rowCount; j++)
+                        VnaPortDescription[] ps = new VnaPortDescription[columnCount];
+                        for (int j = 0; j < columnCount; j++)
                         {
                             ps[j] = p[j, j].SrcPort;
                         }
                         if (CompareParameterMatrices(p, TestAndReferenceReceivers(ps)))
-                            if (rowCount == 1)
+                            if (columnCount == 1)
                                 return "Test and Reference Receivers Port: " + ps[0];
                             else
                                 return "Test and Reference Receivers Ports: " + PortsToString(ps);
                     }
 
                     // switch terms
-                    if (columnCount == 2 && rowCount == 1)
+                    if (rowCount == 2 && columnCount == 1)
                     {
                         VnaPortDescription port1 = p[0, 0].NumPort;
                         VnaPortDescription port2 = p[1, 0].NumPort;
@@ -887,7 +886,7 @@ namespace Sellania.Vna.Data
                     }
 
                     // half bridge
-                    if (columnCount == 5 && rowCount == 4)
+                    if (rowCount == 5 && columnCount == 4)
                     {
                         if (CompareParameterMatrices(p, SParameterMatrixAndSwitchTerms(new int[] { 1, 2, 3, 4 }, new int[] { 2, 1, 4, 3 })))
                             return "Sx,x and Switch Terms Ports: 1, 2 & 3, 4";
@@ -898,7 +897,7 @@ namespace Sellania.Vna.Data
                     }
 
                     // half bridge reference receiver
-                    if (columnCount == 6 && rowCount == 4)
+                    if (rowCount == 6 && columnCount == 4)
                     {
                         if (CompareParameterMatrices(p, SParameterMatrixReferenceReceiverAndSwitchTerms(new int[] { 1, 2, 3, 4 }, new int[] { 2, 1, 4, 3 })))
                             return "Sx,x, Reference Receiver and Switch Terms Ports: 1, 2 & 3, 4";
