@@ -609,10 +609,10 @@ namespace Sellania.Vna.Data.FileIO
 		public static void Save<T>(Stream fs, SParamData<T> data) where T : IRealNumber<T>, new()
 		{
 			VnaData<T> tmp = Convert.SParamData2VnaData(data);
-			// Data with more than two ports is written with flat limits, while one- and two-port
-			// data keeps the default layout.
-			bool writeFlatLimits = data.NPorts > 2;
-			VnaDataCovarText.Save<T>(fs, tmp, @"SDATCV", writeFlatLimits);
+			// Data with more than two ports is written with the triangle of the covariance matrix,
+			// while one- and two-port data keeps the full matrix.
+			bool triangleCovarMatrix = data.NPorts > 2;
+			VnaDataCovarText.Save<T>(fs, tmp, @"SDATCV", triangleCovarMatrix);
 		}
 
 		/// <summary>
