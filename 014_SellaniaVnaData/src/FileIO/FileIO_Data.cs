@@ -37,7 +37,7 @@ namespace Sellania.Vna.Data.FileIO
 			StreamWriter sw = new StreamWriter(fs);
 			sw.NewLine = newline;
 			int freqnum = data.Frequency.Length;
-            bool have_all_sparams = true;
+            bool all_values_const = true;
             double cov_factor = 2;
             // compute uncertainities if S-params have non-zero uncertainties
             foreach (VnaParameterData<T> pd in data.ParameterData) {
@@ -46,12 +46,12 @@ namespace Sellania.Vna.Data.FileIO
                 // out entirely.
                 Complex<T>[] d = pd.Data;
 			    for (int i = 0; i < freqnum; i++) {
-			        have_all_sparams = have_all_sparams && d[i].real.IsConst && d[i].imag.IsConst;
-				    if (!have_all_sparams) break;
+			        all_values_const = all_values_const && d[i].real.IsConst && d[i].imag.IsConst;
+				    if (!all_values_const) break;
 			    }
-			    if (!have_all_sparams) break;
+			    if (!all_values_const) break;
 			}
-			bool compute_uncertainties = !have_all_sparams;
+			bool compute_uncertainties = !all_values_const;
 
 			sw.WriteLine("CITIFILE A.01.01");
 			sw.WriteLine("NAME DATA");
