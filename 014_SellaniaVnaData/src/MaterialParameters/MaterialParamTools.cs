@@ -142,7 +142,7 @@ namespace Sellania.Vna.Data.MaterialParameters
 			double c_square_air = c_square / er_air;
 			// This is the refractive index of air, sqrt(er_air), and scales the impedance ratio in
 			// the coaxial case.
-			double c_air = System.Math.Sqrt(er_air);
+			double n_air = System.Math.Sqrt(er_air);
 			double mu0 = Const.u0;
 			// Cutoff wavenumber squared, (2π fc / c)²; it is 0 when fc = 0.
 			double kc_square = 2.0 * System.Math.PI * fc * (2.0 * System.Math.PI * fc) / c_square;
@@ -166,7 +166,7 @@ namespace Sellania.Vna.Data.MaterialParameters
 				// sqrt(ur/er) alone; with cutoff the propagation constants must be compared.
 				if (fc == 0) {
 					Complex<T> n0c = ((ur / er).Sqrt());
-					ganna = (n0c * c_air - 1.0) / (n0c * c_air + 1.0);
+					ganna = (n0c * n_air - 1.0) / (n0c * n_air + 1.0);
 				} else {
 					ganna = (gammapca / mu0 - gammapc / gammap) / (gammapca / mu0 + gammapc / gammap);
 				}
