@@ -406,12 +406,12 @@ namespace Sellania.Vna.Data
                 // before and are left as they are.
                 if (UncIdDefs.DecodeId(id, out jid, out quantity, out correlationFlag, out extInput, out sideInfo1, out sideInfo2, out sideInfo3, out findexpart) && (findexpart & channelFlag) == 0)
                 {
-                    var journalDiff = journalId == jid;
+                    var sameJournal = journalId == jid;
                     // The frequency index sits above the lowest bit, which is carried over into
                     // the new id.
                     var findexRaw = (int)findexpart >> 1;
                     // A new id is made when the index or the journal differs from the current one.
-                    var findexDiff = (findex != findexRaw || !journalDiff);
+                    var findexDiff = (findex != findexRaw || !sameJournal);
                     switch (quantity)
                     {
                         // Only these quantity numbers are merged across frequencies.
