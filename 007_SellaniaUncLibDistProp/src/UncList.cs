@@ -229,10 +229,8 @@ namespace Sellania.UncLib.DistProp
             int n = data.Length;
             int m = other.data.Length;
 
-            Number[][] covariance, VxRec;
-            // Despite its name, covariance receives the sensitivity matrix; VxRec receives the
-            // covariance of other.
-            covariance = GetJacobi2AndInputCovariance(other, out VxRec);
+            Number[][] jacobi, inputCovariance;
+            jacobi = GetJacobi2AndInputCovariance(other, out inputCovariance);
 
             // make uncertainty component matrix
             Number[][] uncMx = new Number[n][];
@@ -245,7 +243,7 @@ namespace Sellania.UncLib.DistProp
                     // root of its variance), giving the part of result i's uncertainty due to that
                     // input. For example, a sensitivity of 2 and a variance of 0.25 give 2 * 0.5 =
                     // 1.
-                    uncMx[i][k] = covariance[i][k].Multiply(VxRec[k][k].Sqrt());
+                    uncMx[i][k] = jacobi[i][k].Multiply(inputCovariance[k][k].Sqrt());
                 }
             }
             return uncMx;
