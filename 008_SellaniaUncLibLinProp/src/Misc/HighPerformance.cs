@@ -205,17 +205,15 @@ namespace Sellania.UncLib.LinProp.Misc
             return new UncNumber(value, new Dependencies(len, internalId, jacobi_stdunc));
         }
 
-        public static int[] GetInternalIdAndJacobi(UncNumber u, out double[] jacobi_stdunc)
+        public static int[] GetInternalIdAndJacobi(UncNumber u, out double[] jacobi)
         {
             int len = u.Dependencies.Length;
             int[] internalid = new int[len];
-            jacobi_stdunc = new double[len];
+            jacobi = new double[len];
             for (int i = 0; i < len; i++)
             {
                 internalid[i] = u.Dependencies[i].InternalId;
-                // This reads Jacobi, not Jacobi_InputStdUnc, despite the name of the out
-                // parameter.
-                jacobi_stdunc[i] = u.Dependencies[i].Jacobi;
+                jacobi[i] = u.Dependencies[i].Jacobi;
             }
             return internalid;
         }
