@@ -357,19 +357,19 @@ namespace Sellania.UncLib.Optimization
         if (Optimizer.CancellationPending(worker, e))
           return null;
 
-        var xrInternalIds = new int[internalIds.Length];
-        internalIds.CopyTo(xrInternalIds, 0);
+        var xiInternalIds = new int[internalIds.Length];
+        internalIds.CopyTo(xiInternalIds, 0);
 
         var vector = new double[noF];
-        for (var var = 0; var < noF; var++)
-          vector[var] = -J_x_f[i, var];
+        for (var j = 0; j < noF; j++)
+          vector[j] = -J_x_f[i, j];
 
         var xiJacobi = MKL.CSRDot(vector, J_f);
 
         if (compress != null)
-          compress(ref xrInternalIds, ref xiJacobi, i);
+          compress(ref xiInternalIds, ref xiJacobi, i);
 
-        res[i] = HighPerformance.CreateUncNumber(x[i], xrInternalIds, xiJacobi);
+        res[i] = HighPerformance.CreateUncNumber(x[i], xiInternalIds, xiJacobi);
       }
 
       if (Optimizer.CancellationPending(worker, e))
