@@ -165,8 +165,8 @@ namespace Sellania.IntelMKL
             // These are CBLAS enum values: 101 is row major and 111 is no transpose. Both operands
             // are used untransposed.
             int Row = 101;
-            int NoTrans = 111;
-            int Trans = 111;
+            int transA = 111;
+            int transB = 111;
             int m = M;
             int n = N;
             int k = K;
@@ -177,7 +177,7 @@ namespace Sellania.IntelMKL
             int ldc = n;
             // When beta is nonzero, c must already be M x N and hold valid data. It is both read
             // and overwritten.
-            _mkl.cblas_dgemm(Row, NoTrans, Trans, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
+            _mkl.cblas_dgemm(Row, transA, transB, m, n, k, alpha, a, lda, b, ldb, beta, c, ldc);
         }
 
         /// <summary>
@@ -192,15 +192,15 @@ namespace Sellania.IntelMKL
             if (K != K2)
                 throw new Exception("Inner matrix dimensions must agree");
             int Row = 101;
-            int NoTrans = 111;
-            int Trans = 111;
+            int transA = 111;
+            int transB = 111;
             int m = M;
             int n = N;
             int k = K;
             int lda = k;
             int ldb = n;
             int ldc = n;
-            _mkl.cblas_zgemm(Row, NoTrans, Trans, m, n, k, ref alpha, a, lda, b, ldb, ref beta, c, ldc);
+            _mkl.cblas_zgemm(Row, transA, transB, m, n, k, ref alpha, a, lda, b, ldb, ref beta, c, ldc);
         }
 
         /// <summary>
@@ -215,8 +215,8 @@ namespace Sellania.IntelMKL
             if (K != K2)
                 throw new Exception("Inner matrix dimensions must agree");
             int Row = 101;
-            int NoTrans = 111;
-            int Trans = 111;
+            int transA = 111;
+            int transB = 111;
             int m = M;
             int n = N;
             int k = K;
@@ -226,7 +226,7 @@ namespace Sellania.IntelMKL
             double alpha = 1.0d;
             double beta = 0.0d;
             double[,] res = new double[M, N];
-            _mkl.cblas_dgemm(Row, NoTrans, Trans, m, n, k, alpha, a, lda, b, ldb, beta, res, ldc);
+            _mkl.cblas_dgemm(Row, transA, transB, m, n, k, alpha, a, lda, b, ldb, beta, res, ldc);
             return res;
         }
 
@@ -245,8 +245,8 @@ namespace Sellania.IntelMKL
             int Row = 101;
             // A transposed huge matrix is stored as its untransposed form, so CBLAS is told to
             // transpose it (112). Its stored row length then becomes m instead of k.
-            int NoTrans = a.Transposed ? 112 : 111;
-            int Trans = 111;
+            int transA = a.Transposed ? 112 : 111;
+            int transB = 111;
             int m = M;
             int n = N;
             int k = K;
@@ -256,7 +256,7 @@ namespace Sellania.IntelMKL
             double alpha = 1.0d;
             double beta = 0.0d;
             double[,] res = new double[M, N];
-            _mkl.cblas_dgemm(Row, NoTrans, Trans, m, n, k, alpha, a.Pointer, lda, b, ldb, beta, res, ldc);
+            _mkl.cblas_dgemm(Row, transA, transB, m, n, k, alpha, a.Pointer, lda, b, ldb, beta, res, ldc);
             return res;
         }
 
@@ -273,10 +273,10 @@ namespace Sellania.IntelMKL
             if (K != K2)
                 throw new Exception("Inner matrix dimensions must agree");
             int Row = 101;
-            int NoTrans = 111;
+            int transA = 111;
             // When b is transposed, its storage is N x K, so the leading dimension becomes k and
             // CBLAS transposes it back.
-            int Trans = b.Transposed ? 112 : 111;
+            int transB = b.Transposed ? 112 : 111;
             int m = M;
             int n = N;
             int k = K;
@@ -286,7 +286,7 @@ namespace Sellania.IntelMKL
             double alpha = 1.0d;
             double beta = 0.0d;
             double[,] res = new double[M, N];
-            _mkl.cblas_dgemm(Row, NoTrans, Trans, m, n, k, alpha, a, lda, b.Pointer, ldb, beta, res, ldc);
+            _mkl.cblas_dgemm(Row, transA, transB, m, n, k, alpha, a, lda, b.Pointer, ldb, beta, res, ldc);
             return res;
         }
 
@@ -302,8 +302,8 @@ namespace Sellania.IntelMKL
             if (K != K2)
                 throw new Exception("Inner matrix dimensions must agree");
             int Row = 101;
-            int NoTrans = 111;
-            int Trans = 111;
+            int transA = 111;
+            int transB = 111;
             int m = M;
             int n = N;
             int k = K;
@@ -313,7 +313,7 @@ namespace Sellania.IntelMKL
             ComplexDouble alpha = (ComplexDouble)1.0;
             ComplexDouble beta = (ComplexDouble)0.0;
             ComplexDouble[,] res = new ComplexDouble[M, N];
-            _mkl.cblas_zgemm(Row, NoTrans, Trans, m, n, k, ref alpha, a, lda, b, ldb, ref beta, res, ldc);
+            _mkl.cblas_zgemm(Row, transA, transB, m, n, k, ref alpha, a, lda, b, ldb, ref beta, res, ldc);
             return res;
         }
 
