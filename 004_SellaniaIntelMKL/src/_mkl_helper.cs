@@ -44,7 +44,7 @@ namespace Sellania.IntelMKL
 		        }
 
 		        //select architecture folder
-		        string version = is64BitProcess
+		        string archSubDir = is64BitProcess
 			        ? @"mkl_custom" + dirSep + os + dirSep + @"intel64"
 			        : @"mkl_custom" + dirSep + os + dirSep + @"ia32";
 		        
@@ -54,7 +54,7 @@ namespace Sellania.IntelMKL
 			        // Any failure reading the assembly location is swallowed so the later
 			        // candidates are still tried.
 			        FileInfo currentPath = new FileInfo(System.Reflection.Assembly.GetAssembly(typeof(_mkl)).Location);   //get current assembly location
-			        DirectoryInfo dllDir = new DirectoryInfo(currentPath.DirectoryName + dirSep + version);
+			        DirectoryInfo dllDir = new DirectoryInfo(currentPath.DirectoryName + dirSep + archSubDir);
 			        if (dllDir.Exists)
 				        return dllDir.FullName;
 		        }
@@ -65,7 +65,7 @@ namespace Sellania.IntelMKL
 				if (os=="win")
 				{
 					//try development location second
-					DirectoryInfo dllDevDir = new DirectoryInfo(@"D:" + dirSep + @"svn_work" + dirSep + @"217.01 S-Parameter" + dirSep + @"Software" + dirSep + @"Sellania.UncLib" + dirSep + @"source" + dirSep + @"Sellania.IntelMKL" + dirSep + version);
+					DirectoryInfo dllDevDir = new DirectoryInfo(@"D:" + dirSep + @"svn_work" + dirSep + @"217.01 S-Parameter" + dirSep + @"Software" + dirSep + @"Sellania.UncLib" + dirSep + @"source" + dirSep + @"Sellania.IntelMKL" + dirSep + archSubDir);
 					if (dllDevDir.Exists)
 					{
 						Console.WriteLine(@"Intel MKL DLL Path (Development location): " + dllDevDir.FullName + dirSep + DLLName + dllExt);
@@ -83,7 +83,7 @@ namespace Sellania.IntelMKL
 
 					if (!String.IsNullOrEmpty(sellaniaUncLibPath))
 					{
-						DirectoryInfo dllSellaniaUncLibDir = new DirectoryInfo(sellaniaUncLibPath + dirSep + version);
+						DirectoryInfo dllSellaniaUncLibDir = new DirectoryInfo(sellaniaUncLibPath + dirSep + archSubDir);
 						if (dllSellaniaUncLibDir.Exists)
 						{
 							Console.WriteLine(@"Intel MKL DLL Path (SELLANIA UncLib Installation): " + dllSellaniaUncLibDir.FullName + dirSep + DLLName + dllExt);
@@ -92,7 +92,7 @@ namespace Sellania.IntelMKL
 					}
 					if (!String.IsNullOrEmpty(sellaniaUncLibWow6432Path))
 					{
-						DirectoryInfo dllSellaniaUncLibDir = new DirectoryInfo(sellaniaUncLibWow6432Path + dirSep + version);
+						DirectoryInfo dllSellaniaUncLibDir = new DirectoryInfo(sellaniaUncLibWow6432Path + dirSep + archSubDir);
 						if (dllSellaniaUncLibDir.Exists)
 						{
 							Console.WriteLine(@"Intel MKL DLL Path (SELLANIA UncLib Installation): " + dllSellaniaUncLibDir.FullName + dirSep + DLLName + dllExt);
