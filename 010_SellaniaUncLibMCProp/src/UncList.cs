@@ -168,7 +168,7 @@ namespace Sellania.UncLib.MCProp {
 			data = new UncNumber[K];
 			// All elements share one sampling id, so their draws stay paired row by row and keep
 			// the sample correlation.
-			InputId stepId = id.Length > 0 ? id : InputId.NewInputId();
+			InputId seedId = id.Length > 0 ? id : InputId.NewInputId();
 			for (int k = 0; k < K; k++) {
 				InputId indId;
 				if (id.Length > 0) {
@@ -182,7 +182,7 @@ namespace Sellania.UncLib.MCProp {
 				for (int n = 0; n < N; n++) {
 					val[n] = samples[n][k].Value;
 				}
-				Distribution distr = new RandomChoicesFromSamples(stepId, val);
+				Distribution distr = new RandomChoicesFromSamples(seedId, val);
 				data[k].InitFromDistribution(distr, indId, desc2);
 			}
 		}
@@ -195,10 +195,10 @@ namespace Sellania.UncLib.MCProp {
 				int N = values.Length;
 				var zeros = Core.Array.Zeros1d<Number>(N);
 				InitMultivariateNormal(zeros, covariance, id, desc);
-				double sf = 1d / idof;
+				double dof = 1d / idof;
 				// The degrees of freedom are 1/idof truncated to an integer, e.g. idof 0.3 gives
 				// 3.
-				var chiSqrDistr = new ChiSquaredDistribution((int)sf);
+				var chiSqrDistr = new ChiSquaredDistribution((int)dof);
 				InputId chiSqrId;
 				if (id.Length > 0) {
 					// The chi-squared input takes the id after the N ids used by the normal part.
@@ -209,10 +209,10 @@ namespace Sellania.UncLib.MCProp {
 					chiSqrId = InputId.NewInputId();
 				}
 				string chiSqrDesc = string.IsNullOrEmpty(desc) ? "" : desc + tag + "Chi-squared distribution";
-				var chiSqrDist = new UncNumber(chiSqrDistr, chiSqrId, chiSqrDesc);
+				var chiSqr = new UncNumber(chiSqrDistr, chiSqrId, chiSqrDesc);
 				// One shared scale factor for all elements keeps them jointly t-distributed rather
 				// than independent.
-				UncNumber coeff = Core.Math.Sqrt(sf / chiSqrDist);
+				UncNumber coeff = Core.Math.Sqrt(dof / chiSqr);
 				for (int i = 0; i < N; i++) {
 					data[i] = values[i] + data[i] * coeff;
 				}
