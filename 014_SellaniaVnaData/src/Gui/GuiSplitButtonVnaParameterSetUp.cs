@@ -17,7 +17,7 @@ namespace Sellania.Vna.Data.Gui
         /// The initial true is overwritten by the constructor, which sets
         /// MixedModeSParametersEnabled to false.
         /// </summary>
-        private bool mixedModeSParametersVisible = true;
+        private bool mixedModeSParametersEnabled = true;
 
         /// <summary>
         /// Hidden keeps the designer from serialising this path. Within this class it is only
@@ -38,13 +38,13 @@ namespace Sellania.Vna.Data.Gui
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public bool MixedModeSParametersEnabled
         {
-            get { return this.mixedModeSParametersVisible; }
+            get { return this.mixedModeSParametersEnabled; }
             // Only Enabled is changed here. The Mixed Mode menu and its separator stay in the
             // drop-down and are greyed out, not hidden. The same flag is passed on to the custom
             // dialog.
             set
             {
-                this.mixedModeSParametersVisible = value;
+                this.mixedModeSParametersEnabled = value;
                 this.mMixedMode.Enabled = value;
                 this.toolStripSeparatorMixedMode.Enabled = value;
             }

@@ -16,8 +16,8 @@ namespace Sellania.Vna.Data.Gui {
         private bool refresh;
         private VnaParameter parameter;
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public bool MixedModeSParametersEnabled { get { return mixedModeSParametersVisible; } set { mixedModeSParametersVisible = value; cNumMode.Enabled = value; cDenMode.Enabled = value; cSrcMode.Enabled = value; } }
-        private bool mixedModeSParametersVisible = true;
+        public bool MixedModeSParametersEnabled { get { return mixedModeSParametersEnabled; } set { mixedModeSParametersEnabled = value; cNumMode.Enabled = value; cDenMode.Enabled = value; cSrcMode.Enabled = value; } }
+        private bool mixedModeSParametersEnabled = true;
 
         public GuiVnaParameter() {
             InitializeComponent();
@@ -55,13 +55,13 @@ namespace Sellania.Vna.Data.Gui {
             refresh = true;
             cNumRcv.SelectedIndex = (int)parameter.NumRcv;
             nNumPort.Enabled = parameter.NumRcv != VnaReceiverType.None;
-            cNumMode.Enabled = nNumPort.Enabled && mixedModeSParametersVisible;
+            cNumMode.Enabled = nNumPort.Enabled && mixedModeSParametersEnabled;
             if (!nNumPort.Enabled) parameter.NumPort = (VnaPortDescription)0;
             nNumPort.Value = parameter.NumPort.Port;
             cNumMode.SelectedIndex = (int)parameter.NumPort.Mode;
             cDenRcv.SelectedIndex = (int)parameter.DenRcv;
             nDenPort.Enabled = parameter.DenRcv != VnaReceiverType.None;
-            cDenMode.Enabled = nDenPort.Enabled && mixedModeSParametersVisible;
+            cDenMode.Enabled = nDenPort.Enabled && mixedModeSParametersEnabled;
             if (!nDenPort.Enabled) parameter.DenPort = (VnaPortDescription)0;
             nDenPort.Value = parameter.DenPort.Port;
             cDenMode.SelectedIndex = (int)parameter.DenPort.Mode;
