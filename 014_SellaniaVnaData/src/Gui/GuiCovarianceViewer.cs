@@ -47,24 +47,24 @@ namespace Sellania.Vna.Data.Gui
 			if (numberOfRows != numberOfColumns)
 				throw new Exception("Matrix must be square");
 
-			double[,] sqrtDiagonal = new double[numberOfRows, numberOfColumns];
+			double[,] correlation = new double[numberOfRows, numberOfColumns];
 
 			for (int r = 0; r < numberOfRows; r++)
 			{
 				// The diagonal is set to exactly 1 rather than computed, and only the lower
 				// triangle is read from the input. The result is mirrored, so it is always
 				// symmetric.
-				sqrtDiagonal[r, r] = 1.0;
+				correlation[r, r] = 1.0;
 				for (int c = 0; c < r; c++)
 				{
 					// Correlation is cov[r,c] / sqrt(var[r] * var[c]). With variances 4 and 9 and
 					// covariance 3, this gives 3 / 6 = 0.5. A zero variance yields NaN or infinity
 					// instead of throwing.
-					sqrtDiagonal[r, c] = a[r, c] / System.Math.Sqrt(a[r, r] * a[c, c]);
-					sqrtDiagonal[c, r] = sqrtDiagonal[r, c];
+					correlation[r, c] = a[r, c] / System.Math.Sqrt(a[r, r] * a[c, c]);
+					correlation[c, r] = correlation[r, c];
 				}
 			}
-			return sqrtDiagonal;
+			return correlation;
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -153,12 +153,12 @@ namespace Sellania.Vna.Data.Gui
 			double[] values = NumLib.Linspace(-1, 1, numberOfColors);
 			for (int k = 0; k < numberOfColors; k++)
 			{
-				Color colorFactor = ControlPaint.LightLight(Colormap.Jet(values[k]));
-				intensityGraph1.ColorScales[0].ColorMap.Add(values[k], colorFactor);
+				Color color = ControlPaint.LightLight(Colormap.Jet(values[k]));
+				intensityGraph1.ColorScales[0].ColorMap.Add(values[k], color);
 				if (k == 0)
-					intensityGraph1.ColorScales[0].LowColor = colorFactor;
+					intensityGraph1.ColorScales[0].LowColor = color;
 				else if (k == numberOfColors - 1)
-					intensityGraph1.ColorScales[0].HighColor = colorFactor;
+					intensityGraph1.ColorScales[0].HighColor = color;
 			}
 
 			intensityGraph1.ColorScales[0].CaptionFont = font;
