@@ -12,7 +12,7 @@ namespace Sellania.Vna.Data.Gui
   {
     bool _refresh;
     List<UncIdDefItem> _items = new List<UncIdDefItem>();
-    List<ushort> _b = new List<ushort>();
+    List<ushort> _checkedIds = new List<ushort>();
 
     /// <summary>
     /// Constructs a new ToolStripDropDownButton with UncIdDefs in the drop down
@@ -122,7 +122,7 @@ namespace Sellania.Vna.Data.Gui
     /// <summary>
     /// Gets the selected UncIdDefs
     /// </summary>
-    public ushort[] CheckedUncIdDefs { get { return _b.ToArray(); } }
+    public ushort[] CheckedUncIdDefs { get { return _checkedIds.ToArray(); } }
 
     private void item_Click(object sender, EventArgs e)
     {
@@ -147,13 +147,13 @@ namespace Sellania.Vna.Data.Gui
       int n = DropDownItems.Count;
       // The list is rebuilt from scratch on each change, so codes come in drop-down order, not
       // click order. For example, checking 54 and then 51 gives { 51, 54 }.
-      _b = new List<ushort>(n);
+      _checkedIds = new List<ushort>(n);
       for (int i = 0; i < n - 2; i++)
         if ((DropDownItems[i + 2] is ToolStripMenuItem) && (DropDownItems[i + 2] as ToolStripMenuItem).Checked)
-          _b.Add(_items[i].value);
+          _checkedIds.Add(_items[i].value);
       // When nothing is checked, the button shows "All" and re-checks the "All" entry, which is
       // also how clearing through "All" ends up checked.
-      if (_b.Count == 0)
+      if (_checkedIds.Count == 0)
       {
         Text = "All";
         (DropDownItems[0] as ToolStripMenuItem).CheckState = CheckState.Checked;
