@@ -179,7 +179,7 @@ namespace Sellania.Tests.VnaData
                 {
                     var plot = ViewerPlot(viewer, VnaDataFormat.Imag);
                     Assert.Equal("Imag S1,1 ", plot.YLabel);
-                    Assert.Equal(new[] { 0.4, 0.0 }, Field<UncNumber[][]>(plot, "_y2")[0].Select(v => v.Value));
+                    Assert.Equal(new[] { 0.4, 0.0 }, Field<UncNumber[][]>(plot, "_yNormalized")[0].Select(v => v.Value));
 
                     point.Data = OnePort();
                     Field<ToolStripComboBox>(point, "cParameter").SelectedIndex = 0;

@@ -19,7 +19,7 @@ namespace Sellania.Vna.Data.Gui {
     private double[][] _xdouble;
     private T[][] _x;
     private T[][] _y;
-    private T[][] _y2;
+    private T[][] _yNormalized;
     private double[][] _z;
 
     private string _xformat;
@@ -129,7 +129,7 @@ namespace Sellania.Vna.Data.Gui {
       _xdouble = x;
       _x = null;
       _y = y;
-      _y2 = null;
+      _yNormalized = null;
       _z = null;
 
       _xformat = xformat;
@@ -161,7 +161,7 @@ namespace Sellania.Vna.Data.Gui {
       _xdouble = null;
       _x = x;
       _y = y;
-      _y2 = null;
+      _yNormalized = null;
       _z = z;
 
       _xformat = null;
@@ -241,7 +241,7 @@ namespace Sellania.Vna.Data.Gui {
 
         // Keep the normalized values, not _y, so the cursor lookup for the budget dialog reads the
         // plotted numbers.
-        _y2 = y;
+        _yNormalized = y;
 
       }
       else {
@@ -331,9 +331,9 @@ namespace Sellania.Vna.Data.Gui {
 
     private UncNumberAndDescription GetUncNumberAndDescription(int cursorTraceIndex, int index) {
 
-      // Only frequency plots can show a budget; _y2 holds the normalized values that were plotted,
+      // Only frequency plots can show a budget; _yNormalized holds the values that were plotted,
       // so the dialog shows what the cursor points at.
-      if (_cartesian == false && _xdouble != null && _y2 != null) {
+      if (_cartesian == false && _xdouble != null && _yNormalized != null) {
         // returns null on failure!
 
         int length = _xdouble.Length;
@@ -358,12 +358,12 @@ namespace Sellania.Vna.Data.Gui {
         // Every array and index is checked here, so a cursor on any other trace or outside the
         // data returns null instead of throwing.
         if (0 <= subset && subset < _xdouble.Length &&
-            subset < _y2.Length &&
-            _xdouble[subset] != null && _y2[subset] != null &&
+            subset < _yNormalized.Length &&
+            _xdouble[subset] != null && _yNormalized[subset] != null &&
             0 <= index && index < _xdouble[subset].Length &&
-            index < _y2[subset].Length) {
+            index < _yNormalized[subset].Length) {
           double xi = _xdouble[subset][index];
-          T yi = _y2[subset][index];
+          T yi = _yNormalized[subset][index];
 
           return GetUncNumberAndDescription(xi, yi);
         }
