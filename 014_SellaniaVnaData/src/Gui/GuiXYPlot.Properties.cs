@@ -271,14 +271,14 @@ namespace Sellania.Vna.Data.Gui {
 
 				if(ok) {
 					// Alpha 63 of 255, about 25 % opacity, in the trace's own colour.
-					var gray = Color.FromArgb(63, Colors[i % Colors.Length]);
+					var bandColor = Color.FromArgb(63, Colors[i % Colors.Length]);
 					ScatterPlot plot2 = new ScatterPlot();
 					plot2.Tag = "Trace " + (i + 1).ToString() + " + Unc";
 					plot2.XAxis = this.plot.XAxes[0];
 					plot2.YAxis = this.plot.YAxes[0];
 					plot2.LineWidth = 1;
-					plot2.LineColor = gray;
-					plot2.PointColor = gray;
+					plot2.LineColor = bandColor;
+					plot2.PointColor = bandColor;
 					plot2.PointStyle = (m>1 ? PointStyle.None : PointStyle.Plus);
 					plot2.ProcessSpecialValues = true;
 					plot2.PlotXY(sx.ToArray(), upper.ToArray());
@@ -287,22 +287,22 @@ namespace Sellania.Vna.Data.Gui {
 					plot2.BasePlot = scatterPlot[i];
 					plot2.FillBase = XYPlotFillBase.ReferenceLine;
 					plot2.FillMode = PlotFillMode.FillToBase;
-					plot2.FillToBaseColor = gray;
+					plot2.FillToBaseColor = bandColor;
 					this.plot.Plots.Add(plot2);
 					ScatterPlot plot1 = new ScatterPlot();
 					plot1.Tag = "Trace " + (i + 1).ToString() + " - Unc";
 					plot1.XAxis = this.plot.XAxes[0];
 					plot1.YAxis = this.plot.YAxes[0];
 					plot1.LineWidth = 1;
-					plot1.LineColor = gray;
-					plot1.PointColor = gray;
+					plot1.LineColor = bandColor;
+					plot1.PointColor = bandColor;
 					plot1.PointStyle = (m>1 ? PointStyle.None : PointStyle.Plus);
 					plot1.ProcessSpecialValues = true;
 					plot1.PlotXY(sx.ToArray(), lower.ToArray());
 					plot1.BasePlot = scatterPlot[i];
 					plot1.FillBase = XYPlotFillBase.ReferenceLine;
 					plot1.FillMode = PlotFillMode.FillToBase;
-					plot1.FillToBaseColor = gray;
+					plot1.FillToBaseColor = bandColor;
 					this.plot.Plots.Add(plot1);
 				}
 
@@ -486,18 +486,18 @@ namespace Sellania.Vna.Data.Gui {
 				scatterPlot[i].PlotXY(sx.ToArray(), sy.ToArray());
 
 				if(ok) {
-					int create = sx.Count;
-					var gray = Color.FromArgb(63, Colors[i % Colors.Length]);
-					var localCv = new Ellipse[create];
-					var localEllipse1 = new EllipseParameterPlotPoints[create];
-					var localEllipse2 = new EllipseParameterPlotPoints[create];
+					int pointCount = sx.Count;
+					var bandColor = Color.FromArgb(63, Colors[i % Colors.Length]);
+					var ellipses = new Ellipse[pointCount];
+					var localEllipse1 = new EllipseParameterPlotPoints[pointCount];
+					var localEllipse2 = new EllipseParameterPlotPoints[pointCount];
 					int localEllipseSegments = 101;
-					var localEllipseX1 = new List<double>(create*localEllipseSegments);
-					var localEllipseX2 = new List<double>(create*localEllipseSegments);
-					var localEllipseY1 = new List<double>(create*localEllipseSegments);
-					var localEllipseY2 = new List<double>(create*localEllipseSegments);
-					for (int k = 0; k < create; k++) {
-						localCv[k] = new Ellipse(sx[k], sy[k], sCv[k]);
+					var localEllipseX1 = new List<double>(pointCount*localEllipseSegments);
+					var localEllipseX2 = new List<double>(pointCount*localEllipseSegments);
+					var localEllipseY1 = new List<double>(pointCount*localEllipseSegments);
+					var localEllipseY2 = new List<double>(pointCount*localEllipseSegments);
+					for (int k = 0; k < pointCount; k++) {
+						ellipses[k] = new Ellipse(sx[k], sy[k], sCv[k]);
 						// Points with zero or non-finite variance on either axis get no ellipse
 						// and add nothing to the outline lists. The Ellipse object is still built
 						// for them.
@@ -508,8 +508,8 @@ namespace Sellania.Vna.Data.Gui {
 						// Each ellipse is drawn as two halves: parameter 0 to π and 2π down to π,
 						// each with 101 points. Both halves start and end at the same two ellipse
 						// points, so plot1 below can fill against plot2 point by point.
-						localEllipse1[k] = new EllipseParameterPlotPoints(localCv[k], 0.0, Math.PI, localEllipseSegments);
-						localEllipse2[k] = new EllipseParameterPlotPoints(localCv[k], 2.0*Math.PI, Math.PI, localEllipseSegments);
+						localEllipse1[k] = new EllipseParameterPlotPoints(ellipses[k], 0.0, Math.PI, localEllipseSegments);
+						localEllipse2[k] = new EllipseParameterPlotPoints(ellipses[k], 2.0*Math.PI, Math.PI, localEllipseSegments);
 						localEllipseX1.AddRange(localEllipse1[k].x);
 						localEllipseY1.AddRange(localEllipse1[k].y);
 						localEllipseX2.AddRange(localEllipse2[k].x);
@@ -541,7 +541,7 @@ namespace Sellania.Vna.Data.Gui {
 					plot1.BasePlot = plot2;
 					plot1.FillBase = XYPlotFillBase.ReferenceLine;
 					plot1.FillMode = PlotFillMode.FillToBase;
-					plot1.FillToBaseColor = gray;
+					plot1.FillToBaseColor = bandColor;
 					this.plot.Plots.Add(plot1);
 				}
 
