@@ -110,7 +110,7 @@ namespace Sellania.Vna.Data.Gui
             int pCount = 0;           // parameter counter
             labelFreq.Text = "Freq:";
 
-            bool found;
+            bool unchanged;
             // Frequency may be null here. fCount then stays 0, so freq is never indexed.
             double[] freq = data != null ? data.Frequency : new double[0];
             if (data != null && data.Frequency != null)
@@ -124,21 +124,21 @@ namespace Sellania.Vna.Data.Gui
 
             //--------------------------------------update frequency combo
             // Test if frequency options are the same as before.
-            found = fCount == _Freq.Length;     // to enter next block
-            if (found)
+            unchanged = fCount == _Freq.Length;     // to enter next block
+            if (unchanged)
                 {
                 for (int i = 0; i < fCount; i++)
                     {
                     // Exact double comparison, so any change in a single value rebuilds the whole
                     // list.
-                    found = freq[i] == _Freq[i];
-                    if (!found)
+                    unchanged = freq[i] == _Freq[i];
+                    if (!unchanged)
                         break;
                     } //for
                 } //if
 
             // Update. 
-            if (!found)
+            if (!unchanged)
                 {
                 // remove old items
                 cFreq.Items.Clear();
@@ -167,22 +167,22 @@ namespace Sellania.Vna.Data.Gui
 
             //--------------------------------------update parameter combo
             // Test if parameter options are the same as before.
-            found = pCount == _ParameterNames.Length;     // to enter next block
-            if (found)
+            unchanged = pCount == _ParameterNames.Length;     // to enter next block
+            if (unchanged)
                 {
                 // This loop runs only when pCount > 0, which implies data is not null.
                 for (int i = 0; i < pCount; i++)
                     {
                     // Names are compared with string equality, so a rename of any parameter
                     // rebuilds the list.
-                    found = data.ParameterNames[i] == _ParameterNames[i];
-                    if (!found)
+                    unchanged = data.ParameterNames[i] == _ParameterNames[i];
+                    if (!unchanged)
                         break;
                     } //for
                 } //if
 
             // Update. 
-            if (!found)
+            if (!unchanged)
                 {
                 // remove old items
                 cParameter.Items.Clear();
