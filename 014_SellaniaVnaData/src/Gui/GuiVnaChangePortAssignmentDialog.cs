@@ -311,8 +311,8 @@ namespace Sellania.Vna.Data.Gui
       Match m = re.Match(s);
       if (!m.Success)
       {
-        string ex = MixedModeVisible ? "'1', '2', '3', ..., '1s', '1d', '1c', ..." : "'1', '2', '3', ...";
-        dgvPorts.Rows[e.RowIndex].ErrorText = "Unknown VNA port description.\nValid examples: " + ex;
+        string examples = MixedModeVisible ? "'1', '2', '3', ..., '1s', '1d', '1c', ..." : "'1', '2', '3', ...";
+        dgvPorts.Rows[e.RowIndex].ErrorText = "Unknown VNA port description.\nValid examples: " + examples;
         // Cancelling keeps the grid in edit mode on this cell. OK and Cancel are disabled so the
         // dialog cannot be closed with an invalid entry.
         e.Cancel = true;
