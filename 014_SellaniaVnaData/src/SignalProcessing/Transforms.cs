@@ -314,21 +314,21 @@ namespace Sellania.Vna.Data.SignalProcessing {
             Number[] groupDelay = PhaseTools.GroupDelay(freq, phase, true);
 
             // calculate mean
-            double res1 = 0;
+            double sum = 0;
             for (int idx = 0; idx < n; idx++) {
-                res1 += groupDelay[idx].Value;
+                sum += groupDelay[idx].Value;
             }
-            double res2 = res1 / n;
+            double mean = sum / n;
 
             // calculate standard deviation
-            double res3 = 0;
+            double sumSq = 0;
             for (int idx = 0; idx < n; idx++) {
-                res3 += Math.Pow(groupDelay[idx].Value - res2, 2);
+                sumSq += Math.Pow(groupDelay[idx].Value - mean, 2);
             }
             // Uses the sample standard deviation with n - 1 in the denominator.
-            stdGroupDelay = Math.Sqrt(res3 / (n - 1));
+            stdGroupDelay = Math.Sqrt(sumSq / (n - 1));
 
-            return res2;
+            return mean;
         }
 
         public static Complex<T>[] ShiftFreqDomainData<T>(double[] freq, Complex<T>[] data, double center) where T : IRealNumber<T>, new() {
