@@ -105,18 +105,18 @@ namespace Sellania.Vna.Data
                     var l = new List<DependsOn>(depn);
                     for (int j = 0; j < depn; j++)
                     {
-                        UInt16 i16 = 0;
+                        UInt16 quantity = 0;
                         Byte[] b = dep[j].Input.Id.ToByteArray();
                         if (b.Length == 28)
                         {
                             byte[] c = new byte[2];
                             c[0] = b[17];
                             c[1] = b[16];
-                            i16 = BitConverter.ToUInt16(c, 0);
+                            quantity = BitConverter.ToUInt16(c, 0);
                         }
                         for (int ii = 0; ii < niuncs; ii++)
                         {
-                            if (i16 == influences[ii])
+                            if (quantity == influences[ii])
                             {
                                 l.Add(dep[j]);
                                 break;
