@@ -352,7 +352,7 @@ namespace Sellania.Vna.Data
             // influence 0, whose table entry is "Unknown", and it matches no case below.
             DecodeId(id, out globalId, out influence, out version, out c63_32, out c63_48, out c47_40, out c39_32, out c31_0);
 
-            int itemp = 0;
+            int contribution = 0;
             String s0 = "";
             String s1 = "";
             String s2 = "";
@@ -397,16 +397,16 @@ namespace Sellania.Vna.Data
                         s0 += "\tS-Parameter";
                         // In versions 1 and 2 the two port bytes form one 16-bit contribution
                         // number, high byte first. Example: c47_40 = 1, c39_32 = 2 gives 258.
-                        itemp = (UInt16)((c47_40 << 8) + c39_32);
+                        contribution = (UInt16)((c47_40 << 8) + c39_32);
                         s2 = FreqInfo(c31_0);
-                        s3 = "Contribution: " + itemp.ToString();
+                        s3 = "Contribution: " + contribution.ToString();
                     }
                     else if (version == 2)
                     {
                         s0 += "\tSwitch Term";
-                        itemp = (UInt16)((c47_40 << 8) + c39_32);
+                        contribution = (UInt16)((c47_40 << 8) + c39_32);
                         s2 = FreqInfo(c31_0);
-                        s3 = "Contribution: " + itemp.ToString();
+                        s3 = "Contribution: " + contribution.ToString();
                     }
                     else if (version == 3)
                     {
@@ -432,16 +432,16 @@ namespace Sellania.Vna.Data
                     else if (version == 1)
                     {
                         s0 += "\tS-Parameter";
-                        itemp = (UInt16)((c47_40 << 8) + c39_32);
+                        contribution = (UInt16)((c47_40 << 8) + c39_32);
                         s2 = FreqInfo(c31_0);
-                        s3 = "Contribution: " + itemp.ToString();
+                        s3 = "Contribution: " + contribution.ToString();
                     }
                     else if (version == 2)
                     {
                         s0 += "\tSwitch Term";
-                        itemp = (UInt16)((c47_40 << 8) + c39_32);
+                        contribution = (UInt16)((c47_40 << 8) + c39_32);
                         s2 = FreqInfo(c31_0);
-                        s3 = "Contribution: " + itemp.ToString();
+                        s3 = "Contribution: " + contribution.ToString();
                     }
                     else if (version == 3)
                     {
