@@ -91,8 +91,8 @@ namespace Sellania.Vna.Data
             if (fs is FileStream && PathLookUpTable != null)
             {
                 string calFileName = (fs as FileStream).Name;
-                string calFilePath = new FileInfo(PathLookUpTable).DirectoryName;
-                if (calFileName.StartsWith(calFilePath, StringComparison.CurrentCultureIgnoreCase))
+                string tableDirectory = new FileInfo(PathLookUpTable).DirectoryName;
+                if (calFileName.StartsWith(tableDirectory, StringComparison.CurrentCultureIgnoreCase))
                 {
                     if (table.AddId(id, identification) && autoSave)
                         Save();
