@@ -490,12 +490,12 @@ namespace Sellania.Vna.Data
         {
             get
             {
-                bool sPar = true;
+                bool allSwitchTerms = true;
                 // With an empty ParameterData, this also returns true.
                 foreach (VnaParameterData<T> pd in ParameterData)
-                    sPar &= pd.Parameter.IsSwitchTerm;
+                    allSwitchTerms &= pd.Parameter.IsSwitchTerm;
 
-                return sPar;
+                return allSwitchTerms;
             }
         }
 
