@@ -638,23 +638,23 @@ namespace Sellania.Vna.Data
             {
                 for (int i = 0; i < nports; i++)
                 {
-                    var absoluteTemp = new Complex<T>[xnfreq];
-                    var angleTemp = new Complex<T>[xnfreq];
+                    var aSeries = new Complex<T>[xnfreq];
+                    var bSeries = new Complex<T>[xnfreq];
                     // Each A and B entry is interpolated on its own as a complex series over
                     // frequency. Order 2 is passed to NumLib.Interpolation2.
                     for (int f = 0; f < xnfreq; f++)
                     {
-                        absoluteTemp[f] = x.A[f][j][i];
-                        angleTemp[f] = x.B[f][j][i];
+                        aSeries[f] = x.A[f][j][i];
+                        bSeries[f] = x.B[f][j][i];
                     }
 
-                    var absoluteResult = NumLib.Interpolation2<T>(x.Frequency, absoluteTemp, 2, freq);
-                    var angleResult = NumLib.Interpolation2<T>(x.Frequency, angleTemp, 2, freq);
+                    var aResult = NumLib.Interpolation2<T>(x.Frequency, aSeries, 2, freq);
+                    var bResult = NumLib.Interpolation2<T>(x.Frequency, bSeries, 2, freq);
 
                     for (int f = 0; f < retnfreq; f++)
                     {
-                        ret.A[f][j][i] = absoluteResult[f];
-                        ret.B[f][j][i] = angleResult[f];
+                        ret.A[f][j][i] = aResult[f];
+                        ret.B[f][j][i] = bResult[f];
                     }
                 }
             }
@@ -704,8 +704,8 @@ namespace Sellania.Vna.Data
                     VnaParameter inResponse = VnaParameter.Receiver(VnaReceiverType.b, vdata.Ports[j], vdata.Ports[i]);
                     if (vdata.FindParameterIndex(inResponse) < 0)
                     {
-                        VnaParameter swparam = VnaParameter.SParameter(vdata.Ports[j], vdata.Ports[i]);
-                        if (vdata.FindParameterIndex(swparam) < 0)
+                        VnaParameter sParam = VnaParameter.SParameter(vdata.Ports[j], vdata.Ports[i]);
+                        if (vdata.FindParameterIndex(sParam) < 0)
                             return false;
                     }
                 }
