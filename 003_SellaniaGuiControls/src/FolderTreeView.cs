@@ -139,10 +139,10 @@ namespace Sellania.GuiControls
             break;
           case FolderTreeViewIcons.Small:
             // Small and Large both use the same image list.
-            ImageList = Shell32.HighDPIIcons;
+            ImageList = Shell32.ShellIcons;
             break;
           case FolderTreeViewIcons.Large:
-            ImageList = Shell32.HighDPIIcons;
+            ImageList = Shell32.ShellIcons;
             break;
         }
       }
@@ -588,12 +588,11 @@ namespace Sellania.GuiControls
       }
       else if (IsNodeFileWithSubItems(node))
       {
-        FileInfo di = new FileInfo(Node2Path(node));
-        bool isEmpty = !di.Exists; // clear node, when file does not exist; so isEmpty will be true
+        FileInfo f = new FileInfo(Node2Path(node));
+        bool isEmpty = !f.Exists; // clear node, when file does not exist; so isEmpty will be true
         TreeNode newChildNodes = new TreeNode();
         if (!isEmpty)
         {
-          FileInfo f = di;
           for (int i = 0; i < file_sub_items_settings.Length; i++)
           {
             // Extensions are compared ignoring case, and only the first matching setting is used.

@@ -18,7 +18,7 @@ namespace Sellania.GuiControls
         /// Sized for 16x16 icons scaled to the current DPI. All mark coordinates below are in
         /// unscaled 16-pixel units.
         /// </summary>
-        internal static ImageList HighDPIIcons = NewImageList(HighDPI.ScaleValueX(16), HighDPI.ScaleValueY(16));
+        internal static ImageList ShellIcons = NewImageList(HighDPI.ScaleValueX(16), HighDPI.ScaleValueY(16));
         /// <summary>
         /// The colour square sits in the bottom-right corner: 10 + 6 = 16, so it ends exactly at
         /// the icon edge.
@@ -115,7 +115,7 @@ namespace Sellania.GuiControls
             if (IndexHashtable.ContainsKey(shfi.iIcon))
             {
                 // already have this icon?
-                iconIndex = (int)IndexHashtable[shfi.iIcon];
+                iconIndex = IndexHashtable[shfi.iIcon];
             }
             else
             {
@@ -127,12 +127,12 @@ namespace Sellania.GuiControls
                     SHFILEINFO shfi2 = Shell32.GetSHFileInfo(path, false, folder);
                     // Above 16 pixels the large icon is resized to fit, giving a sharper image on
                     // scaled displays. Otherwise the small icon from the first call is used as is.
-                    if (HighDPIIcons.ImageSize.Width > 16)
+                    if (ShellIcons.ImageSize.Width > 16)
                     {
                         Image image = System.Drawing.Icon.FromHandle(shfi2.hIcon).ToBitmap();
-                        if (image.Size != HighDPIIcons.ImageSize)
+                        if (image.Size != ShellIcons.ImageSize)
                         {
-                            image = new Bitmap(image, HighDPIIcons.ImageSize);
+                            image = new Bitmap(image, ShellIcons.ImageSize);
                         }
                         images[0] = image;
                     }
@@ -141,14 +141,14 @@ namespace Sellania.GuiControls
                         images[0] = System.Drawing.Icon.FromHandle(shfi.hIcon).ToBitmap();
                     }
 
-                    iconIndex = HighDPIIcons.Images.Count;
+                    iconIndex = ShellIcons.Images.Count;
                     IndexHashtable[shfi.iIcon] = iconIndex;
 
                     // Each SHGFI_ICON call returns a new icon handle that has to be destroyed. The
                     // bitmap above is already a separate copy.
                     Win32.DestroyIcon(shfi2.hIcon);
 
-                    iconIndex = HighDPIIcons.Images.Count;
+                    iconIndex = ShellIcons.Images.Count;
                     for (int c = 0; c < Colors.Length; c++)
                     {
                         // Cloned so the plain icon at images[0] stays unmarked.
@@ -179,7 +179,7 @@ namespace Sellania.GuiControls
                         }
                         images[(3 * c) + 3] = badColorImg;
                     }
-                    HighDPIIcons.Images.AddRange(images);
+                    ShellIcons.Images.AddRange(images);
                 }
                 catch
                 {
@@ -207,8 +207,8 @@ namespace Sellania.GuiControls
         {
             SHFILEINFO shfi = new SHFILEINFO();
 
-            uint small_or_large = (uint)(small ? Win32.SHGFI_SMALLICON : Win32.SHGFI_LARGEICON);
-            uint attribute = (uint)(folder ? Win32.FILE_ATTRIBUTE_DIRECTORY | Win32.FILE_ATTRIBUTE_SYSTEM : Win32.FILE_ATTRIBUTE_NORMAL);
+            uint small_or_large = small ? Win32.SHGFI_SMALLICON : Win32.SHGFI_LARGEICON;
+            uint attribute = folder ? Win32.FILE_ATTRIBUTE_DIRECTORY | Win32.FILE_ATTRIBUTE_SYSTEM : Win32.FILE_ATTRIBUTE_NORMAL;
 
             Win32.SHGetFileInfo(
                 path,
@@ -242,7 +242,7 @@ namespace Sellania.GuiControls
             int index = GetIconIndex(path);
             if (0 <= index)
             {
-                return (HighDPIIcons.Images[index]);
+                return (ShellIcons.Images[index]);
             }
             else
             {
