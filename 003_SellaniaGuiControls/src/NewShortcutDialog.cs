@@ -137,7 +137,6 @@ namespace Sellania.GuiControls
 
     private void textBoxTargetPath_DragEnter(object sender, DragEventArgs e)
     {
-      string[] formats = e.Data.GetFormats();
       if (e.Data.GetDataPresent(DataFormats.FileDrop))
         e.Effect = DragDropEffects.Link;
     }
