@@ -214,9 +214,7 @@ namespace Sellania.Pdf
                 {
                     foreach (KeyValuePair<string, string> entry in info)
                     {
-                        // Keys and values are cast to string, so each metadata entry is expected
-                        // to be a string.
-                        properties.Add((string)entry.Key, (string)entry.Value);
+                        properties.Add(entry.Key, entry.Value);
                     }
                 }
 
