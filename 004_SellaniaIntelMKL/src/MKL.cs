@@ -1958,8 +1958,7 @@ namespace Sellania.IntelMKL
             // of 1 << 20.
             const int BRNG_MT19937 = 8 * BRNG_INC;
 
-            int brng = BRNG_MT19937;
-            return brng;
+            return BRNG_MT19937;
         }
 
         /// <summary>
@@ -1969,9 +1968,8 @@ namespace Sellania.IntelMKL
         {
             const int RNG_METHOD_GAUSSIAN_BOXMULLER2 = 1;
 
-            int method = RNG_METHOD_GAUSSIAN_BOXMULLER2;
             double[] rnd = new double[n];
-            _mkl.vdRngGaussian(method, p, n, rnd, mean, sigma);
+            _mkl.vdRngGaussian(RNG_METHOD_GAUSSIAN_BOXMULLER2, p, n, rnd, mean, sigma);
 
             return rnd;
         }

@@ -61,8 +61,8 @@ namespace Sellania.IntelMKL
 		public static MKLSparseMatrixCSR FromDiagMatrix(double[] mdiag)
 		{
 			MKLSparseMatrixCSR mat = new MKLSparseMatrixCSR();
-			int rows = (int)mdiag.Length;
-			int cols = (int)mdiag.Length;
+			int rows = mdiag.Length;
+			int cols = mdiag.Length;
 			
 			int len = 0;
 			foreach (double val in mdiag)
