@@ -138,8 +138,7 @@ namespace Sellania.UncLib.MCProp {
 			}
 			// Cross-covariance times the inverse input covariance gives the linear sensitivities;
 			// this needs an invertible input covariance.
-			Number[][] res = LinAlg.Dot_A_invB(sct, v);
-			return res;
+			return LinAlg.Dot_A_invB(sct, v);
 		}
 
 		public override Number[][] GetUncComponent(IUncList<UncNumber> other) {
