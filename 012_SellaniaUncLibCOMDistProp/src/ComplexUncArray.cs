@@ -37,11 +37,10 @@ namespace Sellania.UncLibCOM.DistProp
         /// </summary>
         public static implicit operator ComplexUncArray(ComplexNArray<UncNumber> a)
         {
-            var b = new ComplexUncArray
+            return new ComplexUncArray
             {
                 i = a
             };
-            return b;
         }
 
         /// <summary>

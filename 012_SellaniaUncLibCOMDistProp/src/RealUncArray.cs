@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using Sellania.UncLibCOM.Core;
 using Interface = Sellania.UncLibCOM.DistProp.Interface;
-using SystemU = System;
 using Sellania.UncLibCOM.DistProp.Interface;
 using NArrayBase = Sellania.UncLib.Core.Ndims.NArray<Sellania.UncLib.Core.Ndims.RealNArray<Sellania.UncLib.DistProp.UncNumber>, Sellania.UncLib.DistProp.UncNumber>;
 namespace Sellania.UncLibCOM.DistProp

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using Sellania.UncLibCOM.Core;
 using Interface = Sellania.UncLibCOM.LinProp.Interface;
-using SystemU = System;
 using Sellania.UncLibCOM.LinProp.Interface;
 using NArrayBase = Sellania.UncLib.Core.Ndims.NArray<Sellania.UncLib.Core.Ndims.RealNArray<Sellania.UncLib.LinProp.UncNumber>, Sellania.UncLib.LinProp.UncNumber>;
 namespace Sellania.UncLibCOM.LinProp

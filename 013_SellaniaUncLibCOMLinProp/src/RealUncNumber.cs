@@ -157,26 +157,22 @@ namespace Sellania.UncLibCOM.LinProp
         /// </summary>
         public RealUncNumber BinaryDeserialize(string filepath)
         {
-            UncNumber a = i.BinaryDeserialize(filepath);
-            return a;
+            return i.BinaryDeserialize(filepath);
         }
         public byte[] BinarySerializeToByteArray() { return i.BinarySerializeToByteArray(); }
         public RealUncNumber BinaryDeserializeFromByteArray(byte[] data)
         {
-            UncNumber a = i.BinaryDeserializeFromByteArray(data);
-            return a;
+            return i.BinaryDeserializeFromByteArray(data);
         }
         public void XmlSerialize(string filepath) { i.XmlSerialize(filepath); }
         public RealUncNumber XmlDeserialize(string filepath)
         {
-            UncNumber a = i.XmlDeserialize(filepath);
-            return a;
+            return i.XmlDeserialize(filepath);
         }
         public string XmlSerializeToString() { return i.XmlSerializeToString(); }
         public RealUncNumber XmlDeserializeFromString(string xml_string)
         {
-            UncNumber a = i.XmlDeserializeFromString(xml_string);
-            return a;
+            return i.XmlDeserializeFromString(xml_string);
         }
         public bool IsZero() { return i.IsZero(); }
         public bool IsNotZero() { return i.IsNotZero(); }
