@@ -148,8 +148,8 @@ namespace Sellania.Vna.Data
             byte[] C63_32 = BitConverter.GetBytes(c63_32);
             // Transform UInt32 to UInt16, Byte and Byte
             UInt16 c63_48 = BitConverter.ToUInt16(new byte[] { C63_32[2], C63_32[3] }, 0);
-            byte c47_40 = (byte)C63_32[1];
-            byte c39_32 = (byte)C63_32[0];
+            byte c47_40 = C63_32[1];
+            byte c39_32 = C63_32[0];
 
             return ComputeId(globalId, influence, ver, c63_48, c47_40, c39_32, c31_0);
         }

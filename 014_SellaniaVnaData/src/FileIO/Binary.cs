@@ -132,8 +132,7 @@ namespace Sellania.Vna.Data.FileIO
                 bf.AssemblyFormat = FormatterAssemblyStyle.Simple;
                 bf.Binder = new SimpleDeserializationBinder();
 
-                var t = (T)bf.Deserialize(fs);
-                return t;
+                return (T)bf.Deserialize(fs);
             }
             finally
             {
@@ -164,8 +163,7 @@ namespace Sellania.Vna.Data.FileIO
                     var t2 = new T2();
                     t2.BinarySetDataFrom(br);
 
-                    var t1 = c(t2);
-                    return t1;
+                    return c(t2);
                 }
                 catch
                 {

@@ -359,8 +359,7 @@ namespace Sellania.Vna.Data.FileIO {
 			double[] frqData = new double[0];
 			// All items share one frequency column, so the frequencies of every item must be
 			// equal.
-			bool result1 = Sellania.Vna.Data.Gui.VnaDataNorm.SameFrequencyPoints(data);
-			if (!result1) {
+			if (!Sellania.Vna.Data.Gui.VnaDataNorm.SameFrequencyPoints(data)) {
 				// Abbruch
 				fs.Close();
 				throw new Exception("Frequency points must agree");
