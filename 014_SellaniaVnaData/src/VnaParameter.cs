@@ -117,8 +117,7 @@ namespace Sellania.Vna.Data
         {
             get
             {
-                // The receivers built by Receiver set DenRcv to one rather than None, so this test
-                // depends on how the enum compares those two values.
+                // Receiver sets DenRcv to None, and an inverse receiver has NumRcv None.
                 return (NumRcv != VnaReceiverType.None && DenRcv == VnaReceiverType.None) || (NumRcv == VnaReceiverType.None && DenRcv != VnaReceiverType.None);
             }
         }

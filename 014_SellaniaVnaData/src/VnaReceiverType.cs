@@ -1,7 +1,7 @@
 namespace Sellania.Vna.Data
 {
 	/// <summary>
-	/// Receiver types; the receiver 'one' marks a parameter with no receiver, as in a non-ratio
+	/// Receiver types; None marks a parameter with no receiver, as in a non-ratio
 	/// measurement.
 	/// </summary>
 	public enum VnaReceiverType
