@@ -102,20 +102,20 @@ namespace Sellania.Tests.Core
         [Fact]
         public void RegistryGivesStableSortedInternalIds()
         {
-            var ids = Enumerable.Range(0, 3).Select(i => new Input { Id = InputId.NewInputId() }).ToArray();
-            int[] first = DependsOn<Input>.GetInternalIds(ids);
+            var inputs = Enumerable.Range(0, 3).Select(i => new Input { Id = InputId.NewInputId() }).ToArray();
+            int[] first = DependsOn<Input>.GetInternalIds(inputs);
             Assert.True(first[0] < first[1] && first[1] < first[2]);
             DependsOn<Input>.InputUpdated = false;
             // The lookup keys on the Id alone: another object with the same Id gets the same handle.
-            Assert.Equal(first[1], DependsOn<Input>.GetInternalId(new Input { Id = ids[1].Id, Description = "other" }));
+            Assert.Equal(first[1], DependsOn<Input>.GetInternalId(new Input { Id = inputs[1].Id, Description = "other" }));
             Assert.False(DependsOn<Input>.InputUpdated);
-            Assert.Same(ids[2], DependsOn<Input>.LookUpInput(first[2]));
-            Assert.Equal(first[0], new DependsOn<Input> { Input = ids[0] }.InternalId);
+            Assert.Same(inputs[2], DependsOn<Input>.LookUpInput(first[2]));
+            Assert.Equal(first[0], new DependsOn<Input> { Input = inputs[0] }.InternalId);
 
             // XML keeps the input, and the handle is resolved again on load.
             var xs = new XmlSerializer(typeof(DependsOn<Input>));
             var text = new StringWriter();
-            xs.Serialize(text, new DependsOn<Input> { Input = ids[2] });
+            xs.Serialize(text, new DependsOn<Input> { Input = inputs[2] });
             Assert.Equal(first[2], ((DependsOn<Input>)xs.Deserialize(new StringReader(text.ToString()))).InternalId);
         }
 
