@@ -70,7 +70,7 @@ namespace NationalInstruments.UI.WindowsForms
             }
             foreach (XAxis a in XAxes)
             {
-                a.AutoScale(AllPlots.Where(p => AxisOf(p) == a).SelectMany(p => p.X));
+                a.AutoScale(AllPlots.Where(p => XAxisOf(p) == a).SelectMany(p => p.X));
             }
             foreach (YAxis a in YAxes)
             {
@@ -79,7 +79,7 @@ namespace NationalInstruments.UI.WindowsForms
             Invalidate();
         }
 
-        private XAxis AxisOf(XYPlot p) => p.XAxis ?? (XAxes.Count > 0 ? XAxes[0] : null);
+        private XAxis XAxisOf(XYPlot p) => p.XAxis ?? (XAxes.Count > 0 ? XAxes[0] : null);
 
         private YAxis YAxisOf(XYPlot p) => p.YAxis ?? (YAxes.Count > 0 ? YAxes[0] : null);
 
@@ -97,7 +97,7 @@ namespace NationalInstruments.UI.WindowsForms
         /// <summary>The pixel of a data point of plot <paramref name="p"/>, or null when it cannot be shown.</summary>
         private PointF? Map(XYPlot p, double x, double y)
         {
-            XAxis xa = AxisOf(p);
+            XAxis xa = XAxisOf(p);
             YAxis ya = YAxisOf(p);
             if (xa == null || ya == null || double.IsNaN(x) || double.IsInfinity(x) || double.IsNaN(y) || double.IsInfinity(y)
                 || (xa.Log && x <= 0) || (ya.Log && y <= 0))
@@ -230,7 +230,7 @@ namespace NationalInstruments.UI.WindowsForms
                 return;
             }
             Rectangle r = PlotArea;
-            dragged.MoveCursor(AxisOf(dragged.Plot).Value((e.X - r.Left) / (double)r.Width),
+            dragged.MoveCursor(XAxisOf(dragged.Plot).Value((e.X - r.Left) / (double)r.Width),
                 YAxisOf(dragged.Plot).Value((r.Bottom - e.Y) / (double)r.Height));
         }
 
