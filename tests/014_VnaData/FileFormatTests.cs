@@ -168,6 +168,27 @@ namespace Sellania.Tests.VnaData
             var r = Binary.LoadSParamData<Number>(new MemoryStream(ms.ToArray()));
             Assert.Equal(new[] { "1d", "1c" }, System.Array.ConvertAll(r.Ports, p => p.ToString()));
             Assert.Equal(-0.5, r[2, 1, 0].imag.Value);
+
+            // A file of the older serialized form loads; one holding any other object is refused
+            // before that object is made.
+            var bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            ms = new MemoryStream();
+            bf.Serialize(ms, s);
+            Assert.Equal(-0.5, Binary.LoadSParamData<Number>(new MemoryStream(ms.ToArray()))[2, 1, 0].imag.Value);
+            ms = new MemoryStream();
+            bf.Serialize(ms, new NotVnaData());
+            Assert.ThrowsAny<Exception>(() => Binary.LoadSParamData<Number>(new MemoryStream(ms.ToArray())));
+            Assert.Equal(0, NotVnaData.Deserialized);
+        }
+
+        /// <summary>A serializable object that is no VNA data; counts its deserialized copies.</summary>
+        [Serializable]
+        public class NotVnaData
+        {
+            public static int Deserialized;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void Counted(System.Runtime.Serialization.StreamingContext context) => Deserialized++;
         }
 
         [Fact]

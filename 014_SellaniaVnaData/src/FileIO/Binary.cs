@@ -205,7 +205,20 @@ namespace Sellania.Vna.Data.FileIO
     }
 
 
+    /// <summary>
+    /// Binds only the data types that serialize themselves in the binary format (IBinary), so a
+    /// file of the older serialized form makes no object of any other type.
+    /// </summary>
     public class SimpleDeserializationBinder : Sellania.UncLib.Core.Misc.SimpleDeserializationBinder
     {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type t = base.BindToType(assemblyName, typeName);
+            if (t == null || !typeof(IBinary).IsAssignableFrom(t))
+            {
+                throw new System.Runtime.Serialization.SerializationException("Unknown data format: " + typeName);
+            }
+            return t;
+        }
     }
 }
