@@ -257,11 +257,11 @@ namespace Sellania.Tests.VnaData
         {
             Gui.Run(() =>
             {
-                // er = 4 - 0.1i, ur = 1, 30 mm long, at 1, 1.5 and 2 GHz
+                // er = 4, 3.5 and 3 - 0.1i, ur = 1, 30 mm long, at 1, 1.5 and 2 GHz
                 var m = new MaterialParamData<Number>(new[] { 1e9, 1.5e9, 2e9 });
                 for (int i = 0; i < 3; i++)
                 {
-                    m.RelativePermittivity[i] = new Complex<Number>(4.0, -0.1);
+                    m.RelativePermittivity[i] = new Complex<Number>(4.0 - 0.5 * i, -0.1);
                     m.RelativePermeability[i] = 1.0;
                 }
                 SParamData<UncNumber> s = MaterialParamTools.MaterialParamDataToSParamData(m, 0.0, 0.03, 0.0, 0.0, 1.0).ConvertTo<UncNumber>();
@@ -272,9 +272,31 @@ namespace Sellania.Tests.VnaData
                     var table = Field<GuiMaterialParamDataTable<UncNumber>>(d, "table");
                     double[,] shown = Field<NumericTable>(table, "numericTable1").Data;
                     // frequency in MHz, then Re and Im of er and ur
-                    Assert.Equal(new[] { 1500, 4, -0.1, 1, 0 }, Enumerable.Range(0, 5).Select(c => System.Math.Round(shown[1, c], 9)));
+                    Assert.Equal(new[] { 1500, 3.5, -0.1, 1, 0 }, Enumerable.Range(0, 5).Select(c => System.Math.Round(shown[1, c], 9)));
                     table.UncFormat = VnaDataUncFormat.U95;
-                    Assert.Equal(9, Field<NumericTable>(table, "numericTable1").Data.GetLength(1));
+                    var grid = Field<NumericTable>(table, "numericTable1");
+                    Assert.Equal(9, grid.Data.GetLength(1));
+
+                    // Sorted by frequency downwards, a double-click on the top row shows the budget
+                    // of Re(er) at 2 GHz.
+                    grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Descending);
+                    Form budget = null;
+                    UncNumber budgetValue = default(UncNumber);
+                    Timer timer = new Timer { Interval = 50 };
+                    timer.Tick += delegate
+                    {
+                        budget = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text.StartsWith("Frequency"));
+                        if (budget != null)
+                        {
+                            timer.Stop();
+                            budgetValue = budget.Controls.OfType<GuiUncBudget>().Single().Value;
+                            budget.Close();
+                        }
+                    };
+                    timer.Start();
+                    table.GetType().GetMethod("numericTable1_CellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(table, new object[] { grid, new DataGridViewCellEventArgs(1, 0) });
+                    Assert.StartsWith("Frequency: 2000.000 MHz", budget.Text);
+                    Assert.Equal(3.0, budgetValue.Value, 9);
                     var graph = Field<GuiMaterialParamDataGraph<UncNumber>>(d, "graph");
                     var plots = Field<GuiXYPlotAdvanced<UncNumber>[]>(graph, "plots");
                     Assert.Equal(new[] { 3, 3, 3, 3 }, plots.Select(p => p.PlotControl.Plots.Single().GetXData().Length));

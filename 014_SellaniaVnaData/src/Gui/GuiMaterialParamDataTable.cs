@@ -461,7 +461,8 @@ namespace Sellania.Vna.Data.Gui
                 int f = formatted_data is null ? 0: formatted_data.Length;
                 int parameter = f > 0 ? formatted_data[0].Length : 0;
 
-                int freq = e.RowIndex;
+                // The grid may be sorted, so the clicked row's own table row gives the data index.
+                int freq = e.RowIndex < 0 ? e.RowIndex : numericTable1.DataTableSource.Rows.IndexOf((numericTable1.Rows[e.RowIndex].DataBoundItem as System.Data.DataRowView)?.Row);
                 int i;
 
                 if (UncFormat != VnaDataUncFormat.None && e.ColumnIndex > 0)
@@ -494,7 +495,7 @@ namespace Sellania.Vna.Data.Gui
 
                         // Uses the cell's formatted text so the window title shows the frequency
                         // exactly as the table displays it, in the selected unit.
-                        string freq_txt = (string)numericTable1.Rows[freq].Cells[0].FormattedValue + " " + freq_unit;
+                        string freq_txt = (string)numericTable1.Rows[e.RowIndex].Cells[0].FormattedValue + " " + freq_unit;
                         string parameter_txt;
                         if (UncFormat != VnaDataUncFormat.None)
                         {
