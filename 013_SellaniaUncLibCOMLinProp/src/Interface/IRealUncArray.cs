@@ -35,7 +35,7 @@ namespace Sellania.UncLibCOM.LinProp.Interface
         /// <summary>
         /// Overload taking systematic inputs and sensitivities as arrays.
         /// </summary>
-        void Init(RealArray value, RealArray sys_input, RealArray sys_diff);
+        void Init(RealArray value, RealUncArray sys_input, RealArray sys_diff);
         RealArray GetValue();
         RealArray GetFcnValue();
         RealArray GetStdUnc();
